@@ -1,0 +1,7 @@
+public enum SkinColor {
+	Light,
+	Medium,
+	MediumDark,
+	Dark,
+	count
+}

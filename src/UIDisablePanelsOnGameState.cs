@@ -1,0 +1,49 @@
+using UnityEngine;
+
+/// <summary>
+/// Turns a set of panels off or on when the game enters the chosen states. It reacts only on the
+/// frame the state changes.
+/// </summary>
+public class UIDisablePanelsOnGameState : MonoBehaviour {
+
+	/// <summary>
+	/// Every entry must be a GameObject, or the foreach cast throws.
+	/// </summary>
+	public UnityEngine.Object[] Panels;
+	public bool GameStateChanged;
+	public GameState PreviousGameState;
+	public GameState ActivateState;
+	public GameState DeactivateState;
+	
+	void Start()
+	{
+		// Starting from init means the first state that differs from init is treated as a change.
+		PreviousGameState = GameState.init;
+	}
+	
+	void Update()
+	{
+		if(PreviousGameState != Game.state)
+		{
+			// Deactivation is checked first, so if both states are the same the panels end up
+			// active.
+			if (Game.state == DeactivateState)
+			{
+				foreach(GameObject g in Panels)
+				{
+					g.SetActive(false);
+				}
+			}
+				
+			if (Game.state == ActivateState)
+			{
+				foreach(GameObject g in Panels)
+				{
+					g.SetActive(true);
+				}
+			}
+			
+			PreviousGameState = Game.state;
+		}
+	}
+}

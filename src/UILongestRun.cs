@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class UILongestRun : MonoBehaviour {
+	public bool update;
+	public GameState previousState;
+		
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		// Redraws the longest run once after each game state change, or whenever another script
+		// sets update.
+		if(previousState != Game.state)
+		{
+			update = true;							//if we are running an updateScore() function from somewhere else
+			previousState = Game.state;
+		}
+		if(update)
+		{
+			
+			update = false;
+		  	UILabel fLabel = gameObject.GetComponent<UILabel>();
+			Debug.Log(fLabel.text);
+			fLabel.text = Game.profile.GetLongestRun().ToString();
+
+		}
+				
+}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class UIRestoreIAP : MonoBehaviour
+{
+	public void OnPress(bool isPressed)
+	{
+		if(isPressed)
+		{
+			IAP.RestoreTransactions();
+		}
+	}
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class Version {
+    public static string bundleVersion = "1.1.9";
+}

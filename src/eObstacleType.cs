@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum eObstacleType {
+	Block,
+	Player,
+	Ramp,
+	Breakable
+}

@@ -1,0 +1,12 @@
+public enum ePickupType {
+    coin,
+    football,
+    jumpShoes,
+    magnet,
+    invulnerability,
+    doubleStars,
+    letter,
+    none,
+    star,
+    count
+}

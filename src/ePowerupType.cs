@@ -1,0 +1,10 @@
+public enum ePowerupType {
+    football,
+    jumpShoes,
+    magnet,
+    invulnerability,
+    doubleStars,
+    headStart,
+    stiffArm,
+    count
+}

@@ -1,0 +1,5 @@
+public enum previewPlayerState{
+	Front,
+	Back,
+	count
+}
