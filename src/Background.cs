@@ -269,8 +269,8 @@ public class Background : MonoBehaviour
     private static bool PredicateTileSet(GameObject obj)
     {
         if (obj.GetComponent<BGTile>().mTileSet != Game.track.currentSet
-            && obj.GetComponent<BGTile>().mTileSet != eTileSet.Any
-            && Game.track.currentSet != eTileSet.Any)
+            && obj.GetComponent<BGTile>().mTileSet != eTileSet.All
+            && Game.track.currentSet != eTileSet.All)
         {
             return true;
         }
@@ -454,7 +454,7 @@ public class Background : MonoBehaviour
             {
                 Tile tileScript = Utilities.GetTileScript(tile);
                 eTileSet currentTileSet = tileScript.mTileSet;
-                if ( currentTileSet != eTileSet.Any
+                if ( currentTileSet != eTileSet.All
                         && currentTileSet != eTileSet.Tunnel
                         && currentTileSet != eTileSet.ParkingLot
                         && currentTileSet != eTileSet.TunnelB)

@@ -83,7 +83,7 @@ public class Game : MonoBehaviour
         Game.gOperator = base.gameObject;
         Game.debug = base.gameObject.GetComponent<DebugView>();
         Game.viewDistance = RenderSettings.fogEndDistance;
-        Game.state = GameState.init;
+        Game.state = GameState.loading;
         Game.tutorial = new Tutorial();
         Game.track = base.gameObject.GetComponent<TrackManager>();
         Game.world = GameObject.Find("world").transform;

@@ -1,6 +1,6 @@
 public delegate void StateChangeHandler();
 public enum GameState {
-	init = 0,
+	loading = 0,
 	menu = 1,
     conclusion = 2,
     gameIntro = 3,

@@ -18,6 +18,12 @@ public class InGameTimer
 		mTimeRemaining=duration;
 	}
 
+	public InGameTimer() : this(0f, null) {
+	}
+
+	public InGameTimer(float duration) : this(duration, null) {
+	}
+
 	public void Update()
 	{
 		if(mIsActive) {

@@ -357,7 +357,7 @@ public class TrackManager : MonoBehaviour
 	/// </summary>
 	static bool PredicateTileSet(GameObject obj)
 	{
-		if (obj.GetComponent<Tile>().mTileSet != Game.track.currentSet && obj.GetComponent<Tile>().mTileSet != eTileSet.all) {
+		if (obj.GetComponent<Tile>().mTileSet != Game.track.currentSet && obj.GetComponent<Tile>().mTileSet != eTileSet.All) {
 			return true;
 		}
 		return false;

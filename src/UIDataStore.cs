@@ -33,7 +33,7 @@ public class UIDataStore : MonoBehaviour
             foreach (string s in DataStores)
             {
                 // Tables are read from the Resources/Info folder under Application.dataPath.
-                CSVTable d = new CSVTable(Application.dataPath + "/Resources/Info/" + s + ".csv");
+                CSVTable d = new CSVTable(File.ReadAllText(Application.dataPath + "/Resources/Info/" + s + ".csv"));
                 stores.Add(d);
             }
             Initialized = true;

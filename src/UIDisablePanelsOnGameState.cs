@@ -18,7 +18,7 @@ public class UIDisablePanelsOnGameState : MonoBehaviour {
 	void Start()
 	{
 		// Starting from init means the first state that differs from init is treated as a change.
-		PreviousGameState = GameState.init;
+		PreviousGameState = GameState.loading;
 	}
 	
 	void Update()

@@ -68,7 +68,7 @@ public class UIShowPowerup : MonoBehaviour
 					
 				// Invulnerability and footballs get no timer bar here, so the slot is never shown
 				// for them.
-				if(powerupType == ePowerupType.invulnerability || powerupType == ePowerupType.footballs)
+				if(powerupType == ePowerupType.invulnerability || powerupType == ePowerupType.football)
 				{
 					return;
 				}

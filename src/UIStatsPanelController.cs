@@ -29,7 +29,7 @@ public class UIStatsPanelController : MonoBehaviour
         UILeaderboard leaderboard = LeaderboardPanel.GetComponent<UILeaderboard>();
         // Team label and icon are only refreshed for the team leaderboard; other types keep the
         // last values.
-        if (leaderboard.GetLeaderboardType() == DB.eLeaderboardType.TEAM)
+        if (leaderboard.GetLeaderboardType() == UILeaderboard.LeaderboardType.Team)
         {
             TeamNumber = leaderboard.GetTeam();
 

@@ -1,4 +1,5 @@
 public enum ePowerupType {
+    burger = -1,
     football,
     jumpShoes,
     magnet,

@@ -10,4 +10,5 @@ public enum eTileSet {
     ParkingLot = 6,
     TunnelB = 7,
     count=8,
+    CityGlass = 9,
 }

@@ -1,4 +1,5 @@
 public enum previewPlayerState{
+	NONE = -1,
 	Front,
 	Back,
 	count

@@ -1,0 +1,47 @@
+using UnityEngine;
+
+/// <summary>
+/// A track item that lays numCoins coins forward (+z) from itself each time its tile is reset. With snapToGround each
+/// coin sits on whatever collider is below it (ground, ramp or obstacle top), which is why Tile resets coin lines
+/// after its other items. While a promo is unlocked the coins are golden arches, which pay more the further along
+/// the line they are collected (Star.GetStar counts numCoinsCollected).
+/// </summary>
+public class CoinLine : TrackItem
+{
+	private const float sCoinSpacing = 3f;
+	private const float sCoinHeight = 0.5f;
+	private const float sRayHeight = 10f;
+
+	public int numCoins = 5;
+	public bool snapToGround = false;
+	public int numCoinsCollected;
+
+	public override void ResetTrackItem()
+	{
+		base.ResetTrackItem();
+		numCoinsCollected = 0;
+		for (int i = 0; i < numCoins; i++)
+		{
+			Vector3 pos = transform.position + new Vector3(0, 0, i * sCoinSpacing);
+			RaycastHit hit;
+			if (snapToGround && Physics.Raycast(new Ray(pos + new Vector3(0, sRayHeight, 0), Vector3.down), out hit))
+			{
+				pos.y = hit.collider.bounds.max.y + sCoinHeight;
+			}
+			AddCoin(pos, "coin").myCoinLine = this;
+		}
+	}
+
+	// A pooled coin, or golden arch while a promo is unlocked, at pos among the track's temporary items.
+	public static Star AddCoin(Vector3 pos, string name)
+	{
+		bool golden = Game.profile.BribeRixPromoGoldenArchesActive();
+		GameObject go = golden ? ItemPools.CreateGoldenArch(pos) : ItemPools.CreateCoin(pos);
+		go.name = golden ? "goldenArches" : name;
+		go.transform.parent = Game.track.tempItemTransform;
+		Star star = go.GetComponent<Star>();
+		star.Reset();
+		star.mIsGoldenArch = golden;
+		return star;
+	}
+}

@@ -1,0 +1,144 @@
+// Stand-in for the NGUI 2.x user-interface library's controls (global namespace): buttons, checkbox, slider, input
+// field and the UI camera's settings, as plain state. Input events (OnPress(bool), OnClick) reach these objects
+// by name through GameObject.SendMessage from whoever presses; there is no event system here.
+using UnityEngine;
+
+public class UIButtonColor : MonoBehaviour
+{
+	public GameObject tweenTarget;
+}
+
+public class UIButton : UIButtonColor
+{
+	// A button takes presses while its collider is on; without a collider it is never enabled.
+	public bool isEnabled
+	{
+		get
+		{
+			Collider col = collider;
+			return col != null && col.enabled;
+		}
+		set
+		{
+			Collider col = collider;
+			if (col != null)
+				col.enabled = value;
+		}
+	}
+}
+
+public class UIButtonScale : MonoBehaviour
+{
+	public Transform tweenTarget;
+}
+
+public class UIButtonSound : MonoBehaviour
+{
+}
+
+public class UICheckbox : MonoBehaviour
+{
+	public UISprite checkSprite;
+	public Transform radioButtonRoot;
+
+	[SerializeField] bool mChecked;
+
+	// Checking a box of a radio group (the boxes under one radioButtonRoot) unchecks the others. Every change is
+	// sent to the box's object as "OnActivate"(bool) and shows or hides checkSprite.
+	public bool isChecked
+	{
+		get { return mChecked; }
+		set
+		{
+			if (mChecked == value)
+				return;
+			if (value && radioButtonRoot != null)
+				UncheckOthers(radioButtonRoot);
+			mChecked = value;
+			ShowCheck();
+			gameObject.SendMessage("OnActivate", mChecked, SendMessageOptions.DontRequireReceiver);
+		}
+	}
+
+	void Start()
+	{
+		ShowCheck();
+	}
+
+	// A click toggles the box; a checked box of a radio group stays checked.
+	void OnClick()
+	{
+		if (enabled && !(mChecked && radioButtonRoot != null))
+			isChecked = !mChecked;
+	}
+
+	void ShowCheck()
+	{
+		if (checkSprite != null)
+			checkSprite.alpha = mChecked ? 1f : 0f;
+	}
+
+	void UncheckOthers(Transform t)
+	{
+		UICheckbox box = t.GetComponent<UICheckbox>();
+		if (box != null && box != this && box.radioButtonRoot == radioButtonRoot)
+			box.isChecked = false;
+		foreach (Transform child in t)
+			UncheckOthers(child);
+	}
+}
+
+public class UISlider : MonoBehaviour
+{
+	// With two or more steps the value snaps to the nearest of them (0, 1/(n-1), ..., 1).
+	public int numberOfSteps;
+
+	[SerializeField] float mValue = 1f;
+
+	public float sliderValue
+	{
+		get { return mValue; }
+		set
+		{
+			float v = System.Math.Clamp(value, 0f, 1f);
+			if (numberOfSteps > 1)
+				v = (float)System.Math.Round(v * (numberOfSteps - 1)) / (numberOfSteps - 1);
+			mValue = v;
+		}
+	}
+}
+
+public class UIInput : MonoBehaviour
+{
+	public enum KeyboardType { Default, ASCIICapable, NumberPad }
+
+	public UILabel label;
+	public KeyboardType type = KeyboardType.Default;
+
+	[SerializeField] string mText;
+
+	// The typed text, shown on the label; until something is typed it is what the label says.
+	public string text
+	{
+		get
+		{
+			if (mText == null && label != null)
+				return label.text;
+			return mText;
+		}
+		set
+		{
+			mText = value;
+			if (label != null)
+				label.text = value;
+		}
+	}
+}
+
+public class UICamera : MonoBehaviour
+{
+	public bool debug;
+	public bool allowMultiTouch = true;
+	public bool stickyPress = true;
+	public float tooltipDelay = 1f;
+}

@@ -1,0 +1,136 @@
+// Stand-in for the game engine's Input (namespace UnityEngine): keys come from the console, a line at a time
+// ("a"/"left", "d"/"right", "w"/"up", "s"/"down", "space", "esc", "p", an empty line for Return; another line
+// is read a character at a time), or from the host through Input.Press. A key read is down for the next frame.
+using System;
+using System.Collections.Generic;
+using System.Threading;
+
+namespace UnityEngine
+{
+	public enum KeyCode
+	{
+		None,
+		Return,
+		Escape,
+		Space,
+		UpArrow,
+		DownArrow,
+		RightArrow,
+		LeftArrow,
+		A,
+		D,
+		P,
+		S,
+		W,
+		Mouse0,
+		Mouse1
+	}
+
+	public static class Input
+	{
+		static Queue<KeyCode> s_Queued = new Queue<KeyCode>();
+		static HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
+		static HashSet<KeyCode> s_Up = new HashSet<KeyCode>();
+		static Thread s_Reader;
+
+		// True once standard input has ended.
+		public static volatile bool endOfInput;
+
+		// Where the host says the pointer is.
+		public static Vector3 mousePosition;
+
+		public static bool GetKeyDown(KeyCode key)
+		{
+			Listen();
+			return s_Down.Contains(key);
+		}
+
+		// A console key is held for the one frame it is down.
+		public static bool GetKey(KeyCode key)
+		{
+			return GetKeyDown(key);
+		}
+
+		public static bool GetMouseButtonDown(int button)
+		{
+			return GetKeyDown(KeyCode.Mouse0 + button);
+		}
+
+		// A button is released the frame after it went down.
+		public static bool GetMouseButtonUp(int button)
+		{
+			Listen();
+			return s_Up.Contains(KeyCode.Mouse0 + button);
+		}
+
+		// Queues a key (the host's or a test's press); it is down in the next frame.
+		public static void Press(KeyCode key)
+		{
+			lock (s_Queued)
+				s_Queued.Enqueue(key);
+		}
+
+		// Called by the frame loop before any Update: the queued keys become this frame's keys, one of each kind.
+		internal static void NewFrame()
+		{
+			HashSet<KeyCode> up = s_Up;
+			s_Up = s_Down;
+			s_Down = up;
+			s_Down.Clear();
+			lock (s_Queued)
+			{
+				for (int n = s_Queued.Count; n > 0; n--)
+				{
+					KeyCode k = s_Queued.Dequeue();
+					if (!s_Down.Add(k))
+						s_Queued.Enqueue(k);
+				}
+			}
+		}
+
+		static void Listen()
+		{
+			if (s_Reader != null)
+				return;
+			s_Reader = new Thread(Read);
+			s_Reader.IsBackground = true;
+			s_Reader.Start();
+		}
+
+		static void Read()
+		{
+			string line;
+			while ((line = Console.In.ReadLine()) != null)
+			{
+				KeyCode k = Key(line.Trim().ToLowerInvariant());
+				if (k != KeyCode.None || line.Length == 0)
+					Press(line.Length == 0 ? KeyCode.Return : k);
+				else
+				{
+					foreach (char c in line.ToLowerInvariant())
+					{
+						k = Key(c.ToString());
+						if (k != KeyCode.None)
+							Press(k);
+					}
+				}
+			}
+			endOfInput = true;
+		}
+
+		static KeyCode Key(string word)
+		{
+			switch (word)
+			{
+				case "a": case "left": return KeyCode.LeftArrow;
+				case "d": case "right": return KeyCode.RightArrow;
+				case "w": case "up": return KeyCode.UpArrow;
+				case "s": case "down": return KeyCode.DownArrow;
+				case " ": case "space": return KeyCode.Space;
+				case "esc": return KeyCode.Escape;
+				case "p": return KeyCode.P;
+			}
+			return KeyCode.None;
+		}
+	}
+}
