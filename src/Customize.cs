@@ -4,8 +4,10 @@ using System.Collections.Generic;
 /// <summary>
 /// The player's jersey and skin colour. jerseys is the jersey table (Resources "Data/Jerseys"): a CSVTable keyed
 /// "0".."n-1" with columns icon, team (the full name), label and productID, where jersey n is team n's and jersey 0
-/// the free practice jersey. The skin colours (Resources "Data/SkinColors") are keyed by SkinColor. Members that
-/// dress the 3D models or the player screen's buttons are empty until those objects exist.
+/// the free practice jersey. The skin colours (Resources "Data/SkinColors", r g b from 0 to 255) are keyed by
+/// SkinColor. A model (the runner, and the player screen's preview "ContinuePlayerMesh") wears two materials: its
+/// jersey's ("Jerseys/Jersey_" + icon) and the skin material, whose colour SetSkinColor sets. The player screen's
+/// objects are under the HUD's "Panel Player".
 /// </summary>
 public static class Customize
 {
@@ -57,7 +59,7 @@ public static class Customize
 	{
 		LoadJerseys();
 		string productID = jerseys[previewJerseyIndex.ToString()]["productID"];
-		if (string.IsNullOrEmpty(productID) || productID == "none")
+		if (string.IsNullOrEmpty(productID))
 		{
 			return null;
 		}
@@ -74,10 +76,16 @@ public static class Customize
 				Game.profile.UnlockJersey(int.Parse(jersey.Key));
 			}
 		}
+		UpdatePurchaseButton();
 	}
 
+	/// <summary>
+	/// Colours the skin of every model.
+	/// </summary>
 	public static void SetSkinColor(int skinColorIndex)
 	{
+		Dictionary<string, string> skin = sSkinColors[skinColorIndex.ToString()];
+		GetSkinMaterial().color = new Color(int.Parse(skin["r"]) / 255f, int.Parse(skin["g"]) / 255f, int.Parse(skin["b"]) / 255f);
 	}
 
 	/// <summary>
@@ -90,12 +98,12 @@ public static class Customize
 	}
 
 	/// <summary>
-	/// Wears an owned jersey: its team becomes the player's team.
+	/// Joins team index and wears its jersey, the practice jersey while that one is not owned.
 	/// </summary>
 	public static void SwapJersey(int index)
 	{
 		Game.profile.SetTeam(index);
-		CompositeJersey(index);
+		SetJerseyFromPrefs();
 	}
 
 	public static void PreviewJersey(int index)
@@ -104,20 +112,51 @@ public static class Customize
 		PreviewCustomization(index);
 	}
 
+	/// <summary>
+	/// Dresses the preview in jersey index; the preview is found only while the player screen is active.
+	/// </summary>
 	public static void PreviewCustomization(int index)
 	{
+		GameObject preview = GameObject.Find("ContinuePlayerMesh");
+		if (preview != null)
+		{
+			Dress(preview, index);
+		}
 	}
 
+	/// <summary>
+	/// Dresses the runner and the preview in jersey index.
+	/// </summary>
 	public static void CompositeJersey(int index)
 	{
+		Dress(Game.run.runner.gameObject, index);
+		PreviewCustomization(index);
+	}
+
+	private static void Dress(GameObject model, int index)
+	{
+		LoadJerseys();
+		Material jersey = (Material)Resources.Load("Jerseys/Jersey_" + jerseys[index.ToString()]["icon"], typeof(Material));
+		model.renderer.materials = new Material[] { jersey, GetSkinMaterial() };
+	}
+
+	private static Material GetSkinMaterial()
+	{
+		return (Material)Resources.Load("Jerseys/Skin", typeof(Material));
 	}
 
 	public static void UpdatePreviewIcon(int index)
 	{
+		RunUI.GetGameHud().Find("Panel Player/PreviewTeamLogo").GetComponent<UISprite>().spriteName = GetTeamIcon(index);
 	}
 
+	/// <summary>
+	/// The purchase button (UIJerseySwap) equips the previewed jersey when it is owned, else buys it.
+	/// </summary>
 	public static void UpdatePurchaseButton()
 	{
+		UILabel label = RunUI.GetGameHud().Find("Panel Player/ButtonPurchase/Label").GetComponent<UILabel>();
+		label.text = Game.profile.JerseyIsOwned(previewJerseyIndex) ? "EQUIP" : "BUY";
 	}
 
 	public static void UpdateTeamIcons()
@@ -128,17 +167,39 @@ public static class Customize
 		}
 	}
 
+	/// <summary>
+	/// The main menu's button to the player screen names the player's team.
+	/// </summary>
 	public static void UpdatePlayerPanelButton()
 	{
+		UILabel label = RunUI.GetGameHud().Find("_Panel Main/ButtonPlayer/Label").GetComponent<UILabel>();
+		label.text = GetTeamLabel(Game.profile.GetTeam());
 	}
 
+	/// <summary>
+	/// Slides in the popup offering the team's jersey when the player does not own it (UIPlayerGetJerseyPopupButton
+	/// slides it out).
+	/// </summary>
 	public static void UpdateJerseyPopup()
 	{
+		int team = Game.profile.GetTeam();
+		if (!Game.profile.JerseyIsOwned(team))
+		{
+			Game.ui.PlayAnim(RunUI.GetGameHud().Find("Panel Player/GetJerseyPopup").gameObject, "Slide Down", 1f, 0f);
+		}
 	}
 
+	/// <summary>
+	/// Previews the player's team, with the saved name and number on the preview's back.
+	/// </summary>
 	public static void EnteredPlayerScreen()
 	{
-		PreviewJersey(Game.profile.GetTeam());
+		int team = Game.profile.GetTeam();
+		PreviewJersey(team);
+		UpdatePreviewIcon(team);
+		Transform preview = GameObject.Find("ContinuePlayerMesh").transform;
+		preview.Find("NameText").GetComponent<TextMesh>().text = Game.profile.GetPlayerName();
+		preview.Find("NumberText").GetComponent<TextMesh>().text = Game.profile.GetPlayerNumber().ToString();
 	}
 
 	public static void ExitedPlayerScreen()

@@ -113,6 +113,7 @@ public class Game : MonoBehaviour
         Game.leaderboardData = new LeaderboardData();
         Game.mGameSession = (GameSession)gOperator.AddComponent(typeof(GameSession));
         Game.mCurrentTeamRankFinder = (CurrentTeamRankFinder)gOperator.AddComponent(typeof(CurrentTeamRankFinder));
+        Game.controller = (Controller)gOperator.AddComponent(typeof(Controller));
     }
 
     private void Start()
@@ -423,6 +424,7 @@ public class Game : MonoBehaviour
         }
         // The state is assigned only after the branch above, so the transition handlers still see
         // the previous state in Game.state. Invalid transitions are logged but still applied.
+        Debug.Log("Game state: " + Game.state.ToString() + " -> " + newState.ToString());
         Game.state = newState;
         if (Game.GameStateChangeEvent != null)
         {
@@ -525,7 +527,7 @@ public class Game : MonoBehaviour
 
     public void UpdateGameTimers()
     {
-        Game.gameTimers.ForEach(delegate(InGameTimer timer)
+        new List<InGameTimer>(Game.gameTimers).ForEach(delegate(InGameTimer timer)
         {
             timer.Update();
         });

@@ -57,6 +57,7 @@ public class SaveData : MonoBehaviour
 		Debug.Log("SaveData: Deleting");
 		
 		UniState.Flush();
+		File.Delete(UniState.GetDevicePath(mfSaveFile));
 		Save();
 	}
 	

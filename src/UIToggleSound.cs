@@ -73,9 +73,8 @@ public class UIToggleSound : MonoBehaviour
 				Game.profile.VolumeSet();
 			}
 				
-			// In Start, a checked box means sound on, yet it is passed as mute; OnPress instead
-			// passes the state from before the toggle.
-			UpdateAudioSources(checkbox.isChecked);
+			// A checked box means sound on, so the sources are muted when it is unchecked.
+			UpdateAudioSources(!checkbox.isChecked);
 			Started = true;
 		}
 	}

@@ -8,11 +8,6 @@ internal static class ServerMain
     private static void Main(string[] args)
     {
         int port = 8642;
-        string envPort = Environment.GetEnvironmentVariable("RUNSERVER_PORT");
-        if (!string.IsNullOrEmpty(envPort))
-        {
-            port = int.Parse(envPort);
-        }
 
         RunServer server = new RunServer();
         foreach (string arg in args)

@@ -445,10 +445,6 @@ public class RunServer
             {
                 result["content"] = "Unknown player.";
             }
-            else if (attribute == "gamerTag" && mPlayers.Values.Any(p => p != player && p.gamerTag == name))
-            {
-                result["content"] = "That name is already taken.";
-            }
             else
             {
                 if (attribute == "gamerTag")

@@ -458,7 +458,7 @@ namespace UnityEngine
 		}
 
 		// A registered prefab, else a text file of Resources/ (any extension), else a blank placeholder of the
-		// asked type (none when no type is asked).
+		// asked type (none when no type, or a text, is asked).
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			Object asset;
@@ -491,6 +491,8 @@ namespace UnityEngine
 					return t;
 				}
 			}
+			if (type == typeof(TextAsset))
+				return null;
 			if (type == null)
 			{
 				Debug.LogWarning("Resources.Load: nothing at " + path);

@@ -56,11 +56,16 @@ namespace UnityEngine
 			return GetKeyDown(KeyCode.Mouse0 + button);
 		}
 
-		// A button is released the frame after it went down.
-		public static bool GetMouseButtonUp(int button)
+		// A key or button is released the frame after it went down.
+		public static bool GetKeyUp(KeyCode key)
 		{
 			Listen();
-			return s_Up.Contains(KeyCode.Mouse0 + button);
+			return s_Up.Contains(key);
+		}
+
+		public static bool GetMouseButtonUp(int button)
+		{
+			return GetKeyUp(KeyCode.Mouse0 + button);
 		}
 
 		// Queues a key (the host's or a test's press); it is down in the next frame.

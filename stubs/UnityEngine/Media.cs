@@ -332,6 +332,7 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Shader shader;
+		public Color color = Color.white;
 		Dictionary<string, object> m_Values = new Dictionary<string, object>();
 
 		Material() : this(new Shader()) { }

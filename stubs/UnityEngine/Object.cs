@@ -40,7 +40,7 @@ namespace UnityEngine
 		public override bool Equals(object o)
 		{
 			Object other = o as Object;
-			return (o == null || other != null) && this == other;
+			return (o == null || !ReferenceEquals(other, null)) && this == other;
 		}
 
 		public override int GetHashCode() { return base.GetHashCode(); }

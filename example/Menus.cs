@@ -1,0 +1,92 @@
+using UnityEngine;
+
+/// <summary>
+/// The level "Menus": the menu and HUD ("GAMEHUDUI" with RunUI) and the analytics tracker. Each panel has its own
+/// builder; RunUI and Game reach the panels by path under GAMEHUDUI.
+/// </summary>
+public static class Menus
+{
+	public const int UILayer = 5;
+
+	public static void Build()
+	{
+		Scene.Add<GA_GameObjectManager>("GA_SystemTracker", null);
+		Scene.Add<IAP>("IAP", null);
+		GameObject root = Scene.Obj("UI Root (3D)", null);
+		Scene.Add<UICamera>("Camera", root);
+		GameObject hud = Scene.Obj("GAMEHUDUI", root);
+		MainPanel(hud);
+		HudMain(hud);
+		StumbleBanner(hud);
+		StatsPanel(hud);
+		ShopPanel(hud);
+		PlayerPanel(hud);
+		MenusCustomize.Build(hud);
+		MenusTeamContribution.Build(hud);
+		MenusPromo.Build(hud);
+		MenusSettings.Build(hud);
+		hud.AddComponent<RunUI>();
+		MenusRun.Build(hud);
+		foreach (Transform t in root.GetComponentsInChildren<Transform>(true))
+		{
+			t.gameObject.layer = UILayer;
+		}
+		// The widgets' boxes stay out of the world's physics.
+		for (int layer = 0; layer < 32; layer++)
+		{
+			Physics.IgnoreLayerCollision(UILayer, layer, true);
+		}
+	}
+
+	// The main menu: the score board of the player's team and the buttons around it.
+	static void MainPanel(GameObject hud)
+	{
+		GameObject main = Scene.Panel("_Panel Main", hud);
+		main.AddComponent<Animation>();
+		Scene.Obj("ButtonMoreGames", Scene.Obj("UpperButtonContainer", main));
+		GameObject score = Scene.Obj("ScoreGroup", main);
+		UIScoreboardLabel best = Scene.Add<UIScoreboardLabel>("BestYardsScoreboardLabel", score);
+		for (int i = 0; i < best.MaxDigitCount; i++)
+		{
+			Scene.Add<UISprite>("Digit" + i, best.gameObject);
+		}
+		Scene.Label("PlayerNumberLabel", score);
+		Scene.Label("NameLabel", score);
+		Scene.Label("TimeLeftLabel", score);
+		GameObject lower = Scene.Obj("LowerButtonContainer", main);
+		Scene.Transition("ButtonStats", lower, Panels.Main, Panels.Stats);
+	}
+
+	// The in-run HUD.
+	static void HudMain(GameObject hud)
+	{
+		GameObject main = Scene.Panel("HUD Main", hud);
+		Scene.Obj("ScoreChild", main);
+	}
+
+	static void StumbleBanner(GameObject hud)
+	{
+		UIStumblePopup banner = Scene.Add<UIStumblePopup>("StumbleBanner", hud);
+		banner.tag = "StumbleBanner";
+		banner.gameObject.AddComponent<Animation>();
+		banner.panel = Scene.Panel("StumblePanel", banner.gameObject);
+	}
+
+	static void StatsPanel(GameObject hud)
+	{
+		GameObject stats = Scene.Panel("Panel Stats", hud);
+		Scene.Obj("LeaderboardScreen", stats);
+		Scene.Obj("StatsScreen", stats);
+	}
+
+	static void ShopPanel(GameObject hud)
+	{
+		GameObject shop = Scene.Panel("Panel Shop", hud);
+		Scene.Obj("UpgradeDraggablePanel", Scene.Obj("ShopContent", shop));
+	}
+
+	static void PlayerPanel(GameObject hud)
+	{
+		Scene.Panel("Panel Player", hud);
+	}
+}

@@ -1,0 +1,63 @@
+using System;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in holds one scene per process, so the tests that need the game share one started game and
+// run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+[CollectionDefinition("Game")]
+public class GameCollection : ICollectionFixture<GameFixture>
+{
+}
+
+// The game started the README's way (the example's levels, prefabs and loader), with its save in a fresh folder
+// and its server address at a local port where nothing listens unless a test starts the server stand-in there.
+// The console is kept in Log; startLog is what it held when the menu came up.
+public class GameFixture
+{
+	public const int ServerPort = 18642;
+	public readonly UISlider progressBar;
+	public readonly string startLog;
+	readonly StringWriter mLog = new StringWriter();
+
+	public GameFixture()
+	{
+		string save = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(save);
+		Environment.SetEnvironmentVariable("UNISTATE_PATH", save);
+		Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:" + ServerPort);
+		Console.SetOut(TextWriter.Synchronized(mLog));
+		GameStart.Register();
+		GameStart.Boot();
+		progressBar = GameObject.Find("Level Loading Progress Bar").GetComponent<UISlider>();
+		Assert.True(StepUntil(delegate { return Game.state == GameState.menu; }, 600), "the menu did not come up");
+		startLog = Log;
+	}
+
+	public string Log
+	{
+		get { return mLog.ToString(); }
+	}
+
+	public void Step(int frames)
+	{
+		for (int i = 0; i < frames; i++)
+		{
+			Engine.Step();
+		}
+	}
+
+	// Steps until done is true, at most maxFrames frames; it waits a millisecond a frame for replies from the network.
+	public bool StepUntil(Func<bool> done, int maxFrames)
+	{
+		for (int i = 0; i < maxFrames && !done(); i++)
+		{
+			Engine.Step();
+			Thread.Sleep(1);
+		}
+		return done();
+	}
+}

@@ -1,0 +1,105 @@
+using UnityEngine;
+using Xunit;
+
+// Jobs 2 and 3: Return in the menu starts a run, the intro hands over to play, the keys steer the runner, the track
+// lays tiles ahead and takes passed ones back, a crate is slid through, a wall ends the run and its stats are saved.
+// Every run meets the same middle lane (example/DaveRun.cs): the first tile holds only coins, each next one a crate
+// 20 in and a wall 45 in, so the first crate stands at about z 74 and the wall at about z 99.
+[Collection("Game")]
+public class RunTests
+{
+	readonly GameFixture mGame;
+
+	public RunTests(GameFixture game)
+	{
+		mGame = game;
+	}
+
+	static float Z
+	{
+		get { return Game.player.transform.localPosition.z; }
+	}
+
+	// From the menu, with the tutorial done, Return starts a run.
+	void StartRun()
+	{
+		SaveData.SetInt(PlayerProfile.eSaveDataKey.TutorialCompleted.ToString(), 1);
+		Game.tutorial.CheckForTutorial();
+		Game.ChangeState(GameState.menu);
+		Input.Press(KeyCode.Return);
+		Assert.True(mGame.StepUntil(delegate { return Game.state == GameState.gamePlay; }, 300));
+	}
+
+	// Runs on until the run ends, then back to the menu as the end of a run goes.
+	void EndRun()
+	{
+		Assert.True(mGame.StepUntil(delegate { return Game.state == GameState.conclusion; }, 1200));
+		Game.ChangeState(GameState.menu);
+	}
+
+	[Fact]
+	public void ReturnStartsARunThatTheKeysSteer()
+	{
+		StartRun();
+		Assert.Contains("Game state: menu -> gameIntro", mGame.Log);
+		Assert.Contains("Game state: gameIntro -> gamePlay", mGame.Log);
+		Transform runner = Game.player.transform;
+		Input.Press(KeyCode.LeftArrow);
+		mGame.Step(30);
+		float speed = Game.run.mSpeed;
+		Assert.True(runner.localPosition.x < -2.5f);
+		Input.Press(KeyCode.RightArrow);
+		mGame.Step(30);
+		Assert.True(Mathf.Abs(runner.localPosition.x) < 0.3f);
+		Input.Press(KeyCode.DownArrow);
+		mGame.Step(2);
+		Assert.True(Game.run.IsSliding());
+
+		// Over the crate, and past the first tile, which goes back to the pool.
+		Assert.True(mGame.StepUntil(delegate { return Z > 67.8f; }, 600));
+		Input.Press(KeyCode.Space);
+		mGame.Step(20);
+		Assert.True(runner.localPosition.y > 1.5f);
+		GameObject first = TrackManager.tiles[0];
+		Assert.True(mGame.StepUntil(delegate { return !TrackManager.activeTiles.Contains(first); }, 300));
+		Assert.False(first.activeSelf);
+		Assert.True(Game.track.GetNumTilesPlaced() >= 2);
+		Assert.Equal(GameState.gamePlay, Game.state);
+		Assert.True(Game.run.mSpeed > speed);
+		Assert.Equal((int)Z, Game.run.HUDElements["yards"]);
+		EndRun();
+	}
+
+	[Fact]
+	public void SlidingBreaksACrateAndAWallEndsTheRun()
+	{
+		int yardsBefore = SaveData.GetInt(PlayerProfile.eSaveDataKey.TotalYards.ToString());
+		StartRun();
+		Assert.True(mGame.StepUntil(delegate { return Z > 69.5f; }, 900));
+		GameObject crate = Game.track.GetCurrentTile().transform.Find("crate").gameObject;
+		Input.Press(KeyCode.DownArrow);
+		Assert.True(mGame.StepUntil(delegate { return Z > 76f; }, 60));
+		Assert.False(crate.activeSelf);
+		Assert.Equal(1, Game.run.score.breakables);
+
+		Assert.True(mGame.StepUntil(delegate { return Game.state == GameState.conclusion; }, 300));
+		int logged = mGame.Log.Length;
+		int yards = SaveData.GetInt(PlayerProfile.eSaveDataKey.TotalYards.ToString()) - yardsBefore;
+		Assert.InRange(yards, 90, 99);
+		Assert.True(Game.profile.GetLongestRun() >= yards);
+		Assert.True(mGame.StepUntil(delegate { return mGame.Log.IndexOf("MFCrypt: Saving", logged) >= 0; }, 10));
+		Game.ChangeState(GameState.menu);
+	}
+
+	// Switching lanes into the crate is a hit from the side: the runner stumbles and runs on.
+	[Fact]
+	public void ASideHitStumblesFirst()
+	{
+		StartRun();
+		Assert.True(mGame.StepUntil(delegate { return Z > 72.4f; }, 900));
+		Input.Press(KeyCode.LeftArrow);
+		Assert.True(mGame.StepUntil(delegate { return Game.run.IsStumbling(); }, 30));
+		Assert.Equal(GameState.gamePlay, Game.state);
+		EndRun();
+	}
+}
