@@ -1,6 +1,7 @@
 // Stand-in for the NGUI 2.x user-interface library's controls (global namespace): buttons, checkbox, slider, input
 // field and the UI camera's settings, as plain state. Input events (OnPress(bool), OnClick) reach these objects
-// by name through GameObject.SendMessage from whoever presses; there is no event system here.
+// by name through GameObject.SendMessage from whoever presses; the UI camera turns a console touch into them.
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UIButtonColor : MonoBehaviour
@@ -141,4 +142,57 @@ public class UICamera : MonoBehaviour
 	public bool allowMultiTouch = true;
 	public bool stickyPress = true;
 	public float tooltipDelay = 1f;
+
+	static int sLastFrame = -1;
+
+	// A touch from the console (Input.touchTarget) goes to the touchable object whose path ends with the name given:
+	// OnPress(true), OnPress(false) and OnClick, as a tap on its collider would send them. "tap" alone lists them.
+	void Update()
+	{
+		string target = Input.touchTarget;
+		if (target == null || sLastFrame == Time.frameCount)
+			return;
+		sLastFrame = Time.frameCount;
+		List<GameObject> seen = new List<GameObject>();
+		foreach (MonoBehaviour m in FindObjectsOfType(typeof(MonoBehaviour)))
+		{
+			GameObject go = m.gameObject;
+			if (seen.Contains(go) || !Touchable(go))
+				continue;
+			seen.Add(go);
+			string path = Path(go.transform);
+			if (target.Length == 0)
+				Debug.Log("[tap] " + path);
+			else if (path == target || path.EndsWith("/" + target))
+			{
+				go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+				go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+				go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+				return;
+			}
+		}
+		if (target.Length > 0)
+			Debug.Log("[tap] nothing to touch named " + target);
+	}
+
+	// A touch reaches an object that listens for it, unless its collider is off (a disabled button).
+	static bool Touchable(GameObject go)
+	{
+		if (go.collider != null && !go.collider.enabled)
+			return false;
+		foreach (MonoBehaviour m in go.GetComponents<MonoBehaviour>())
+		{
+			System.Type t = m.GetType();
+			if (t.GetMethod("OnPress", BindingFlags) != null || t.GetMethod("OnClick", BindingFlags) != null)
+				return true;
+		}
+		return false;
+	}
+
+	const System.Reflection.BindingFlags BindingFlags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+
+	static string Path(Transform t)
+	{
+		return t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
+	}
 }

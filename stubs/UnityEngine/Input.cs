@@ -1,6 +1,7 @@
 // Stand-in for the game engine's Input (namespace UnityEngine): keys come from the console, a line at a time
 // ("a"/"left", "d"/"right", "w"/"up", "s"/"down", "space", "esc", "p", an empty line for Return; another line
 // is read a character at a time), or from the host through Input.Press. A key read is down for the next frame.
+// "tap <name or path>" touches the object of that name for the next frame (touchTarget), "tap" alone asks for a list.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -29,12 +30,24 @@ namespace UnityEngine
 	public static class Input
 	{
 		static Queue<KeyCode> s_Queued = new Queue<KeyCode>();
+		static Queue<string> s_Taps = new Queue<string>();
+		static string s_Touch;
 		static HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
 		static HashSet<KeyCode> s_Up = new HashSet<KeyCode>();
 		static Thread s_Reader;
 
 		// True once standard input has ended.
 		public static volatile bool endOfInput;
+
+		// The object touched this frame, by name or path ("" asks what can be touched), or null.
+		public static string touchTarget
+		{
+			get
+			{
+				Listen();
+				return s_Touch;
+			}
+		}
 
 		// Where the host says the pointer is.
 		public static Vector3 mousePosition;
@@ -84,6 +97,7 @@ namespace UnityEngine
 			s_Down.Clear();
 			lock (s_Queued)
 			{
+				s_Touch = s_Taps.Count > 0 ? s_Taps.Dequeue() : null;
 				for (int n = s_Queued.Count; n > 0; n--)
 				{
 					KeyCode k = s_Queued.Dequeue();
@@ -108,7 +122,12 @@ namespace UnityEngine
 			while ((line = Console.In.ReadLine()) != null)
 			{
 				KeyCode k = Key(line.Trim().ToLowerInvariant());
-				if (k != KeyCode.None || line.Length == 0)
+				if (line.Trim() == "tap" || line.StartsWith("tap "))
+				{
+					lock (s_Queued)
+						s_Taps.Enqueue(line.Substring(3).Trim());
+				}
+				else if (k != KeyCode.None || line.Length == 0)
 					Press(line.Length == 0 ? KeyCode.Return : k);
 				else
 				{
