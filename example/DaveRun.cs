@@ -3,8 +3,9 @@ using UnityEngine;
 /// <summary>
 /// The level "DaveRun": the 3D world. Objects are built in the order they must wake: the sound players and the
 /// announcer first (their Start fills the clip tables Game.Start plays from), then "GameOperator" (Game.Awake finds
-/// everything else by name), then the rest. Layers are Run's: 8 player, 9 ground. The runner, its chaser and the
-/// track's items live under "world", which the track moves back as the runner moves on, so the runner stays near z 0.
+/// everything else by name), then the rest. Layers are Run's: 8 player, 9 ground, 10 terrain (the track's obstacles,
+/// which a thrown runner flies over). The runner, its chaser and the track's items live under "world", which the
+/// track moves back as the runner moves on, so the runner stays near z 0.
 /// </summary>
 public static class DaveRun
 {
@@ -87,6 +88,10 @@ public static class DaveRun
 		}
 		Run run = player.AddComponent<Run>();
 		run.runner = runner.transform;
+		// The ball a head start or the football powerup throws, shown while it flies.
+		GameObject football = Scene.Obj("football", world);
+		football.SetActive(false);
+		run.football = football.transform;
 		// The speed the scene holds before a first run, which places that run's first tiles' items.
 		run.mSpeed = 13.4f;
 		run.introBlobShadowObj = Scene.Add<Projector>("introBlobShadow", player).gameObject;
@@ -110,13 +115,22 @@ public static class DaveRun
 	}
 
 	// The track tiles that TrackManager takes from "tilePool", each fitting every tile set. The first starts every
-	// run: coins only. Each other holds in the middle lane a breakable to slide through, then a wall; beside them a
-	// wall and a hurdle to jump, or a ramp with coins on it, a tackler and a diving enemy. Items in the side lanes
-	// swap sides when a tile is laid mirrored. The tutorial's tiles go by their names.
+	// run: coins and then a letter of the word of the day in the middle lane, and a pickup in each side lane (a
+	// powerup or a star, drawn each time the tile is laid). Each other holds in the middle lane a breakable to slide
+	// through, then a wall with a letter beside it; beside them a wall and a hurdle to jump with an arc of coins over
+	// it, or a ramp with coins on it, a tackler and a diving enemy. Items in the side lanes swap sides when a tile is
+	// laid mirrored. The tutorial's tiles go by their names: those of the TrackData XML.
 	static void TilePool()
 	{
 		GameObject pool = Scene.Obj("tilePool", null);
-		Coins(Tile("GameTile0", eTileSet.All, pool), 0f, 10f, 8);
+		Tile first = Tile("GameTile0", eTileSet.All, pool);
+		Coins(first, 0f, 10f, 8);
+		Pickups(first, "LetterSlot", 0f, 40f, ePickupType.letter);
+		foreach (float x in new float[] { -2.8f, 2.8f })
+		{
+			Pickups(first, "PickupSlot", x, 20f, ePickupType.football, ePickupType.jumpShoes, ePickupType.magnet,
+				ePickupType.invulnerability, ePickupType.doubleStars, ePickupType.star);
+		}
 		for (int i = 1; i <= 6; i++)
 		{
 			Tile tile = Tile("GameTile" + i, eTileSet.All, pool);
@@ -124,10 +138,12 @@ public static class DaveRun
 			crate.mType = eObstacleType.Breakable;
 			crate.explosionPrefab = (GameObject)Resources.Load("Pickups/InvulnerabilityExplosionFx");
 			Item<Obstacle>("wall", tile, 0f, 45f, 3f);
+			Pickups(tile, "LetterSlot", -2.8f, 45f, ePickupType.letter);
 			if (i % 2 == 1)
 			{
 				Item<Obstacle>("wall", tile, -2.8f, 20f, 3f);
 				Item<Obstacle>("hurdle", tile, 2.8f, 20f, 1f);
+				Scene.Add<CoinArc>("CoinArc", tile.gameObject).transform.localPosition = new Vector3(2.8f, 0.5f, 14f);
 				Coins(tile, 2.8f, 30f, 5);
 				continue;
 			}
@@ -144,13 +160,19 @@ public static class DaveRun
 			diver.gameObject.AddComponent<SkinnedMeshRenderer>();
 			diver.gameObject.AddComponent<Animator>();
 		}
-		Tile("TutorialTile0", eTileSet.Tutorial, pool);
+		GameObject tutorialTile;
+		for (int i = 0; (tutorialTile = XMLUtility.LoadFromXML(Tutorial.sTutorialTile + i)) != null; i++)
+		{
+			tutorialTile.transform.parent = pool.transform;
+			tutorialTile.SetActive(false);
+		}
 	}
 
 	// An obstacle standing in the lane at x, z of the tile: a solid box 2 wide, 1 deep and height high.
 	static T Item<T>(string name, Tile tile, float x, float z, float height) where T : Obstacle
 	{
 		T item = Scene.Add<T>(name, tile.gameObject);
+		item.gameObject.layer = 10;
 		item.transform.localPosition = new Vector3(x, 0f, z);
 		BoxCollider box = item.gameObject.AddComponent<BoxCollider>();
 		box.center = new Vector3(0f, height / 2f, 0f);
@@ -179,6 +201,29 @@ public static class DaveRun
 		coins.transform.localPosition = new Vector3(x, 0.5f, z);
 		coins.numCoins = count;
 		coins.snapToGround = true;
+	}
+
+	// A pickup slot in the lane at x, z of the tile: one swap item per kind, of which the tile shows one each time it
+	// is laid (and writes a letter on a letter), each a trigger 2 wide, 1 high and 1 deep.
+	static void Pickups(Tile tile, string name, float x, float z, params ePickupType[] kinds)
+	{
+		TrackItem slot = Scene.Add<TrackItem>(name, tile.gameObject);
+		slot.SpecificItem = "";
+		foreach (ePickupType kind in kinds)
+		{
+			Pickup pickup = Scene.Add<Pickup>(kind.ToString(), slot.gameObject);
+			pickup.mType = kind;
+			pickup.gameObject.AddComponent<SwapItemChild>();
+			if (kind == ePickupType.letter)
+			{
+				pickup.gameObject.AddComponent<TextMesh>();
+			}
+			BoxCollider box = pickup.gameObject.AddComponent<BoxCollider>();
+			box.isTrigger = true;
+			box.center = new Vector3(0f, 0.5f, 0f);
+			box.size = new Vector3(2f, 1f, 1f);
+		}
+		slot.transform.localPosition = new Vector3(x, 0f, z);
 	}
 
 	public static Tile Tile(string name, eTileSet set, GameObject pool)

@@ -19,7 +19,7 @@ public static class Menus
 		HudMain(hud);
 		StumbleBanner(hud);
 		StatsPanel(hud);
-		ShopPanel(hud);
+		MenusShop.Build(hud);
 		PlayerPanel(hud);
 		MenusCustomize.Build(hud);
 		MenusTeamContribution.Build(hud);
@@ -27,6 +27,7 @@ public static class Menus
 		MenusSettings.Build(hud);
 		hud.AddComponent<RunUI>();
 		MenusRun.Build(hud);
+		MenusStats.Build(hud);
 		foreach (Transform t in root.GetComponentsInChildren<Transform>(true))
 		{
 			t.gameObject.layer = UILayer;
@@ -74,15 +75,7 @@ public static class Menus
 
 	static void StatsPanel(GameObject hud)
 	{
-		GameObject stats = Scene.Panel("Panel Stats", hud);
-		Scene.Obj("LeaderboardScreen", stats);
-		Scene.Obj("StatsScreen", stats);
-	}
-
-	static void ShopPanel(GameObject hud)
-	{
-		GameObject shop = Scene.Panel("Panel Shop", hud);
-		Scene.Obj("UpgradeDraggablePanel", Scene.Obj("ShopContent", shop));
+		Scene.Panel("Panel Stats", hud);
 	}
 
 	static void PlayerPanel(GameObject hud)

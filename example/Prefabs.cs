@@ -18,7 +18,8 @@ public static class Prefabs
 		Engine.RegisterPrefab("Pickups/Coin", delegate { return Scene.Add<Star>("Coin", null).gameObject; });
 		// Effects and sounds that are made and let go after their particle system's duration.
 		List<string> effects = new List<string>(new string[] { "Pickups/CoinPickupFx", "Pickups/CoinSFX1", "Pickups/CoinSFX2",
-			"Pickups/CoinSFX3", "Pickups/InvulnerabilityExplosionFx", "Sound/StompStompClapSFX", "Sound/CheerleaderSFX" });
+			"Pickups/CoinSFX3", "Pickups/InvulnerabilityExplosionFx", "Sound/StompStompClapSFX", "Sound/CheerleaderSFX",
+			"Pickups/powerPickFX", "FX/fireworks" });
 		for (int i = 1; i <= 16; i++)
 		{
 			effects.Add("Pickups/mightyAdd" + i);

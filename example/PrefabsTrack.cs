@@ -1,9 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// The track pieces that the TrackData XML tiles name ("Track/Wall" ...), which XMLUtility loads when LoadGame's
-/// loadTilesFromXML is set: each a plain object with the project's component that the XML restores, and a box
-/// collider 2 wide and 1 deep standing in its lane (a trigger for pickups and tutorial triggers).
+/// The track pieces that the TrackData XML tiles name ("Track/Wall" ...), which XMLUtility loads for the tutorial's
+/// tiles, and for all when LoadGame's loadTilesFromXML is set: each a plain object with the project's component that
+/// the XML restores, and a box collider 2 wide and 1 deep standing in its lane (a trigger for pickups and tutorial
+/// triggers).
 /// </summary>
 public static class PrefabsTrack
 {
@@ -13,8 +14,13 @@ public static class PrefabsTrack
 		Engine.RegisterPrefab("Track/CoinLine", delegate { return Scene.Add<CoinLine>("CoinLine", null).gameObject; });
 		Engine.RegisterPrefab("Track/Wall", delegate { return Piece<Obstacle>("Wall", 0f, 3f, false).gameObject; });
 		Engine.RegisterPrefab("Track/Hurdle", delegate { return Piece<Obstacle>("Hurdle", 0f, 1f, false).gameObject; });
-		// A bar to slide under: it starts above the ground.
-		Engine.RegisterPrefab("Track/Bar", delegate { return Piece<Obstacle>("Bar", 1.5f, 1f, false).gameObject; });
+		// A bar to slide under: it starts above the ground, on Run's slide-only layer (11), which a slide lets through.
+		Engine.RegisterPrefab("Track/Bar", delegate
+		{
+			GameObject bar = Piece<Obstacle>("Bar", 1.5f, 1f, false).gameObject;
+			bar.layer = 11;
+			return bar;
+		});
 		Engine.RegisterPrefab("Track/Crate", delegate
 		{
 			BreakableObject crate = Piece<BreakableObject>("Crate", 0f, 1.5f, false);
@@ -22,9 +28,10 @@ public static class PrefabsTrack
 			crate.explosionPrefab = (GameObject)Resources.Load("Pickups/InvulnerabilityExplosionFx");
 			return crate.gameObject;
 		});
+		// A tackler diving at the runner's feet, as low as a hurdle: the tutorial has the runner jump over three.
 		Engine.RegisterPrefab("Track/Tackler", delegate
 		{
-			ObstaclePlayer tackler = Piece<ObstaclePlayer>("Tackler", 0f, 2f, false);
+			ObstaclePlayer tackler = Piece<ObstaclePlayer>("Tackler", 0f, 1f, false);
 			tackler.mType = eObstacleType.Player;
 			tackler.gameObject.AddComponent<Rigidbody>();
 			tackler.gameObject.AddComponent<Animator>();

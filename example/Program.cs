@@ -29,7 +29,8 @@ public static class Program
 			if (Game.state == GameState.gamePlay && Engine.frameCount % 60 == 0)
 			{
 				Vector3 at = Game.player.transform.localPosition;
-				Console.WriteLine("[run] " + Game.run.HUDElements["yards"] + " yards, x " + at.x.ToString("0.0") + ", y " + at.y.ToString("0.00")
+				Console.WriteLine("[run] " + Game.run.HUDElements["yards"] + " yards, " + Game.run.score.coins + " coins, score "
+					+ Game.run.score.GetScore() + ", x " + at.x.ToString("0.0") + ", y " + at.y.ToString("0.00")
 					+ ", speed " + Game.run.mSpeed.ToString("0.00") + ", tiles laid " + Game.track.GetNumTilesPlaced());
 			}
 			long ahead = Engine.frameCount * 1000L / 60L - clock.ElapsedMilliseconds;

@@ -1,10 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// A track item that lays numCoins coins forward (+z) from itself each time its tile is reset. With snapToGround each
-/// coin sits on whatever collider is below it (ground, ramp or obstacle top), which is why Tile resets coin lines
-/// after its other items. While a promo is unlocked the coins are golden arches, which pay more the further along
-/// the line they are collected (Star.GetStar counts numCoinsCollected).
+/// A track item that lays numCoins pooled coins forward (+z) from itself each time its tile is reset. With
+/// snapToGround each coin sits on whatever collider is below it (ground, ramp or obstacle top), which is why Tile
+/// resets coin lines after its other items. Star counts numCoinsCollected.
 /// </summary>
 public class CoinLine : TrackItem
 {
@@ -32,16 +31,11 @@ public class CoinLine : TrackItem
 		}
 	}
 
-	// A pooled coin, or golden arch while a promo is unlocked, at pos among the track's temporary items.
+	// A pooled coin at pos among the track's temporary items, named afresh as pooled coins are reused.
 	public static Star AddCoin(Vector3 pos, string name)
 	{
-		bool golden = Game.profile.BribeRixPromoGoldenArchesActive();
-		GameObject go = golden ? ItemPools.CreateGoldenArch(pos) : ItemPools.CreateCoin(pos);
-		go.name = golden ? "goldenArches" : name;
-		go.transform.parent = Game.track.tempItemTransform;
-		Star star = go.GetComponent<Star>();
-		star.Reset();
-		star.mIsGoldenArch = golden;
-		return star;
+		GameObject go = Star.AddToTrack(pos);
+		go.name = name;
+		return go.GetComponent<Star>();
 	}
 }

@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// The player's input, the type of Game.controller: the keyboard (arrows or WASD, space, Escape) and the pointer's
 /// taps and swipes. In the menu a tap or Return starts a run; during play left and right switch lanes, up or space
-/// jumps and down slides (or a swipe the same way); Escape is the back button.
+/// jumps and down slides (or a swipe the same way); Escape is the back button, and so is P during play and the pause
+/// (the back button presses the pause button, then the resume button).
 /// </summary>
 public class Controller : MonoBehaviour
 {
@@ -18,6 +19,10 @@ public class Controller : MonoBehaviour
 			Game.ui.onBackPressed(true);
 		}
 		if (Input.GetKeyUp(KeyCode.Escape))
+		{
+			Game.ui.onBackPressed(false);
+		}
+		if (Input.GetKeyDown(KeyCode.P) && (Game.state == GameState.gamePlay || Game.state == GameState.paused))
 		{
 			Game.ui.onBackPressed(false);
 		}
@@ -38,6 +43,8 @@ public class Controller : MonoBehaviour
 		{
 			if (tap || Input.GetKeyDown(KeyCode.Return))
 			{
+				// During the run the back button presses the pause button.
+				RunUI.SetNextBackbuttonButton(RunUI.GetGameHud().Find("HUD Main/PauseButton").gameObject);
 				Game.ChangeState(GameState.gameIntro);
 			}
 		}

@@ -9,6 +9,6 @@ public class Inventory
 		string powerupTypePref = powerupType.ToString()+countString;
 		int inventoryCount = SaveData.GetInt(powerupTypePref);
 		
-		Game.profile.SavePowerup(powerupType, inventoryCount - 1);
+		Game.profile.SetConsumablePowerupCount(powerupType, inventoryCount - 1);
 	}
 }

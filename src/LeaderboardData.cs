@@ -178,9 +178,6 @@ public class LeaderboardData
         return retString;
     }
 
-    /// <summary>
-    /// Unlike the personal timer, this timer is never added to Game.gameTimers here.
-    /// </summary>
     public void GetTeamLeaderboard(TeamLeaderboardDataCallback _callback)
     {
         if (mTeamLeaderboardRPC == null)
@@ -190,6 +187,7 @@ public class LeaderboardData
             if (timerTeamRPC == null)
             {
                 timerTeamRPC = new InGameTimer(PRODUCTION_TIMEOUT, ResubmitTeamLeaderboardDispatch);
+                Game.gameTimers.Add(timerTeamRPC);
             }
 
             mTeamLeaderboardCallback = _callback;

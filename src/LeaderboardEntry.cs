@@ -120,7 +120,7 @@ public class LeaderboardEntry
                         CSVTable table = Customize.jerseys;
                         if (table != null)
                         {
-                            string tnString = table[Team.ToString()]["team"];
+                            string tnString = table[Team.ToString(), "team"];
                             if (tnString != null)
                                 this.Name = tnString;
                         }

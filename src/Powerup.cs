@@ -139,6 +139,13 @@ public class Powerup {
 		}
 	}
 
+	public void InvulnerabilityEnd() {
+		Game.run.invulnerability = false;
+		Game.run.ClearRunStateAnimation();
+		Game.run.ResetRunnerInvulnerableProps();
+		Game.soundLooping.StopLooping();
+	}
+
 	public void JumpShoesStart() {
 		Game.announcer.Boots(0.5f);
 		Game.run.jumpForce = 14.5f;

@@ -380,6 +380,18 @@ public class RunUI : MonoBehaviour {
 				BlockLeaderboardButtons();
 			}
 			break;
+		case Panels.Pause:
+			Game.ChangeState(GameState.paused);
+			break;
+		case Panels.UnPause:
+			Game.ChangeState(GameState.gamePlay);
+			break;
+		case Panels.HUD:
+			// Back to the run from its conclusion is a continue, which Game pays for when the queued state comes due.
+			if (Game.state == GameState.conclusion){
+				Game.QueGameState(GameState.gamePlay, 0f);
+			}
+			break;
 		case Panels.Main:
 			Game.menuMusic.PlayMenuMusic(0);
 			// This may start the yesterday's-results request before the score labels are
@@ -405,6 +417,10 @@ public class RunUI : MonoBehaviour {
 				// Leaving Stats or Score restarts the team rank timer so the rank shown on Main is
 				// refreshed.
 				Game.mCurrentTeamRankFinder.ResetTimer();
+			}
+
+			if (_from != Panels.Main && Game.state == GameState.conclusion){
+				Game.ChangeState(GameState.menu);
 			}
 			break;
 		default:

@@ -442,8 +442,8 @@ public class Tutorial
     }
     
     /// <summary>
-    /// Callback for the name RPC. Both ContinueToMainMenu calls run while the validator is still
-    /// set; it is cleared only at the end.
+    /// Callback for the name RPC. ContinueToMainMenu runs while the validator is still set; it is
+    /// cleared only at the end.
     /// </summary>
     public void AccountNameValidation(System.Collections.Hashtable content)
     {
@@ -469,8 +469,6 @@ public class Tutorial
         
         // Update the account name at the in-game UI
         if(Game.ui) Game.ui.UpdateAccountName();
-            
-        ContinueToMainMenu(false);
         
         mAccountNameValidator = null;
     }

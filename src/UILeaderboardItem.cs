@@ -75,10 +75,10 @@ public class UILeaderboardItem : MonoBehaviour {
 		{
 			UISprite sprite = TeamIconSprite.GetComponent<UISprite>();
 			
-			// Looks up the jersey table by team key, so an unknown team number fails the lookup.
+			// Looks up the jersey table by team key; an unknown team number leaves the sprite as it was.
 			if (sprite && (Customize.jerseys != null) && (team.ToString() != null))
 			{
-				string teamSpriteName = Customize.jerseys[team.ToString()]["icon"];
+				string teamSpriteName = Customize.jerseys[team.ToString(), "icon"];
 				
 				if (teamSpriteName != null)
 				{

@@ -27,9 +27,9 @@ public class UIStatsPanelController : MonoBehaviour
 	public void ShowLeaderboardScreen()
 	{
         UILeaderboard leaderboard = LeaderboardPanel.GetComponent<UILeaderboard>();
-        // Team label and icon are only refreshed for the team leaderboard; other types keep the
-        // last values.
-        if (leaderboard.GetLeaderboardType() == UILeaderboard.LeaderboardType.Team)
+        // Team label and icon follow the personal leaderboard's team; the team leaderboard keeps
+        // the last values.
+        if (leaderboard.GetLeaderboardType() == UILeaderboard.LeaderboardType.Personal)
         {
             TeamNumber = leaderboard.GetTeam();
 

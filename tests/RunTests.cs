@@ -3,8 +3,8 @@ using Xunit;
 
 // Jobs 2 and 3: Return in the menu starts a run, the intro hands over to play, the keys steer the runner, the track
 // lays tiles ahead and takes passed ones back, a crate is slid through, a wall ends the run and its stats are saved.
-// Every run meets the same middle lane (example/DaveRun.cs): the first tile holds only coins, each next one a crate
-// 20 in and a wall 45 in, so the first crate stands at about z 74 and the wall at about z 99.
+// Every run meets the same middle lane (example/DaveRun.cs): the first tile holds coins and a letter, each next one a
+// crate 20 in and a wall 45 in, so the first crate stands at about z 74 and the wall at about z 99.
 [Collection("Game")]
 public class RunTests
 {

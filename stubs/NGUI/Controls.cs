@@ -134,6 +134,20 @@ public class UIInput : MonoBehaviour
 				label.text = value;
 		}
 	}
+
+	static UIInput sSelected;
+
+	// A touch selects the field; then a line typed on the console (Input.typedText) becomes its text.
+	void OnClick()
+	{
+		sSelected = this;
+	}
+
+	void Update()
+	{
+		if (sSelected == this && Input.typedText != null)
+			text = Input.typedText;
+	}
 }
 
 public class UICamera : MonoBehaviour

@@ -2,6 +2,7 @@
 // ("a"/"left", "d"/"right", "w"/"up", "s"/"down", "space", "esc", "p", an empty line for Return; another line
 // is read a character at a time), or from the host through Input.Press. A key read is down for the next frame.
 // "tap <name or path>" touches the object of that name for the next frame (touchTarget), "tap" alone asks for a list.
+// "type <text>" is the text typed in the next frame (typedText; "type" alone types an empty text).
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -32,6 +33,8 @@ namespace UnityEngine
 		static Queue<KeyCode> s_Queued = new Queue<KeyCode>();
 		static Queue<string> s_Taps = new Queue<string>();
 		static string s_Touch;
+		static Queue<string> s_Typing = new Queue<string>();
+		static string s_Typed;
 		static HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
 		static HashSet<KeyCode> s_Up = new HashSet<KeyCode>();
 		static Thread s_Reader;
@@ -46,6 +49,16 @@ namespace UnityEngine
 			{
 				Listen();
 				return s_Touch;
+			}
+		}
+
+		// The text typed this frame, or null.
+		public static string typedText
+		{
+			get
+			{
+				Listen();
+				return s_Typed;
 			}
 		}
 
@@ -98,6 +111,7 @@ namespace UnityEngine
 			lock (s_Queued)
 			{
 				s_Touch = s_Taps.Count > 0 ? s_Taps.Dequeue() : null;
+				s_Typed = s_Typing.Count > 0 ? s_Typing.Dequeue() : null;
 				for (int n = s_Queued.Count; n > 0; n--)
 				{
 					KeyCode k = s_Queued.Dequeue();
@@ -126,6 +140,11 @@ namespace UnityEngine
 				{
 					lock (s_Queued)
 						s_Taps.Enqueue(line.Substring(3).Trim());
+				}
+				else if (line.Trim() == "type" || line.StartsWith("type "))
+				{
+					lock (s_Queued)
+						s_Typing.Enqueue(line.Substring(4).Trim());
 				}
 				else if (k != KeyCode.None || line.Length == 0)
 					Press(line.Length == 0 ? KeyCode.Return : k);
