@@ -50,6 +50,24 @@ public class GameFixture
 		}
 	}
 
+	// From the menu, with the tutorial done, Return starts a run.
+	public void StartRun()
+	{
+		SaveData.SetInt(PlayerProfile.eSaveDataKey.TutorialCompleted.ToString(), 1);
+		Game.tutorial.CheckForTutorial();
+		Game.ChangeState(GameState.menu);
+		Input.Press(KeyCode.Return);
+		Assert.True(StepUntil(delegate { return Game.state == GameState.gamePlay; }, 300));
+	}
+
+	// With the server stand-in up: a failed request marks the network unreachable; the rank finder's request tells
+	// the game it answers again.
+	public void Online()
+	{
+		Game.mCurrentTeamRankFinder.ResetTimer();
+		Assert.True(StepUntil(delegate { return Reachability.IsConnected() && !Game.mCurrentTeamRankFinder.IsRPCPending(); }, 600));
+	}
+
 	// Steps until done is true, at most maxFrames frames; it waits a millisecond a frame for replies from the network.
 	public bool StepUntil(Func<bool> done, int maxFrames)
 	{

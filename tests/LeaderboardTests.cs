@@ -22,13 +22,6 @@ public class LeaderboardTests : IDisposable
 		mServer.Stop();
 	}
 
-	// A failed request marks the network unreachable; the rank finder's request tells the game it answers again.
-	void Online()
-	{
-		Game.mCurrentTeamRankFinder.ResetTimer();
-		Assert.True(mGame.StepUntil(delegate { return Reachability.IsConnected() && !Game.mCurrentTeamRankFinder.IsRPCPending(); }, 600));
-	}
-
 	static Transform Hud(string path)
 	{
 		return RunUI.GetGameHud().Find(path);
@@ -74,15 +67,12 @@ public class LeaderboardTests : IDisposable
 	[Fact]
 	public void TheTallyCountsTheRunUpAndCreditsItsCoins()
 	{
-		Online();
+		mGame.Online();
 		Game.profile.SetSolleviaPlayerId(21);
 		Game.profile.SetTeam(3);
 		Game.profile.SetCoins(100);
 		Game.profile.SetLongestRun(0);
-		SaveData.SetInt(PlayerProfile.eSaveDataKey.TutorialCompleted.ToString(), 1);
-		Game.tutorial.CheckForTutorial();
-		Game.ChangeState(GameState.menu);
-		Input.Press(KeyCode.Return);
+		mGame.StartRun();
 		Assert.True(mGame.StepUntil(delegate { return Game.state == GameState.conclusion; }, 1500));
 		int coins = Game.run.HUDElements["coins"];
 		int yards = Game.run.HUDElements["yards"];
@@ -111,7 +101,7 @@ public class LeaderboardTests : IDisposable
 	[Fact]
 	public void BoardsListTheScoresAndTeamTotals()
 	{
-		Online();
+		mGame.Online();
 		Game.profile.SetSolleviaPlayerId(31);
 		Game.profile.SetTeam(4);
 		Game.profile.SetAccountName("Player31");

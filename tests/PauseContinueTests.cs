@@ -24,12 +24,8 @@ public class PauseContinueTests
 
 	void StartRun()
 	{
-		SaveData.SetInt(PlayerProfile.eSaveDataKey.TutorialCompleted.ToString(), 1);
-		Game.tutorial.CheckForTutorial();
 		Game.profile.mBribeRixFreeContinueUseNext = false;
-		Game.ChangeState(GameState.menu);
-		Input.Press(KeyCode.Return);
-		Assert.True(mGame.StepUntil(delegate { return Game.state == GameState.gamePlay; }, 300));
+		mGame.StartRun();
 	}
 
 	void Crash()

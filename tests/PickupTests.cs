@@ -14,15 +14,6 @@ public class PickupTests
 		mGame = game;
 	}
 
-	void StartRun()
-	{
-		SaveData.SetInt(PlayerProfile.eSaveDataKey.TutorialCompleted.ToString(), 1);
-		Game.tutorial.CheckForTutorial();
-		Game.ChangeState(GameState.menu);
-		Input.Press(KeyCode.Return);
-		Assert.True(mGame.StepUntil(delegate { return Game.state == GameState.gamePlay; }, 300));
-	}
-
 	// Steps until done, as a player who after the first tile slides through each crate and goes round each wall.
 	bool Play(Func<bool> done, int maxFrames)
 	{
@@ -79,7 +70,7 @@ public class PickupTests
 	public void CoinsCountAndEachPowerupStartsActsAndEnds()
 	{
 		SpecificItems("magnet");
-		StartRun();
+		mGame.StartRun();
 		SpecificItems("");
 		Input.Press(KeyCode.LeftArrow);
 		Assert.True(Play(delegate { return Game.run.magnet; }, 300));
@@ -123,7 +114,7 @@ public class PickupTests
 	{
 		Game.profile.SetCurrentWordToCollect("KICK");
 		Game.profile.SetLettersCollected("KI.K");
-		StartRun();
+		mGame.StartRun();
 		int logged = mGame.Log.Length;
 		Assert.True(Play(delegate { return Game.profile.GetLettersCollected() == "KICK"; }, 300));
 		Assert.Contains("[audio] soundLoud plays fireworks", mGame.Log.Substring(logged));

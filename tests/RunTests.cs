@@ -20,16 +20,6 @@ public class RunTests
 		get { return Game.player.transform.localPosition.z; }
 	}
 
-	// From the menu, with the tutorial done, Return starts a run.
-	void StartRun()
-	{
-		SaveData.SetInt(PlayerProfile.eSaveDataKey.TutorialCompleted.ToString(), 1);
-		Game.tutorial.CheckForTutorial();
-		Game.ChangeState(GameState.menu);
-		Input.Press(KeyCode.Return);
-		Assert.True(mGame.StepUntil(delegate { return Game.state == GameState.gamePlay; }, 300));
-	}
-
 	// Runs on until the run ends, then back to the menu as the end of a run goes.
 	void EndRun()
 	{
@@ -40,7 +30,7 @@ public class RunTests
 	[Fact]
 	public void ReturnStartsARunThatTheKeysSteer()
 	{
-		StartRun();
+		mGame.StartRun();
 		Assert.Contains("Game state: menu -> gameIntro", mGame.Log);
 		Assert.Contains("Game state: gameIntro -> gamePlay", mGame.Log);
 		Transform runner = Game.player.transform;
@@ -74,7 +64,7 @@ public class RunTests
 	public void SlidingBreaksACrateAndAWallEndsTheRun()
 	{
 		int yardsBefore = SaveData.GetInt(PlayerProfile.eSaveDataKey.TotalYards.ToString());
-		StartRun();
+		mGame.StartRun();
 		Assert.True(mGame.StepUntil(delegate { return Z > 69.5f; }, 900));
 		GameObject crate = Game.track.GetCurrentTile().transform.Find("crate").gameObject;
 		Input.Press(KeyCode.DownArrow);
@@ -95,7 +85,7 @@ public class RunTests
 	[Fact]
 	public void ASideHitStumblesFirst()
 	{
-		StartRun();
+		mGame.StartRun();
 		Assert.True(mGame.StepUntil(delegate { return Z > 72.4f; }, 900));
 		Input.Press(KeyCode.LeftArrow);
 		Assert.True(mGame.StepUntil(delegate { return Game.run.IsStumbling(); }, 30));

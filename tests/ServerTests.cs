@@ -22,13 +22,6 @@ public class ServerTests : IDisposable
 		mServer.Stop();
 	}
 
-	// A failed request marks the network unreachable; the rank finder's request tells the game it answers again.
-	void Online()
-	{
-		Game.mCurrentTeamRankFinder.ResetTimer();
-		Assert.True(mGame.StepUntil(delegate { return Reachability.IsConnected() && !Game.mCurrentTeamRankFinder.IsRPCPending(); }, 600));
-	}
-
 	void SendScore(int playerId, int teamId, int score)
 	{
 		bool sent = false;
@@ -47,7 +40,7 @@ public class ServerTests : IDisposable
 	[Fact]
 	public void PlayerIsRegisteredClockOffsetSetAndSessionLogged()
 	{
-		Online();
+		mGame.Online();
 		mServer.UtcNow = delegate { return DateTime.UtcNow.AddSeconds(-100); };
 		Game game = Game.gOperator.GetComponent<Game>();
 		Game.profile.SetSolleviaPlayerId(0);
@@ -64,7 +57,7 @@ public class ServerTests : IDisposable
 	[Fact]
 	public void MenuShowsYesterdaysBestAndTheTeamRank()
 	{
-		Online();
+		mGame.Online();
 		Game.profile.SetSolleviaPlayerId(7);
 		Game.profile.SetTeam(2);
 		mServer.UtcNow = delegate { return DateTime.UtcNow.AddDays(-1); };
@@ -104,7 +97,7 @@ public class ServerTests : IDisposable
 	[Fact]
 	public void ContributionIsRecordedAndTheWaitShows()
 	{
-		Online();
+		mGame.Online();
 		Transform group = RunUI.GetGameHud().Find("Panel Stats/TeamContribution");
 		UIButton button = group.Find("ButtonContribute").GetComponent<UIButton>();
 		Game.profile.SetSolleviaPlayerId(3);

@@ -15,8 +15,7 @@ public class ShopTests : IDisposable
 	{
 		mGame = game;
 		mServer.Start(GameFixture.ServerPort);
-		Game.mCurrentTeamRankFinder.ResetTimer();
-		Assert.True(mGame.StepUntil(delegate { return Reachability.IsConnected() && !Game.mCurrentTeamRankFinder.IsRPCPending(); }, 600));
+		mGame.Online();
 	}
 
 	public void Dispose()
