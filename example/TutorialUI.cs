@@ -78,7 +78,8 @@ public static class TutorialUI
 		Scene.Add<UISprite>("TeamLogo", enter);
 		UIInput input = Scene.Add<UIInput>("SportsNameInput", enter);
 		input.label = Scene.Label("Label", input.gameObject);
-		Scene.Add<GotoMainMenu>("DoneButton", enter);
+		// Done leads to the menu, where the back button asks to quit again.
+		Scene.Add<GotoMainMenu>("DoneButton", enter).gameObject.AddComponent<UISetBackbuttonButton>();
 		enter.SetActive(false);
 	}
 }
