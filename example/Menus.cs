@@ -18,9 +18,9 @@ public static class Menus
 		MainPanel(hud);
 		HudMain(hud);
 		StumbleBanner(hud);
-		StatsPanel(hud);
+		Scene.Panel("Panel Stats", hud);
 		MenusShop.Build(hud);
-		PlayerPanel(hud);
+		Scene.Panel("Panel Player", hud);
 		MenusCustomize.Build(hud);
 		MenusTeamContribution.Build(hud);
 		MenusPromo.Build(hud);
@@ -28,10 +28,7 @@ public static class Menus
 		hud.AddComponent<RunUI>();
 		MenusRun.Build(hud);
 		MenusStats.Build(hud);
-		foreach (Transform t in root.GetComponentsInChildren<Transform>(true))
-		{
-			t.gameObject.layer = UILayer;
-		}
+		Scene.Layer(root, UILayer);
 		// The widgets' boxes stay out of the world's physics.
 		for (int layer = 0; layer < 32; layer++)
 		{
@@ -46,11 +43,7 @@ public static class Menus
 		main.AddComponent<Animation>();
 		Scene.Obj("ButtonMoreGames", Scene.Obj("UpperButtonContainer", main));
 		GameObject score = Scene.Obj("ScoreGroup", main);
-		UIScoreboardLabel best = Scene.Add<UIScoreboardLabel>("BestYardsScoreboardLabel", score);
-		for (int i = 0; i < best.MaxDigitCount; i++)
-		{
-			Scene.Add<UISprite>("Digit" + i, best.gameObject);
-		}
+		Scene.Scoreboard("BestYardsScoreboardLabel", score, 6);
 		Scene.Label("PlayerNumberLabel", score);
 		Scene.Label("NameLabel", score);
 		Scene.Label("TimeLeftLabel", score);
@@ -71,15 +64,5 @@ public static class Menus
 		banner.tag = "StumbleBanner";
 		banner.gameObject.AddComponent<Animation>();
 		banner.panel = Scene.Panel("StumblePanel", banner.gameObject);
-	}
-
-	static void StatsPanel(GameObject hud)
-	{
-		Scene.Panel("Panel Stats", hud);
-	}
-
-	static void PlayerPanel(GameObject hud)
-	{
-		Scene.Panel("Panel Player", hud);
 	}
 }

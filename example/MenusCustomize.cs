@@ -19,7 +19,7 @@ public static class MenusCustomize
 		Scene.Add<UISprite>("PreviewTeamLogo", panel);
 		Scene.Add<UISprite>("TeamLogo", panel).tag = "TeamLogoSprite";
 		Scene.Label("Label", Scene.Add<UIJerseySwap>("ButtonPurchase", panel).gameObject);
-		Scene.Label("Label", Scene.Add<UISetTeam>("ButtonSetTeam", panel).gameObject).text = "JOIN TEAM";
+		Scene.Add<UISetTeam>("ButtonSetTeam", panel);
 		for (SkinColor skin = SkinColor.Light; skin < SkinColor.count; skin++)
 		{
 			Scene.Add<UIColorInput>("ButtonSkin" + skin, panel).skinColorIndex = skin;

@@ -14,7 +14,7 @@ public static class MenusPromo
 	{
 		UILorreVexButtonSwitch selector = Scene.Add<UILorreVexButtonSwitch>("StartButtonSelector", hud.transform.Find("_Panel Main").gameObject);
 		selector.SpinButton = Scene.Transition("ButtonSpin", selector.gameObject, Panels.Main, Panels.Spin);
-		selector.StartButton = Button("ButtonStart", selector.gameObject).gameObject;
+		selector.StartButton = Scene.Button(Scene.Obj("ButtonStart", selector.gameObject)).gameObject;
 		SlotMachine(hud);
 		MoreGames(hud);
 		Scene.Add<PGSDK>("PGSDK", null);
@@ -41,11 +41,11 @@ public static class MenusPromo
 		machine.Description3 = "Distance boost";
 		machine.Description4 = "Jumpy shoes: the jump shoes last twice as long";
 		machine.Description5 = "Breakables burst twice the coins";
-		machine.SpinButton = Button("ButtonSpin", machine.gameObject);
+		machine.SpinButton = Scene.Button(Scene.Obj("ButtonSpin", machine.gameObject));
 		UISendMessage spin = machine.SpinButton.gameObject.AddComponent<UISendMessage>();
 		spin.eventReceiverPath = "Spinner Panel";
 		spin.eventToCall = "StartSpin";
-		machine.PlayButton = Button("ButtonPlay", machine.gameObject);
+		machine.PlayButton = Scene.Button(Scene.Obj("ButtonPlay", machine.gameObject));
 		Scene.Transition("ButtonBack", machine.gameObject, Panels.Spin, Panels.Main);
 	}
 
@@ -62,12 +62,7 @@ public static class MenusPromo
 			item.URLButton = Scene.Add<UIOpenURL>("ButtonOpen", item.gameObject);
 			return item.gameObject;
 		});
-		Engine.RegisterPrefab("MoreGames/Divider", delegate
-		{
-			GameObject divider = new GameObject("Divider");
-			Scene.Label("DividerLabel", divider);
-			return divider;
-		});
+		Engine.RegisterPrefab("MoreGames/Divider", Scene.Divider);
 		GameObject panel = Scene.Panel("Panel MoreGames", hud);
 		UIHandlePanelTransition open = hud.transform.Find("_Panel Main/UpperButtonContainer/ButtonMoreGames").gameObject.AddComponent<UIHandlePanelTransition>();
 		open.ThisPanel = Panels.Main;
@@ -80,12 +75,5 @@ public static class MenusPromo
 		list.DividerPrefab = (GameObject)Resources.Load("MoreGames/Divider");
 		Scene.Add<ShowAdvert>("ButtonAdvert", panel);
 		Scene.Transition("ButtonBack", panel, Panels.MoreGames, Panels.Main);
-	}
-
-	static UIButton Button(string name, GameObject parent)
-	{
-		UIButton button = Scene.Add<UIButton>(name, parent);
-		button.gameObject.AddComponent<BoxCollider>();
-		return button;
 	}
 }

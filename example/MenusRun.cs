@@ -35,10 +35,7 @@ public static class MenusRun
 		ui.ContinueButton.AddComponent<UISetBackbuttonButton>().NextBackbuttonButton = pause;
 		ui.PurchasePopup = Scene.Panel("Popup Purchase", ui.ContinuePopup);
 		ui.PurchasePopup.AddComponent<UIConfirmContinuePurchase>().ContinueDialog = Printed(Scene.Label("ContinueDialog", ui.PurchasePopup));
-		UISendMessage purchase = Scene.Add<UISendMessage>("ContinueButtonPurchase", ui.ContinuePopup);
-		purchase.eventReceiver = ui.PurchasePopup;
-		purchase.eventToCall = "UpdateDialog";
-		ui.ContinueButtonPurchase = purchase.gameObject;
+		ui.ContinueButtonPurchase = Scene.Send(Scene.Obj("ContinueButtonPurchase", ui.ContinuePopup), ui.PurchasePopup, "UpdateDialog");
 		ui.ContinueButton.SetActive(false);
 		ui.ContinueButtonPurchase.SetActive(false);
 		GameObject end = Button("EndButton", ui.ContinuePopup, Panels.HUD, Panels.Score);
@@ -58,8 +55,7 @@ public static class MenusRun
 	static GameObject Button(string name, GameObject parent, Panels from, Panels to)
 	{
 		GameObject button = Scene.Transition(name, parent, from, to);
-		button.AddComponent<BoxCollider>();
-		button.AddComponent<UIButton>();
+		Scene.Button(button);
 		return button;
 	}
 

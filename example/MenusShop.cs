@@ -15,12 +15,7 @@ public static class MenusShop
 	{
 		Engine.RegisterPrefab("Shop/ShopItem", ShopItem);
 		Engine.RegisterPrefab("Shop/CoinShopItem", CoinShopItem);
-		Engine.RegisterPrefab("Shop/Divider", delegate
-		{
-			GameObject divider = new GameObject("Divider");
-			Scene.Label("DividerLabel", divider);
-			return divider;
-		});
+		Engine.RegisterPrefab("Shop/Divider", Scene.Divider);
 		Scene.Transition("ButtonShop", hud.transform.Find("_Panel Main/LowerButtonContainer").gameObject, Panels.Main, Panels.Shop);
 		GameObject panel = Scene.Panel("Panel Shop", hud);
 		UILabel wallet = Scene.Label("WalletLabel", panel);
@@ -64,8 +59,7 @@ public static class MenusShop
 			item.PowerupPips[i] = Scene.Add<UISprite>("Pip" + i, item.PowerupBar).gameObject;
 		}
 		UIPurchaseShopItem buy = Scene.Add<UIPurchaseShopItem>("ButtonBuy", item.gameObject);
-		buy.gameObject.AddComponent<BoxCollider>();
-		buy.Button = buy.gameObject.AddComponent<UIButton>();
+		buy.Button = Scene.Button(buy.gameObject);
 		buy.ButtonLabel = Scene.Label("Label", buy.gameObject);
 		buy.CountLabel = Scene.Label("CountLabel", buy.gameObject);
 		item.BuyButton = buy.gameObject;
@@ -80,8 +74,7 @@ public static class MenusShop
 		item.DescriptionLabel = Scene.Label("DescriptionLabel", item.gameObject);
 		item.Icon = Scene.Add<UISprite>("Icon", item.gameObject);
 		item.BuyButton = Scene.Add<UIPurchaseCoinsItem>("ButtonBuy", item.gameObject).gameObject;
-		item.BuyButton.AddComponent<BoxCollider>();
-		item.BuyButton.AddComponent<UIButton>();
+		Scene.Button(item.BuyButton);
 		item.PriceLabel = Scene.Label("PriceLabel", item.BuyButton);
 		item.PurchasedLabel = Scene.Label("PurchasedLabel", item.BuyButton);
 		item.PurchasedLabel.text = "PURCHASED";

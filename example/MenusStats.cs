@@ -52,18 +52,18 @@ public static class MenusStats
 		}
 
 		GameObject tabs = Scene.Obj("StatsRadioButtons", Scene.Obj("LowerButtonAnchor", stats));
-		Send(Tab("StatsTab", tabs), stats, "ShowStatsScreen");
-		Send(Send(Tab("LeaderboardTab", tabs), board.gameObject, "PopulatePersonalLeaderboard"), stats, "ShowLeaderboardScreen");
-		Send(Send(Tab("TeamRankTab", tabs), board.gameObject, "PopulateTeamLeaderboard"), stats, "ShowLeaderboardScreen");
+		Scene.Send(Tab("StatsTab", tabs), stats, "ShowStatsScreen");
+		Scene.Send(Scene.Send(Tab("LeaderboardTab", tabs), board.gameObject, "PopulatePersonalLeaderboard"), stats, "ShowLeaderboardScreen");
+		Scene.Send(Scene.Send(Tab("TeamRankTab", tabs), board.gameObject, "PopulateTeamLeaderboard"), stats, "ShowLeaderboardScreen");
 		GameObject blocker = Scene.Obj("ButtonBlocker", tabs);
 		Scene.Add<UIWifiBlocker>("LeaderboardBlocker", blocker);
 		Scene.Add<UIWifiBlocker>("TeamRankBlocker", blocker).isTeams = true;
 		Scene.Transition("ButtonBack", stats, Panels.Stats, Panels.Main);
-		Send(hud.transform.Find("_Panel Main/LowerButtonContainer/ButtonStats").gameObject, board.gameObject, "OnStatsPanel");
+		Scene.Send(hud.transform.Find("_Panel Main/LowerButtonContainer/ButtonStats").gameObject, board.gameObject, "OnStatsPanel");
 
 		UIScoreCounter tally = Results(hud);
 		// The end button begins the count, and the back button then skips it.
-		GameObject end = Send(hud.transform.Find("Popup Continue/EndButton").gameObject, tally.gameObject, "BeginTally");
+		GameObject end = Scene.Send(hud.transform.Find("Popup Continue/EndButton").gameObject, tally.gameObject, "BeginTally");
 		end.AddComponent<UISetBackbuttonButton>().NextBackbuttonButton = tally.FinishTallyButton;
 		StatsConsole console = stats.AddComponent<StatsConsole>();
 		console.board = board;
@@ -88,9 +88,8 @@ public static class MenusStats
 		tally.RunOfTheDayLabel = Scene.Label("RunOfTheDayLabel", tally.gameObject);
 		tally.FinishTallyButton = Button("ButtonSkip", tally.gameObject, tally.gameObject, "FinishTally");
 		tally.HomeButton = Scene.Transition("ButtonHome", tally.gameObject, Panels.Score, Panels.Main);
-		tally.HomeButton.AddComponent<BoxCollider>();
 		tally.HomeButton.AddComponent<UISetBackbuttonButton>();
-		tally.Buttons = new UIButton[] { tally.HomeButton.AddComponent<UIButton>() };
+		tally.Buttons = new UIButton[] { Scene.Button(tally.HomeButton) };
 		tally.StartSelector = hud.transform.Find("_Panel Main/StartButtonSelector").GetComponent<UILorreVexButtonSwitch>();
 		return tally;
 	}
@@ -118,18 +117,7 @@ public static class MenusStats
 
 	static GameObject Button(string name, GameObject parent, GameObject receiver, string call)
 	{
-		GameObject button = Scene.Add<UIButton>(name, parent).gameObject;
-		button.AddComponent<BoxCollider>();
-		return Send(button, receiver, call);
-	}
-
-	// A press on the button calls the receiver's method.
-	static GameObject Send(GameObject button, GameObject receiver, string call)
-	{
-		UISendMessage send = button.AddComponent<UISendMessage>();
-		send.eventReceiver = receiver;
-		send.eventToCall = call;
-		return button;
+		return Scene.Send(Scene.Button(Scene.Obj(name, parent)).gameObject, receiver, call);
 	}
 }
 

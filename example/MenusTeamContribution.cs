@@ -12,9 +12,8 @@ public static class MenusTeamContribution
 		GameObject group = Scene.Obj("TeamContribution", hud.transform.Find("Panel Stats").gameObject);
 		UIPurchaseTeamContribution buy = Scene.Add<UIPurchaseTeamContribution>("ButtonContribute", group);
 		buy.ButtonLabel = Scene.Label("Label", buy.gameObject);
-		buy.gameObject.AddComponent<BoxCollider>();
 		UITeamContribution wait = group.AddComponent<UITeamContribution>();
-		wait.BuyButton = buy.gameObject.AddComponent<UIButton>();
+		wait.BuyButton = Scene.Button(buy.gameObject);
 		wait.ContributionLabel = Scene.Label("ContributionLabel", group);
 		wait.ScoreboardTimer = Scene.Add<UIScoreboardTimer>("Timer", group);
 		wait.ScoreboardTimer.HoursScoreboardLabel = Board("Hours", wait.ScoreboardTimer.gameObject);
@@ -24,11 +23,8 @@ public static class MenusTeamContribution
 
 	static UIScoreboardLabel Board(string name, GameObject parent)
 	{
-		UIScoreboardLabel board = Scene.Add<UIScoreboardLabel>(name, parent);
-		board.MaxDigitCount = 2;
+		UIScoreboardLabel board = Scene.Scoreboard(name, parent, 2);
 		board.PadZeroes = true;
-		Scene.Add<UISprite>("Digit0", board.gameObject);
-		Scene.Add<UISprite>("Digit1", board.gameObject);
 		return board;
 	}
 }

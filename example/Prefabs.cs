@@ -8,7 +8,6 @@ public static class Prefabs
 {
 	public static void Build()
 	{
-		Engine.RegisterPrefab("SaveData", SaveDataPrefab);
 		PrefabsTrack.Build();
 		for (int i = 1; i <= 4; i++)
 		{
@@ -34,12 +33,5 @@ public static class Prefabs
 			string marker = name;
 			Engine.RegisterPrefab("Backgrounds/" + name, delegate { return Scene.Add<SideMarkerScript>(marker, null).gameObject; });
 		}
-	}
-
-	static GameObject SaveDataPrefab()
-	{
-		GameObject go = new GameObject("SaveData");
-		go.AddComponent<SaveData>();
-		return go;
 	}
 }

@@ -40,6 +40,51 @@ public static class Scene
 		return button.gameObject;
 	}
 
+	// A button on go: its collider makes it touchable and enabled (UIButton.isEnabled).
+	public static UIButton Button(GameObject go)
+	{
+		go.AddComponent<BoxCollider>();
+		return go.AddComponent<UIButton>();
+	}
+
+	// A press on the button calls the receiver's method.
+	public static GameObject Send(GameObject button, GameObject receiver, string call)
+	{
+		UISendMessage send = button.AddComponent<UISendMessage>();
+		send.eventReceiver = receiver;
+		send.eventToCall = call;
+		return button;
+	}
+
+	// A number drawn by the child sprites Digit0 (the ones) up to Digit<digits - 1>.
+	public static UIScoreboardLabel Scoreboard(string name, GameObject parent, int digits)
+	{
+		UIScoreboardLabel board = Add<UIScoreboardLabel>(name, parent);
+		board.MaxDigitCount = digits;
+		for (int i = 0; i < digits; i++)
+		{
+			Add<UISprite>("Digit" + i, board.gameObject);
+		}
+		return board;
+	}
+
+	// A list's divider: the label the list writes the section's title on.
+	public static GameObject Divider()
+	{
+		GameObject divider = new GameObject("Divider");
+		Label("DividerLabel", divider);
+		return divider;
+	}
+
+	// Puts root and everything under it on the layer.
+	public static void Layer(GameObject root, int layer)
+	{
+		foreach (Transform t in root.GetComponentsInChildren<Transform>(true))
+		{
+			t.gameObject.layer = layer;
+		}
+	}
+
 	// Every AudioClip field of a component gets a blank clip named after the field.
 	public static void Clips(Component c)
 	{

@@ -29,14 +29,9 @@ public static class TutorialUI
 		completed.SetActive(false);
 		ChooseTeam(panel);
 		EnterName(panel);
-		GameObject pause = Scene.Add<UIButton>("PauseButton", Scene.Obj("TutorialHUD", panel)).gameObject;
-		pause.AddComponent<BoxCollider>();
-		pause.AddComponent<UIPauseButton>();
+		Scene.Button(Scene.Obj("PauseButton", Scene.Obj("TutorialHUD", panel))).gameObject.AddComponent<UIPauseButton>();
 		Scene.Panel("TutorialQuitPopup", root).AddComponent<Animation>();
-		foreach (Transform t in root.GetComponentsInChildren<Transform>(true))
-		{
-			t.gameObject.layer = Menus.UILayer;
-		}
+		Scene.Layer(root, Menus.UILayer);
 	}
 
 	// Shown when the menu first comes up during the tutorial (Game.ChangeState).

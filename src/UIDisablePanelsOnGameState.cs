@@ -17,7 +17,7 @@ public class UIDisablePanelsOnGameState : MonoBehaviour {
 	
 	void Start()
 	{
-		// Starting from init means the first state that differs from init is treated as a change.
+		// Starting from loading means the first state that differs from loading is treated as a change.
 		PreviousGameState = GameState.loading;
 	}
 	

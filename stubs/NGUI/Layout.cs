@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class UIAnchor : MonoBehaviour
 {
-	public enum Side { BottomLeft, Left, TopLeft, Top, TopRight, Right, BottomRight, Bottom, Center }
+	public enum Side { Top, TopRight, Center }
 
 	public UIWidget widgetContainer;
 	public Side side = Side.Center;
@@ -15,9 +15,8 @@ public class UIGrid : MonoBehaviour
 {
 	public enum Arrangement { Horizontal, Vertical }
 
-	// Horizontal fills rows left to right, Vertical columns top to bottom; maxPerLine 0 keeps one line.
+	// Horizontal lays the children in a row left to right, Vertical in a column top to bottom.
 	public Arrangement arrangement = Arrangement.Horizontal;
-	public int maxPerLine;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
 	public bool repositionNow;
@@ -34,22 +33,17 @@ public class UIGrid : MonoBehaviour
 	// Puts the active children, in order, one cell apart (down is negative y), each keeping its z.
 	public void Reposition()
 	{
-		int x = 0;
-		int y = 0;
+		int i = 0;
 		foreach (Transform t in transform)
 		{
 			if (!t.gameObject.activeSelf)
 				continue;
 			float z = t.localPosition.z;
 			if (arrangement == Arrangement.Horizontal)
-				t.localPosition = new Vector3(cellWidth * x, -cellHeight * y, z);
+				t.localPosition = new Vector3(cellWidth * i, 0f, z);
 			else
-				t.localPosition = new Vector3(cellWidth * y, -cellHeight * x, z);
-			if (++x >= maxPerLine && maxPerLine > 0)
-			{
-				x = 0;
-				++y;
-			}
+				t.localPosition = new Vector3(0f, -cellHeight * i, z);
+			++i;
 		}
 	}
 }

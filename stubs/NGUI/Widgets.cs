@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class UIWidget : MonoBehaviour
 {
-	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+	public enum Pivot { TopLeft, TopRight, Center }
 
 	[SerializeField] Color mColor = new Color(1f, 1f, 1f, 1f);
 	[SerializeField] Pivot mPivot = Pivot.Center;
@@ -31,7 +31,7 @@ public class UIWidget : MonoBehaviour
 
 public class UILabel : UIWidget
 {
-	public enum Effect { None, Shadow, Outline }
+	public enum Effect { None, Outline }
 
 	[SerializeField] string mText = "";
 	[SerializeField] UIFont mFont;
@@ -55,7 +55,7 @@ public class UILabel : UIWidget
 
 public class UISprite : UIWidget
 {
-	public enum Type { Simple, Sliced, Tiled, Filled }
+	public enum Type { Simple, Sliced }
 
 	[SerializeField] UIAtlas mAtlas;
 	[SerializeField] string mSpriteName;

@@ -50,12 +50,9 @@ public class GA_Business
 
 public class GA_GenericInfo
 {
-	public string SessionID;
-
 	public void SetSessionUUID()
 	{
-		SessionID = Guid.NewGuid().ToString();
-		GA.Add("Session " + SessionID);
+		GA.Add("Session " + Guid.NewGuid().ToString());
 	}
 }
 
@@ -66,11 +63,8 @@ public class GA_Settings
 
 public class GA_Queue
 {
-	// How many of GA.Events have been submitted.
-	public static int Submitted;
-
+	// Nothing is sent anywhere: the events stay in GA.Events.
 	public static void SubmitQueue()
 	{
-		Submitted = GA.Events.Count;
 	}
 }

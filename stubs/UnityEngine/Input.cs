@@ -24,8 +24,7 @@ namespace UnityEngine
 		P,
 		S,
 		W,
-		Mouse0,
-		Mouse1
+		Mouse0
 	}
 
 	public static class Input
@@ -69,12 +68,6 @@ namespace UnityEngine
 		{
 			Listen();
 			return s_Down.Contains(key);
-		}
-
-		// A console key is held for the one frame it is down.
-		public static bool GetKey(KeyCode key)
-		{
-			return GetKeyDown(key);
 		}
 
 		public static bool GetMouseButtonDown(int button)

@@ -12,14 +12,11 @@ namespace UnityEngine
 	public enum NetworkReachability
 	{
 		NotReachable,
-		ReachableViaCarrierDataNetwork,
 		ReachableViaLocalAreaNetwork
 	}
 
 	public enum RuntimePlatform
 	{
-		OSXPlayer = 1,
-		WindowsPlayer = 2,
 		IPhonePlayer = 8,
 		Android = 11,
 		LinuxPlayer = 13
@@ -34,8 +31,6 @@ namespace UnityEngine
 
 		public string error;
 		public string text;
-
-		public WWW(string url) : this(url, null, null) { }
 
 		public WWW(string url, byte[] postData, Hashtable headers)
 		{

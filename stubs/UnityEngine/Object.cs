@@ -51,8 +51,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
 
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-
 		public static void DontDestroyOnLoad(Object target) { }
 
 		public static Object Instantiate(Object original)
@@ -154,7 +152,7 @@ namespace UnityEngine
 				{
 					if (!engineType && !f.IsPublic && !f.IsDefined(typeof(SerializeField), false))
 						continue;
-					if (f.IsNotSerialized || f.IsInitOnly)
+					if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly)
 						continue;
 					object value;
 					if (CopyValue(f.GetValue(src), f.FieldType, map, engineType, out value))

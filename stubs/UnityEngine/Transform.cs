@@ -20,12 +20,6 @@ namespace UnityEngine
 			set { m_LocalPosition = value; }
 		}
 
-		public Quaternion localRotation
-		{
-			get { return m_LocalRotation; }
-			set { m_LocalRotation = value; }
-		}
-
 		public Vector3 localScale
 		{
 			get { return m_LocalScale; }
@@ -36,12 +30,6 @@ namespace UnityEngine
 		{
 			get { return m_LocalRotation.eulerAngles; }
 			set { m_LocalRotation = Quaternion.Euler(value.x, value.y, value.z); }
-		}
-
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value.x, value.y, value.z); }
 		}
 
 		public Vector3 lossyScale
@@ -62,8 +50,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 right { get { return rotation * new Vector3(1f, 0f, 0f); } }
-		public Vector3 up { get { return rotation * new Vector3(0f, 1f, 0f); } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -94,8 +80,6 @@ namespace UnityEngine
 				Engine.ActivationChanged(gameObject, was);
 			}
 		}
-
-		public Transform root { get { return m_Parent == null ? this : m_Parent.root; } }
 
 		public int childCount { get { return m_Children.Count; } }
 
