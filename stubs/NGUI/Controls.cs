@@ -179,6 +179,7 @@ public class UICamera : MonoBehaviour
 				Debug.Log("[tap] " + path);
 			else if (path == target || path.EndsWith("/" + target))
 			{
+				Debug.Log("[tap] touched " + path);
 				go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 				go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 				go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);

@@ -32,6 +32,7 @@ namespace UnityEngine
 		static Queue<KeyCode> s_Queued = new Queue<KeyCode>();
 		static Queue<string> s_Taps = new Queue<string>();
 		static string s_Touch;
+		static bool s_TouchRead;
 		static Queue<string> s_Typing = new Queue<string>();
 		static string s_Typed;
 		static HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
@@ -41,12 +42,14 @@ namespace UnityEngine
 		// True once standard input has ended.
 		public static volatile bool endOfInput;
 
-		// The object touched this frame, by name or path ("" asks what can be touched), or null.
+		// The object touched this frame, by name or path ("" asks what can be touched), or null. A touch waits for
+		// the first frame in which something reads it (a touch typed before the UI is up is not lost).
 		public static string touchTarget
 		{
 			get
 			{
 				Listen();
+				s_TouchRead = true;
 				return s_Touch;
 			}
 		}
@@ -103,7 +106,11 @@ namespace UnityEngine
 			s_Down.Clear();
 			lock (s_Queued)
 			{
-				s_Touch = s_Taps.Count > 0 ? s_Taps.Dequeue() : null;
+				if (s_Touch == null || s_TouchRead)
+				{
+					s_Touch = s_Taps.Count > 0 ? s_Taps.Dequeue() : null;
+					s_TouchRead = false;
+				}
 				s_Typed = s_Typing.Count > 0 ? s_Typing.Dequeue() : null;
 				for (int n = s_Queued.Count; n > 0; n--)
 				{
