@@ -79,3 +79,22 @@ public class GameFixture
 		return done();
 	}
 }
+
+// A test class of the shared game that starts the server stand-in on the port the game's HTTP_PROXY names for each
+// test and stops it after.
+public abstract class ServerTest : IDisposable
+{
+	protected readonly GameFixture mGame;
+	protected readonly RunServer mServer = new RunServer();
+
+	protected ServerTest(GameFixture game)
+	{
+		mGame = game;
+		mServer.Start(GameFixture.ServerPort);
+	}
+
+	public void Dispose()
+	{
+		mServer.Stop();
+	}
+}

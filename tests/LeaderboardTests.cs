@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using UnityEngine;
 using Xunit;
@@ -6,20 +5,10 @@ using Xunit;
 // Jobs 9 and 15: the results tally after a run, and the stats panel's boards, against the server stand-in started for
 // each test on the port the game's HTTP_PROXY names (job 16 is ServerTests').
 [Collection("Game")]
-public class LeaderboardTests : IDisposable
+public class LeaderboardTests : ServerTest
 {
-	readonly GameFixture mGame;
-	readonly RunServer mServer = new RunServer();
-
-	public LeaderboardTests(GameFixture game)
+	public LeaderboardTests(GameFixture game) : base(game)
 	{
-		mGame = game;
-		mServer.Start(GameFixture.ServerPort);
-	}
-
-	public void Dispose()
-	{
-		mServer.Stop();
 	}
 
 	static Transform Hud(string path)

@@ -6,20 +6,10 @@ using Xunit;
 
 // Jobs 16, 17 and 18 against the server stand-in, started for each test on the port the game's HTTP_PROXY names.
 [Collection("Game")]
-public class ServerTests : IDisposable
+public class ServerTests : ServerTest
 {
-	readonly GameFixture mGame;
-	readonly RunServer mServer = new RunServer();
-
-	public ServerTests(GameFixture game)
+	public ServerTests(GameFixture game) : base(game)
 	{
-		mGame = game;
-		mServer.Start(GameFixture.ServerPort);
-	}
-
-	public void Dispose()
-	{
-		mServer.Stop();
 	}
 
 	void SendScore(int playerId, int teamId, int score)

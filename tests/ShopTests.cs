@@ -1,26 +1,16 @@
-using System;
 using UnityEngine;
 using Xunit;
 
 // Jobs 12 and 13 in the HUD's "Panel Shop" (example/MenusShop.cs), pressed the way NGUI presses, with the server
 // stand-in up so that the game is online and its purchases reach the billing stand-in.
 [Collection("Game")]
-public class ShopTests : IDisposable
+public class ShopTests : ServerTest
 {
-	readonly GameFixture mGame;
-	readonly RunServer mServer = new RunServer();
 	readonly Transform mShop = RunUI.GetGameHud().Find("Panel Shop");
 
-	public ShopTests(GameFixture game)
+	public ShopTests(GameFixture game) : base(game)
 	{
-		mGame = game;
-		mServer.Start(GameFixture.ServerPort);
 		mGame.Online();
-	}
-
-	public void Dispose()
-	{
-		mServer.Stop();
 	}
 
 	static void Tap(Transform parent, string path)

@@ -1,4 +1,3 @@
-using System;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -7,21 +6,12 @@ using Xunit;
 // the name check. Every tutorial tile is 50 long with its prompt 5 in; its obstacles stand 25 further (the last
 // tile's hurdles 15, its bars 33): at the tutorial's 13.4 a second, a key so many frames after the prompt meets them.
 [Collection("Game")]
-public class TutorialTests : IDisposable
+public class TutorialTests : ServerTest
 {
-	readonly GameFixture mGame;
-	readonly RunServer mServer = new RunServer();
 	int mFrom;
 
-	public TutorialTests(GameFixture game)
+	public TutorialTests(GameFixture game) : base(game)
 	{
-		mGame = game;
-		mServer.Start(GameFixture.ServerPort);
-	}
-
-	public void Dispose()
-	{
-		mServer.Stop();
 	}
 
 	static Transform Panel
