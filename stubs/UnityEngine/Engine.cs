@@ -25,7 +25,7 @@ namespace UnityEngine
 		static List<Coroutine> s_Coroutines = new List<Coroutine>();
 		static List<KeyValuePair<float, Object>> s_Doomed = new List<KeyValuePair<float, Object>>();
 		static Queue<AsyncOperation> s_Loads = new Queue<AsyncOperation>();
-		static Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
+		static Dictionary<(Type, string, int), MethodInfo> s_Methods = new Dictionary<(Type, string, int), MethodInfo>();
 
 		public static int frameCount;
 		public static bool quitRequested;
@@ -121,7 +121,7 @@ namespace UnityEngine
 
 		static MethodInfo Method(Type type, string name, int args)
 		{
-			string key = type.FullName + ":" + name + ":" + args;
+			(Type, string, int) key = (type, name, args);
 			MethodInfo found;
 			if (s_Methods.TryGetValue(key, out found))
 				return found;
