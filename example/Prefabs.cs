@@ -15,6 +15,7 @@ public static class Prefabs
 			Engine.RegisterPrefab("Pickups/" + name, delegate { return new GameObject(name); });
 		}
 		Engine.RegisterPrefab("Pickups/Coin", delegate { return Scene.Add<Star>("Coin", null).gameObject; });
+		Engine.RegisterPrefab("Pickups/GoldenArches", delegate { return Scene.Add<Star>("GoldenArches", null).gameObject; });
 		// Effects and sounds that are made and let go after their particle system's duration.
 		List<string> effects = new List<string>(new string[] { "Pickups/CoinPickupFx", "Pickups/CoinSFX1", "Pickups/CoinSFX2",
 			"Pickups/CoinSFX3", "Pickups/InvulnerabilityExplosionFx", "Sound/StompStompClapSFX", "Sound/CheerleaderSFX",

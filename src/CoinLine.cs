@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// A track item that lays numCoins pooled coins forward (+z) from itself each time its tile is reset. With
 /// snapToGround each coin sits on whatever collider is below it (ground, ramp or obstacle top), which is why Tile
-/// resets coin lines after its other items. Star counts numCoinsCollected.
+/// resets coin lines after its other items. Star counts numCoinsCollected. While a promo is unlocked
+/// (PlayerProfile.BribeRixPromoGoldenArchesActive) the coins are golden arches, which pay more the further along.
 /// </summary>
 public class CoinLine : TrackItem
 {
@@ -31,11 +32,22 @@ public class CoinLine : TrackItem
 		}
 	}
 
-	// A pooled coin at pos among the track's temporary items, named afresh as pooled coins are reused.
+	// A pooled coin at pos among the track's temporary items, named afresh as pooled coins are reused; while the
+	// promo is on, a golden arch from its own pool, named so that Star pays it as one.
 	public static Star AddCoin(Vector3 pos, string name)
 	{
-		GameObject go = Star.AddToTrack(pos);
-		go.name = name;
-		return go.GetComponent<Star>();
+		if (!Game.profile.BribeRixPromoGoldenArchesActive())
+		{
+			GameObject go = Star.AddToTrack(pos);
+			go.name = name;
+			return go.GetComponent<Star>();
+		}
+		GameObject arch = ItemPools.CreateGoldenArch(pos);
+		arch.transform.parent = Game.track.tempItemTransform;
+		arch.name = "goldenArches";
+		Star star = arch.GetComponent<Star>();
+		star.Reset();
+		star.mIsGoldenArch = true;
+		return star;
 	}
 }

@@ -107,6 +107,26 @@ public class PickupTests
 		EndRun();
 	}
 
+	// While a promo is unlocked the first tile's line is golden arches: the n-th adds n more, and at the run's end
+	// they go back to their own pool.
+	[Fact]
+	public void GoldenArchesPayMoreAlongTheLine()
+	{
+		Game.profile.UnlockBribeRixPromotion(3);
+		mGame.StartRun();
+		Game.profile.ResetBribeRixPromotions();
+		int paid = 0;
+		for (int n = 1; n <= 4; n++)
+		{
+			Assert.True(Play(delegate { return Game.run.score.coins != paid; }, 120));
+			paid += (1 + n) * Game.run.score.coinsMultiplier;
+			Assert.Equal(paid, Game.run.score.coins);
+		}
+		EndRun();
+		Assert.Empty(ItemPools.mPoolActiveGoldenArches);
+		Assert.True(ItemPools.mPoolIdleGoldenArches.Count >= 8);
+	}
+
 	// One letter of "KICK" is missing: the first tile's letter is that one; collecting it completes the word, which
 	// sets off fireworks and lights up the popup; the next tile laid with a letter starts a new word.
 	[Fact]
