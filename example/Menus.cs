@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The level "Menus": the menu and HUD ("GAMEHUDUI" with RunUI) and the analytics tracker. Each panel has its own
-/// builder; RunUI and Game reach the panels by path under GAMEHUDUI.
+/// builder; RunUI and Game reach the panels by path under GAMEHUDUI, and ScreenLayout moves them on and off screen.
 /// </summary>
 public static class Menus
 {
@@ -28,6 +28,7 @@ public static class Menus
 		hud.AddComponent<RunUI>();
 		MenusRun.Build(hud);
 		MenusStats.Build(hud);
+		hud.AddComponent<ScreenLayout>();
 		Scene.Layer(root, UILayer);
 		// The widgets' boxes stay out of the world's physics.
 		for (int layer = 0; layer < 32; layer++)

@@ -31,12 +31,13 @@ public static class Scene
 		return Add<UIPanel>(name, parent).gameObject;
 	}
 
-	// A button that asks the UI to move from one panel to another when pressed.
+	// A button that asks the UI to move from one panel to another when pressed, and slides the target panel in.
 	public static GameObject Transition(string name, GameObject parent, Panels from, Panels to)
 	{
 		UIHandlePanelTransition button = Add<UIHandlePanelTransition>(name, parent);
 		button.ThisPanel = from;
 		button.TargetPanel = to;
+		button.gameObject.AddComponent<PanelSlide>();
 		return button.gameObject;
 	}
 

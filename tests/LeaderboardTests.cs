@@ -51,8 +51,8 @@ public class LeaderboardTests : ServerTest
 		Assert.True(mGame.StepUntil(delegate { rpc.Update(); return sent; }, 600));
 	}
 
-	// Job 9: the end button leaves a run for the results; coins count up and are credited as they count, then yards;
-	// the score is sent and the day's best read back; home updates the bests on the stats screen.
+	// Job 9: the end button leaves a run for the results; coins count up and are credited as they count, then yards,
+	// once; the score is sent and the day's best read back; home updates the bests on the stats screen.
 	[Fact]
 	public void TheTallyCountsTheRunUpAndCreditsItsCoins()
 	{
@@ -80,6 +80,11 @@ public class LeaderboardTests : ServerTest
 		Assert.True(mGame.Log.IndexOf("[server] getBestScore", mGame.Log.IndexOf("[server] setHighScore", from)) > 0);
 		Assert.StartsWith("Your best score today for " + Customize.GetFullTeamName(3) + " is: " + (coins + yards), tally.RunOfTheDayLabel.text);
 
+		// The crash popup has left the screen: a touch no longer reaches its end button to pay the run again.
+		Input.Enter("tap EndButton");
+		mGame.Step(2);
+		Assert.Contains("[tap] nothing to touch named EndButton", mGame.Log.Substring(from));
+		Assert.Equal(100 + coins, Game.profile.GetCoins());
 		Press("Panel Score/ButtonHome");
 		Assert.Equal(GameState.menu, Game.state);
 		Assert.Equal(yards, Hud("Panel Stats/StatsScreen/LongestRun").GetComponent<UIGetLongestRun>().Yards);

@@ -159,8 +159,9 @@ public class UICamera : MonoBehaviour
 
 	static int sLastFrame = -1;
 
-	// A touch from the console (Input.touchTarget) goes to the touchable object whose path ends with the name given:
-	// OnPress(true), OnPress(false) and OnClick, as a tap on its collider would send them. "tap" alone lists them.
+	// A touch from the console (Input.touchTarget) goes to the touchable object on screen whose path ends with the
+	// name given: OnPress(true), OnPress(false) and OnClick, as a tap on its collider would send them. "tap" alone
+	// lists them.
 	void Update()
 	{
 		string target = Input.touchTarget;
@@ -171,7 +172,7 @@ public class UICamera : MonoBehaviour
 		foreach (MonoBehaviour m in FindObjectsOfType(typeof(MonoBehaviour)))
 		{
 			GameObject go = m.gameObject;
-			if (seen.Contains(go) || !Touchable(go))
+			if (seen.Contains(go) || !Touchable(go) || !OnScreen(go.transform))
 				continue;
 			seen.Add(go);
 			string path = Path(go.transform);
@@ -202,6 +203,23 @@ public class UICamera : MonoBehaviour
 				return true;
 		}
 		return false;
+	}
+
+	// The screen the UI is laid out on, in pixels around the camera: 960 high, as the game's own positions show (the
+	// board's teams button shows at 460 and is put away at 800, the offline cover at -500), and 640 wide.
+	const float ScreenWidth = 640f;
+	const float ScreenHeight = 960f;
+
+	// The cells of a grid are where the grid is: its list is dragged to bring them in.
+	bool OnScreen(Transform t)
+	{
+		for (Transform child = t; child.parent != null; child = child.parent)
+		{
+			if (child.parent.GetComponent<UIGrid>() != null)
+				t = child.parent;
+		}
+		Vector3 d = t.position - transform.position;
+		return System.Math.Abs(d.x) <= ScreenWidth / 2f && System.Math.Abs(d.y) <= ScreenHeight / 2f;
 	}
 
 	const System.Reflection.BindingFlags BindingFlags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;

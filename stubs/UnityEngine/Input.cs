@@ -134,31 +134,35 @@ namespace UnityEngine
 		{
 			string line;
 			while ((line = Console.In.ReadLine()) != null)
+				Enter(line);
+			endOfInput = true;
+		}
+
+		// A line as typed on the console (by the player, or a test's line): keys, a tap or a text.
+		public static void Enter(string line)
+		{
+			KeyCode k = Key(line.Trim().ToLowerInvariant());
+			if (line.Trim() == "tap" || line.StartsWith("tap "))
 			{
-				KeyCode k = Key(line.Trim().ToLowerInvariant());
-				if (line.Trim() == "tap" || line.StartsWith("tap "))
+				lock (s_Queued)
+					s_Taps.Enqueue(line.Substring(3).Trim());
+			}
+			else if (line.Trim() == "type" || line.StartsWith("type "))
+			{
+				lock (s_Queued)
+					s_Typing.Enqueue(line.Substring(4).Trim());
+			}
+			else if (k != KeyCode.None || line.Length == 0)
+				Press(line.Length == 0 ? KeyCode.Return : k);
+			else
+			{
+				foreach (char c in line.ToLowerInvariant())
 				{
-					lock (s_Queued)
-						s_Taps.Enqueue(line.Substring(3).Trim());
-				}
-				else if (line.Trim() == "type" || line.StartsWith("type "))
-				{
-					lock (s_Queued)
-						s_Typing.Enqueue(line.Substring(4).Trim());
-				}
-				else if (k != KeyCode.None || line.Length == 0)
-					Press(line.Length == 0 ? KeyCode.Return : k);
-				else
-				{
-					foreach (char c in line.ToLowerInvariant())
-					{
-						k = Key(c.ToString());
-						if (k != KeyCode.None)
-							Press(k);
-					}
+					k = Key(c.ToString());
+					if (k != KeyCode.None)
+						Press(k);
 				}
 			}
-			endOfInput = true;
 		}
 
 		static KeyCode Key(string word)
