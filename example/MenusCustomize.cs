@@ -12,7 +12,8 @@ public static class MenusCustomize
 	public static void Build(GameObject hud)
 	{
 		Engine.RegisterPrefab("RunUI/ui_SYRITRARunner", delegate { return Scene.Add<UIAtlas>("ui_SYRITRARunner", null).gameObject; });
-		Scene.Label("Label", Scene.Transition("ButtonPlayer", hud.transform.Find("_Panel Main").gameObject, Panels.Main, Panels.Player));
+		GameObject toPlayer = Scene.Transition("ButtonPlayer", hud.transform.Find("_Panel Main").gameObject, Panels.Main, Panels.Player);
+		Scene.Label("Label", toPlayer);
 
 		GameObject panel = hud.transform.Find("Panel Player").gameObject;
 		Scene.Add<UIGrid>("TeamGrid", panel).gameObject.AddComponent<UILoadTeamIcons>();
@@ -29,6 +30,7 @@ public static class MenusCustomize
 		preview.AddComponent<SkinnedMeshRenderer>();
 		Field("InputName", panel, Scene.Add<TextMesh>("NameText", preview).gameObject, UIInput.KeyboardType.ASCIICapable, "NAME");
 		Field("InputNumber", panel, Scene.Add<TextMesh>("NumberText", preview).gameObject, UIInput.KeyboardType.NumberPad, "0");
+		toPlayer.AddComponent<PreviewToConsole>().preview = preview.transform;
 		GameObject popup = Scene.Add<Animation>("GetJerseyPopup", panel).gameObject;
 		UIPlayerGetJerseyPopupButton practice = Scene.Add<UIPlayerGetJerseyPopupButton>("ButtonPractice", popup);
 		practice.GetJerseyPopup = popup;
@@ -56,5 +58,19 @@ public static class MenusCustomize
 		changed.textObject = text;
 		changed.previewState = previewPlayerState.Back;
 		changed.dataType = type == UIInput.KeyboardType.NumberPad ? UIPlayerTextChanged.DataType.Int : UIPlayerTextChanged.DataType.String;
+	}
+}
+
+// The console's view of the preview's back: its name and number, printed as the player screen opens.
+public class PreviewToConsole : MonoBehaviour
+{
+	public Transform preview;
+
+	void OnPress(bool isPressed)
+	{
+		if (isPressed)
+		{
+			Debug.Log("[preview] " + preview.Find("NameText").GetComponent<TextMesh>().text + " " + preview.Find("NumberText").GetComponent<TextMesh>().text);
+		}
 	}
 }

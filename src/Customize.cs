@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
@@ -15,6 +16,9 @@ public static class Customize
 	public static int previewJerseyIndex;
 
 	private static CSVTable sSkinColors;
+	private static NameValidatorRPC sJerseyNameValidator;
+	private static string sJerseyName;
+	private static float sRequestTime;
 
 	public static void LoadJerseyDefinitions()
 	{
@@ -202,8 +206,65 @@ public static class Customize
 		preview.Find("NumberText").GetComponent<TextMesh>().text = Game.profile.GetPlayerNumber().ToString();
 	}
 
+	/// <summary>
+	/// Wears the saved jersey again and keeps what the preview's back shows: a number that parses is stored, a
+	/// changed name first goes to the server's jersey-name check, as the tutorial sends the gamer tag.
+	/// </summary>
 	public static void ExitedPlayerScreen()
 	{
 		SetJerseyFromPrefs();
+		Transform preview = RunUI.GetGameHud().Find("Panel Player/ContinuePlayerMesh");
+		int number;
+		if (int.TryParse(preview.Find("NumberText").GetComponent<TextMesh>().text, out number))
+		{
+			Game.profile.SetPlayerNumber(number);
+		}
+		string name = preview.Find("NameText").GetComponent<TextMesh>().text;
+		if (name != Game.profile.GetPlayerName() && sJerseyNameValidator == null)
+		{
+			sJerseyName = name;
+			sJerseyNameValidator = new NameValidatorRPC(name, "jerseyName", JerseyNameValidation);
+			sJerseyNameValidator.Init();
+			sRequestTime = Time.realtimeSinceStartup;
+			UIMessageDialog.Show(MessageDialogType.NameIsChanging, "Connecting to server...", false);
+		}
+	}
+
+	/// <summary>
+	/// Pumps the jersey-name check every frame; with no answer in the tutorial's time it ends as unanswered.
+	/// </summary>
+	public static void UpdateJerseyNameChange()
+	{
+		if (sJerseyNameValidator == null)
+		{
+			return;
+		}
+		if (sRequestTime + Tutorial.requestTimeout < Time.realtimeSinceStartup)
+		{
+			JerseyNameValidation(new Hashtable());
+		}
+		else
+		{
+			sJerseyNameValidator.Update();
+		}
+	}
+
+	/// <summary>
+	/// The name is stored once the server takes it; refused or unanswered, the stored one stays.
+	/// </summary>
+	private static void JerseyNameValidation(Hashtable content)
+	{
+		UIMessageDialog.Hide(MessageDialogType.NameIsChanging);
+		string error;
+		if (NameValidator.GetRPCUsernameResponse(content, out error))
+		{
+			Game.profile.SetPlayerName(sJerseyName);
+			UIMessageDialog.Show(MessageDialogType.BadPlayerName, "Player name change success!", true);
+		}
+		else
+		{
+			UIMessageDialog.Show(MessageDialogType.BadPlayerName, error, true);
+		}
+		sJerseyNameValidator = null;
 	}
 }

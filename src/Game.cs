@@ -157,6 +157,7 @@ public class Game : MonoBehaviour
         // position, and the camera follows after both.
         this.UpdateGameTimers();
         tutorial.Update();
+        Customize.UpdateJerseyNameChange();
         Game.track.UpdateTrack();
         Game.background.BackgroundUpdate();
         Game.run.RunUpdate();

@@ -14,7 +14,7 @@ public class Tutorial
     public const float sSlowFade = 1.0f;
     public const float sInstructionDuration = 2.2f;
     public const float sPromptDuration = 1.4f;
-    private const float requestTimeout = 7f;
+    public const float requestTimeout = 7f;
     
     /// <summary>
     /// Index of the next tutorial tile to hand out; GetNextTile post-increments it, so GetLastTile
@@ -447,7 +447,8 @@ public class Tutorial
     /// </summary>
     public void AccountNameValidation(System.Collections.Hashtable content)
     {
-        // Hide the connecting dialog before overwriting
+        // Hide the connecting dialog before overwriting; answered, the request is no longer timed
+        requestTime = null;
         UIMessageDialog.Hide(MessageDialogType.NameIsChanging);
         
         ContinueToMainMenu(false);

@@ -13,7 +13,7 @@ public class CustomizeTests
 		mGame = game;
 	}
 
-	static void Press(Transform button)
+	internal static void Press(Transform button)
 	{
 		button.gameObject.SendMessage("OnPress", true);
 	}
@@ -68,5 +68,55 @@ public class CustomizeTests
 		Customize.SetJerseyFromPrefs();
 		Assert.Equal("Jersey_Otters", runner.materials[0].name);
 		Assert.Equal(45 / 255f, runner.materials[1].color.r);
+	}
+}
+
+// Job 18: the name and number typed on the player screen are kept when it is left, the name once the server stand-in
+// takes it as a jersey name.
+[Collection("Game")]
+public class PlayerNameTests : ServerTest
+{
+	public PlayerNameTests(GameFixture game) : base(game)
+	{
+	}
+
+	// Types in the player screen's fields, leaves it and waits for the answer to the name check.
+	void TypeAndLeave(string name, string number)
+	{
+		Transform screen = RunUI.GetGameHud().Find("Panel Player");
+		CustomizeTests.Press(RunUI.GetGameHud().Find("_Panel Main/ButtonPlayer"));
+		mGame.Step(1);
+		CustomizeTests.Press(screen.Find("InputName"));
+		screen.Find("InputName").GetComponent<UIInput>().text = name;
+		CustomizeTests.Press(screen.Find("InputNumber"));
+		screen.Find("InputNumber").GetComponent<UIInput>().text = number;
+		mGame.Step(1);
+		CustomizeTests.Press(screen.Find("ButtonBack"));
+		Assert.True(mGame.StepUntil(delegate { return UIMessageDialog.IsShowing(MessageDialogType.BadPlayerName); }, 600));
+		UIMessageDialog.Hide(MessageDialogType.BadPlayerName);
+	}
+
+	// An empty name is refused with the server's reason and the stored one stays; a new one is taken and saved with
+	// the number.
+	[Fact]
+	public void TypedNameAndNumberAreKeptOnceTheServerTakesTheName()
+	{
+		mGame.Online();
+		Game.profile.SetSolleviaPlayerId(7);
+		string stored = Game.profile.GetPlayerName();
+		int from = mGame.Log.Length;
+		TypeAndLeave("", "12");
+		Assert.Contains("Message dialog: The name cannot be empty.", mGame.Log.Substring(from));
+		Assert.Equal(stored, Game.profile.GetPlayerName());
+
+		from = mGame.Log.Length;
+		TypeAndLeave("ACE", "12");
+		Assert.Contains("[server] setJerseyName", mGame.Log.Substring(from));
+		Assert.Contains("Message dialog: Player name change success!", mGame.Log.Substring(from));
+		SaveData.Save();
+		UniState.Flush();
+		SaveData.Load();
+		Assert.Equal("ACE", Game.profile.GetPlayerName());
+		Assert.Equal(12, Game.profile.GetPlayerNumber());
 	}
 }
