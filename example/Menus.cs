@@ -44,7 +44,8 @@ public static class Menus
 		Scene.Obj("ButtonMoreGames", Scene.Obj("UpperButtonContainer", main));
 		GameObject score = Scene.Obj("ScoreGroup", main);
 		Scene.Scoreboard("BestYardsScoreboardLabel", score, 6);
-		Scene.Label("PlayerNumberLabel", score);
+		// The team's rank today, printed as the run's labels are.
+		Scene.Label("PlayerNumberLabel", score).gameObject.AddComponent<LabelToConsole>();
 		Scene.Label("NameLabel", score);
 		Scene.Label("TimeLeftLabel", score);
 		GameObject lower = Scene.Obj("LowerButtonContainer", main);

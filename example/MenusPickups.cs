@@ -29,11 +29,17 @@ public static class MenusPickups
 			label.gameObject.AddComponent<UILetterColorParams>();
 			return label.gameObject;
 		});
-		UIWordCollector word = Scene.Add<UIWordCollector>("WordCollection", main);
-		word.tag = "WordPopup";
+		Word<UIWordCollector>("WordCollection", main).tag = "WordPopup";
+	}
+
+	// A word of the day laid out from the letter prefab (the popup's, and the pause panel's of MenusRun).
+	public static T Word<T>(string name, GameObject parent) where T : UIPauseWordCollection
+	{
+		T word = Scene.Add<T>(name, parent);
 		word.LetterPrefab = (GameObject)Resources.Load("UI/WordLetter");
 		word.LetterObjects = new GameObject[0];
 		word.InactiveColor = new Color(0.5f, 0.5f, 0.5f);
 		word.ActiveColor = Color.white;
+		return word;
 	}
 }

@@ -2,10 +2,10 @@ using UnityEngine;
 
 /// <summary>
 /// The Menus level's pieces of a run, under GAMEHUDUI as RunUI and Game reach them: the HUD's head start button
-/// (Game.HeadStart) and pause button, the word popup (tag "WordPopup"), the pause panel, the continue popup that RunUI
-/// shows when a run ends, and the quit panel that the back button slides in from the menu. A press of the pause,
-/// resume, continue or end button also tells the back button what it presses next. The console shows the labels that
-/// a player reads here each time they change.
+/// (Game.HeadStart) and pause button, the word popup (tag "WordPopup"), the pause panel with the word of the day so far
+/// (tag "WOTD"), the continue popup that RunUI shows when a run ends, and the quit panel that the back button slides in
+/// from the menu. A press of the pause, resume, continue or end button also tells the back button what it presses
+/// next. The console shows the labels that a player reads here each time they change.
 /// </summary>
 public static class MenusRun
 {
@@ -23,6 +23,12 @@ public static class MenusRun
 		GameObject resume = Button("ButtonResume", pausePanel, Panels.Pause, Panels.UnPause);
 		pause.AddComponent<UISetBackbuttonButton>().NextBackbuttonButton = resume;
 		resume.AddComponent<UISetBackbuttonButton>().NextBackbuttonButton = pause;
+		// The word of the day so far on the pause panel (tag "WOTD", which a letter pickup updates while it is shown):
+		// the pause button, once it has shown the panel, has it laid out from the profile.
+		GameObject word = MenusPickups.Word<UIPauseWordCollection>("WordOfTheDay", pausePanel).gameObject;
+		word.tag = "WOTD";
+		word.AddComponent<WordToConsole>();
+		Scene.Send(pause, word, "GetWord");
 
 		// RunUI shows one of the continue buttons, as the stars allow; too few offers a star pack instead.
 		RunUI ui = hud.GetComponent<RunUI>();
@@ -74,6 +80,35 @@ public class LabelToConsole : MonoBehaviour
 	void Update()
 	{
 		string text = GetComponent<UILabel>().text;
+		if (text != mShown)
+		{
+			mShown = text;
+			Debug.Log("[" + name + "] " + text);
+		}
+	}
+}
+
+// What the console shows of a word of the day: the word and the letters collected so far (the others as dots), printed
+// when it changes while shown and each time it is shown again.
+public class WordToConsole : MonoBehaviour
+{
+	string mShown = "";
+
+	void OnDisable()
+	{
+		mShown = "";
+	}
+
+	void Update()
+	{
+		UIPauseWordCollection word = GetComponent<UIPauseWordCollection>();
+		string collected = "";
+		foreach (GameObject letter in word.LetterObjects)
+		{
+			UILabel label = letter.GetComponentInChildren<UILabel>();
+			collected += label.color.Equals(word.ActiveColor) ? label.text : ".";
+		}
+		string text = collected.Length > 0 ? word.WordOfTheDay + ", collected " + collected : "";
 		if (text != mShown)
 		{
 			mShown = text;

@@ -59,7 +59,7 @@ public class LeaderboardData
             // removed and rebuilt on the resend.
             if (timerPersonalRPC == null)
             {
-                timerPersonalRPC = new InGameTimer(PRODUCTION_TIMEOUT, ResubmitPersonalLeaderboardDispatch);
+                timerPersonalRPC = new InGameTimer(Game.LeaderboardThrottling ? PRODUCTION_TIMEOUT : DEVELOPMENT_TIMEOUT, ResubmitPersonalLeaderboardDispatch);
                 Game.gameTimers.Add(timerPersonalRPC);
             }
 
@@ -186,7 +186,7 @@ public class LeaderboardData
 
             if (timerTeamRPC == null)
             {
-                timerTeamRPC = new InGameTimer(PRODUCTION_TIMEOUT, ResubmitTeamLeaderboardDispatch);
+                timerTeamRPC = new InGameTimer(Game.LeaderboardThrottling ? PRODUCTION_TIMEOUT : DEVELOPMENT_TIMEOUT, ResubmitTeamLeaderboardDispatch);
                 Game.gameTimers.Add(timerTeamRPC);
             }
 

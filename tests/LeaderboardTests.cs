@@ -111,7 +111,7 @@ public class LeaderboardTests : ServerTest
 	}
 
 	// Offline the tabs are covered and a touch explains why; a team board asked for meanwhile is asked again until
-	// the server answers.
+	// the server answers, after 0.3 s instead of 7 without throttling (--removeLeaderboardThrottling).
 	[Fact]
 	public void OfflineTheTabsAreCoveredAndTheTeamBoardRetries()
 	{
@@ -124,8 +124,12 @@ public class LeaderboardTests : ServerTest
 		Assert.True(UIMessageDialog.IsShowing(MessageDialogType.LeaderboardConnection));
 		UIMessageDialog.Hide(MessageDialogType.LeaderboardConnection);
 
+		Game.LeaderboardThrottling = false;
+		int from = mGame.Log.Length;
 		Hud("Panel Stats/LeaderboardScreen/LeaderboardPanel/Grid").GetComponent<UILeaderboard>().PopulateTeamLeaderboard();
 		mGame.Step(60);
+		Game.LeaderboardThrottling = true;
+		Assert.True(mGame.Log.Substring(from).Split("Resubmitting TeamLeaderboard").Length > 2);
 		mServer.Start(GameFixture.ServerPort);
 		SendScore(41, 2, 50);
 		Assert.StartsWith("Prairie Foxes 50;", Rows(Board()));

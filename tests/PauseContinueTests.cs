@@ -1,11 +1,11 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 6, 7, 8 and 21 with the run's HUD of example/MenusRun.cs: the pause key pauses the run and resumes it where
-// it was; after a crash the continue button pays 2^n stars (or a free continue) and the same run goes on, too few
-// stars are refused with the offer of a star pack; back presses the button each press registered: the end button
-// (to the results), the results' skip and home buttons (to the menu); a head start is spent and throws the runner
-// ahead; back twice from the menu quits.
+// Jobs 6, 7, 8 and 21 with the run's HUD of example/MenusRun.cs: the pause key pauses the run, its panel showing the
+// word of the day so far, and resumes it where it was; after a crash the continue button pays 2^n stars (or a free
+// continue) and the same run goes on, too few stars are refused with the offer of a star pack; back presses the
+// button each press registered: the end button (to the results), the results' skip and home buttons (to the menu); a
+// head start is spent and throws the runner ahead; back twice from the menu quits.
 [Collection("Game")]
 public class PauseContinueTests
 {
@@ -61,11 +61,18 @@ public class PauseContinueTests
 	[Fact]
 	public void ThePauseKeyFreezesTheRunAndResumesIt()
 	{
+		Game.profile.SetCurrentWordToCollect("KICK");
+		Game.profile.SetLettersCollected("KI.K");
 		StartRun();
 		mGame.Step(30);
 		Input.Press(KeyCode.P);
 		mGame.Step(2);
 		Assert.Equal(GameState.paused, Game.state);
+		// The pause panel shows the word of the day, its collected letters lit.
+		UIPauseWordCollection word = mHud.Find("Panel Pause/WordOfTheDay").GetComponent<UIPauseWordCollection>();
+		Assert.Equal("KICK", word.WordOfTheDay);
+		Assert.Equal(word.ActiveColor, word.LetterObjects[1].GetComponent<UILabel>().color);
+		Assert.Equal(word.InactiveColor, word.LetterObjects[2].GetComponent<UILabel>().color);
 		Assert.False(Game.ambientSound.audio.isPlaying);
 		float z = Z;
 		mGame.Step(60);

@@ -43,7 +43,8 @@ public class ServerTests : ServerTest
 	}
 
 	// Job 16: yesterday this player ran 640 and a teammate 900 (both on yesterday's board), so the menu shows rank 2;
-	// today team 5 leads team 2, so the team's rank is 2, with the countdown to the server's midnight.
+	// today team 5 leads team 2 (team 0, the players of no team, is no team and not ranked), so the team's rank is 2,
+	// with the countdown to the server's midnight.
 	[Fact]
 	public void MenuShowsYesterdaysBestAndTheTeamRank()
 	{
@@ -56,6 +57,7 @@ public class ServerTests : ServerTest
 		mServer.UtcNow = delegate { return DateTime.UtcNow; };
 		SendScore(8, 2, 300);
 		SendScore(9, 5, 500);
+		SendScore(10, 0, 1000);
 		Hashtable boards = null;
 		PersonalLeaderboardRPC board = new PersonalLeaderboardRPC(7, 2, 10, delegate(Hashtable reply) { boards = reply; });
 		board.Init();

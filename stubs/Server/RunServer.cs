@@ -401,6 +401,8 @@ public class RunServer
             {
                 totals[c.teamId] = (totals.ContainsKey(c.teamId) ? totals[c.teamId] : 0) + c.amount;
             }
+            // Team 0 is no team (the players who picked none): it is neither totalled nor ranked.
+            totals.Remove(0);
             JsonArray teamScores = new JsonArray();
             int rank = 1;
             foreach (KeyValuePair<int, long> team in totals.OrderByDescending(t => t.Value).ThenBy(t => t.Key))
