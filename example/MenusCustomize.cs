@@ -58,6 +58,8 @@ public static class MenusCustomize
 		changed.textObject = text;
 		changed.previewState = previewPlayerState.Back;
 		changed.dataType = type == UIInput.KeyboardType.NumberPad ? UIPlayerTextChanged.DataType.Int : UIPlayerTextChanged.DataType.String;
+		// The end of the typing stops the mirroring.
+		input.functionName = type == UIInput.KeyboardType.NumberPad ? "UpdatePlayerNumber" : "UpdatePlayerName";
 	}
 }
 

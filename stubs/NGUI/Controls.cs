@@ -115,6 +115,9 @@ public class UIInput : MonoBehaviour
 
 	public UILabel label;
 	public KeyboardType type = KeyboardType.Default;
+	// Who is told that the text is submitted, with which message (sent the text).
+	public GameObject eventReceiver;
+	public string functionName = "OnSubmit";
 
 	[SerializeField] string mText;
 
@@ -136,8 +139,10 @@ public class UIInput : MonoBehaviour
 	}
 
 	static UIInput sSelected;
+	bool mSubmit;
 
-	// A touch selects the field; then a line typed on the console (Input.typedText) becomes its text.
+	// A touch selects the field; then a line typed on the console (Input.typedText) becomes its text, and the end of
+	// the line submits it in the next frame: functionName goes to eventReceiver, or to this object without one.
 	void OnClick()
 	{
 		sSelected = this;
@@ -145,8 +150,16 @@ public class UIInput : MonoBehaviour
 
 	void Update()
 	{
+		if (mSubmit)
+		{
+			mSubmit = false;
+			(eventReceiver != null ? eventReceiver : gameObject).SendMessage(functionName, text, SendMessageOptions.DontRequireReceiver);
+		}
 		if (sSelected == this && Input.typedText != null)
+		{
 			text = Input.typedText;
+			mSubmit = true;
+		}
 	}
 }
 
