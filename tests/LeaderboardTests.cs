@@ -133,8 +133,12 @@ public class LeaderboardTests : ServerTest
 		int from = mGame.Log.Length;
 		Hud("Panel Stats/LeaderboardScreen/LeaderboardPanel/Grid").GetComponent<UILeaderboard>().PopulateTeamLeaderboard();
 		mGame.Step(60);
+		int resent = mGame.Log.Substring(from).Split("Resubmitting TeamLeaderboard").Length;
+		Assert.True(resent > 2);
+		// Throttled again from the next resend on, the board is asked for once the server has the score.
 		Game.LeaderboardThrottling = true;
-		Assert.True(mGame.Log.Substring(from).Split("Resubmitting TeamLeaderboard").Length > 2);
+		Assert.True(mGame.StepUntil(delegate { return mGame.Log.Substring(from).Split("Resubmitting TeamLeaderboard").Length > resent; }, 60));
+		mGame.Step(60);
 		mServer.Start(GameFixture.ServerPort);
 		SendScore(41, 2, 50);
 		Assert.StartsWith("Prairie Foxes 50;", Rows(Board()));
