@@ -4,8 +4,8 @@ using UnityEngine;
 /// The Menus level's promo slot machine, more-games list and partner SDK, under GAMEHUDUI: in the main panel
 /// "StartButtonSelector" (UILorreVexButtonSwitch: the way to the spinner once a promo is unlocked, else the start
 /// button); "Spinner Panel" (UISlotMachine, a slot for each promo 1..5, its spin and play buttons); "Panel MoreGames"
-/// with the list that UIGamesList fills from Data/GamesList; the partner SDK's object (PGSDK), the advert button
-/// (ShowAdvert) and the join-team button's notice (PGNotifyJoinTeam). No "Promo Spinner Panel" is built: no script
+/// with the list that UIGamesList fills from Data/GamesList; the partner SDK's object (PGSDK), which the advert button
+/// (ShowAdvert, on the continue popup) and the join-team button's notice (PGNotifyJoinTeam) call. No "Promo Spinner Panel" is built: no script
 /// receives the RefreshPowerups that RunUI sends it.
 /// </summary>
 public static class MenusPromo
@@ -73,7 +73,6 @@ public static class MenusPromo
 		list.GameItems = new GameObject[0];
 		list.GameItemPrefab = (GameObject)Resources.Load("MoreGames/GameItem");
 		list.DividerPrefab = (GameObject)Resources.Load("MoreGames/Divider");
-		Scene.Add<ShowAdvert>("ButtonAdvert", panel);
 		Scene.Transition("ButtonBack", panel, Panels.MoreGames, Panels.Main);
 	}
 }

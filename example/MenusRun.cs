@@ -3,9 +3,9 @@ using UnityEngine;
 /// <summary>
 /// The Menus level's pieces of a run, under GAMEHUDUI as RunUI and Game reach them: the HUD's head start button
 /// (Game.HeadStart) and pause button, the word popup (tag "WordPopup"), the pause panel with the word of the day so far
-/// (tag "WOTD"), the continue popup that RunUI shows when a run ends, and the quit panel that the back button slides in
-/// from the menu. A press of the pause, resume, continue or end button also tells the back button what it presses
-/// next. The console shows the labels that a player reads here each time they change.
+/// (tag "WOTD"), the continue popup that RunUI shows when a run ends (with the advert button), and the quit panel that
+/// the back button slides in from the menu. A press of the pause, resume, continue or end button also tells the back
+/// button what it presses next. The console shows the labels that a player reads here each time they change.
 /// </summary>
 public static class MenusRun
 {
@@ -50,6 +50,8 @@ public static class MenusRun
 		UISetBackbuttonButton back = end.AddComponent<UISetBackbuttonButton>();
 		back.NextBackButtonPath = "Panel Score/ButtonSkip";
 		back.ClearBackbutton = false;
+		// The advert of its placement "continue".
+		Scene.Add<ShowAdvert>("ButtonAdvert", ui.ContinuePopup);
 
 		GameObject quit = Scene.Panel("Panel Quit", hud);
 		quit.AddComponent<Animation>();

@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// The level "TutorialUI": the first-run tutorial's panel (Tutorial finds "TutorialPanel" and its popups by name):
 /// the instruction, swipe, praise and retry popups, the course-completed popup, the team choice, the name entry and
-/// the tutorial's HUD; and the quit prompt RunUI slides in once the tutorial's panel is known. All on the UI layer.
+/// the tutorial's HUD; and the quit prompt RunUI slides in while the tutorial's panel is there. All on the UI layer,
+/// destroyed when the menu shows after the tutorial.
 /// </summary>
 public static class TutorialUI
 {
@@ -29,9 +30,23 @@ public static class TutorialUI
 		completed.SetActive(false);
 		ChooseTeam(panel);
 		EnterName(panel);
-		Scene.Button(Scene.Obj("PauseButton", Scene.Obj("TutorialHUD", panel))).gameObject.AddComponent<UIPauseButton>();
+		// The pause button pauses as the HUD's does, the back button then pressing the pause panel's resume.
+		GameObject pause = Scene.Transition("PauseButton", Scene.Obj("TutorialHUD", panel), Panels.HUD, Panels.Pause);
+		Scene.Button(pause);
+		pause.AddComponent<UIPauseButton>();
+		UISetBackbuttonButton back = pause.AddComponent<UISetBackbuttonButton>();
+		back.NextBackButtonPath = "Panel Pause/ButtonResume";
+		back.ClearBackbutton = false;
 		Scene.Panel("TutorialQuitPopup", root).AddComponent<Animation>();
 		Scene.Layer(root, Menus.UILayer);
+		// The level goes, once, when Game tells that the tutorial is over.
+		EndTutorialHandler end = null;
+		end = delegate
+		{
+			Game.EndTutorialEvent -= end;
+			Object.Destroy(root);
+		};
+		Game.EndTutorialEvent += end;
 	}
 
 	// Shown when the menu first comes up during the tutorial (Game.ChangeState).

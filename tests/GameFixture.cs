@@ -15,12 +15,14 @@ public class GameCollection : ICollectionFixture<GameFixture>
 
 // The game started the README's way (the example's levels, prefabs and loader), with its save in a fresh folder
 // and its server address at a local port where nothing listens unless a test starts the server stand-in there.
-// The console is kept in Log; startLog is what it held when the menu came up.
+// The console is kept in Log; startLog is what it held when the menu came up, tutorialPanel the first launch's
+// tutorial panel then.
 public class GameFixture
 {
 	public const int ServerPort = 18642;
 	public readonly UISlider progressBar;
 	public readonly string startLog;
+	public readonly GameObject tutorialPanel;
 	readonly StringWriter mLog = new StringWriter();
 
 	public GameFixture()
@@ -35,6 +37,7 @@ public class GameFixture
 		progressBar = GameObject.Find("Level Loading Progress Bar").GetComponent<UISlider>();
 		Assert.True(StepUntil(delegate { return Game.state == GameState.menu; }, 600), "the menu did not come up");
 		startLog = Log;
+		tutorialPanel = GameObject.Find("TutorialPanel");
 	}
 
 	public string Log

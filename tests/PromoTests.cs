@@ -64,8 +64,8 @@ public class PromoTests
 		Assert.Contains("[url] open http://www.gamestudio.example", mGame.Log);
 	}
 
-	// A run's end sends its yards and coins in their ranges and a powerup pickup its item; the advert button and the
-	// join-team notice reach the partner SDK.
+	// A run's end sends its yards and coins in their ranges and a powerup pickup its item; the continue popup's advert
+	// button and the join-team notice reach the partner SDK.
 	[Fact]
 	public void EventsReachTheirStandInsWithTheGamesValues()
 	{
@@ -80,9 +80,8 @@ public class PromoTests
 		Assert.Contains("Design GA:GamePlay:Performance:Yards:500-999", GA.Events);
 		Assert.Contains("Design GA:GamePlay:Items:Coin:100-349", GA.Events);
 		Assert.Contains("Design GA:GamePlay:Items:Magnet", GA.Events);
+		Press(RunUI.GetGameHud().Find("Popup Continue/ButtonAdvert"));
 		Game.ChangeState(GameState.menu);
-
-		Press(RunUI.GetGameHud().Find("Panel MoreGames/ButtonAdvert"));
 		Assert.Contains("PostInterstitialMessage continue 1", PGSDK.Sent);
 		PGNotifyJoinTeam.SendCurrentTeamToPG();
 		Assert.Contains("NotifyJoinTeam " + Customize.jerseys[Game.profile.GetTeam().ToString()]["team"], PGSDK.Sent);

@@ -16,7 +16,7 @@ public class StartTests
 	[Fact]
 	public void LoadsToTheMenu()
 	{
-		Assert.NotNull(GameObject.Find("TutorialPanel"));
+		Assert.NotNull(mGame.tutorialPanel);
 		Assert.NotNull(GameObject.Find("GAMEHUDUI"));
 		Assert.NotNull(GameObject.Find("GameOperator"));
 		Assert.Equal(1f, mGame.progressBar.sliderValue);

@@ -24,9 +24,14 @@ public class TutorialTests : ServerTest
 		Panel.Find(path).gameObject.SendMessage("OnPress", true);
 	}
 
-	// Restarts the tutorial as its Reset does (save key 0, a fresh Tutorial) at a step, and starts its run.
+	// Restarts the tutorial as its Reset does (save key 0, a fresh Tutorial) at a step, with its level loaded again
+	// where the end of a tutorial took it away, and starts its run.
 	void Restart(int step)
 	{
+		if (!GameObject.Find("TutorialUI"))
+		{
+			Engine.LoadLevel("TutorialUI");
+		}
 		Game.tutorial.Reset();
 		Game.tutorial.SetStep(step);
 		Game.ChangeState(GameState.menu);
@@ -62,7 +67,7 @@ public class TutorialTests : ServerTest
 		Assert.True(mGame.StepUntil(delegate { return UIMessageDialog.IsShowing(MessageDialogType.BadPlayerName); }, 600));
 		UIMessageDialog.Hide(MessageDialogType.BadPlayerName);
 		Assert.Equal(GameState.menu, Game.state);
-		Assert.False(Panel.Find("EnterName").gameObject.activeSelf);
+		Assert.Null(GameObject.Find("TutorialUI"));
 	}
 
 	[Fact]
@@ -76,6 +81,14 @@ public class TutorialTests : ServerTest
 		Assert.Contains(Panel.Find("RetryScreen/Body").GetComponent<UILabel>().text, new string[] { "Try again!", "You can do it!" });
 		Press("RetryScreen/RetryButton");
 		mFrom = mGame.Log.Length;
+		// The back key pauses the retried step, and again resumes it.
+		Assert.True(mGame.StepUntil(delegate { return Game.state == GameState.gamePlay; }, 300));
+		Input.Press(KeyCode.Escape);
+		mGame.Step(2);
+		Assert.Equal(GameState.paused, Game.state);
+		Input.Press(KeyCode.Escape);
+		mGame.Step(2);
+		Assert.Equal(GameState.gamePlay, Game.state);
 		Prompt("SWIPE DOWN TO SLIDE!", 95, KeyCode.DownArrow);
 		Prompt("SLIDE TO BREAK CERTAIN OBSTACLES!", 95, KeyCode.DownArrow);
 		Prompt("JUMP OVER DIVING PLAYERS!", 84, KeyCode.UpArrow);
