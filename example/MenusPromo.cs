@@ -5,8 +5,8 @@ using UnityEngine;
 /// "StartButtonSelector" (UILorreVexButtonSwitch: the way to the spinner once a promo is unlocked, else the start
 /// button); "Spinner Panel" (UISlotMachine, a slot for each promo 1..5, its spin and play buttons); "Panel MoreGames"
 /// with the list that UIGamesList fills from Data/GamesList; the partner SDK's object (PGSDK), which the advert button
-/// (ShowAdvert, on the continue popup) and the join-team button's notice (PGNotifyJoinTeam) call. No "Promo Spinner Panel" is built: no script
-/// receives the RefreshPowerups that RunUI sends it.
+/// (ShowAdvert, on the continue popup) and the join-team button's notice (PGNotifyJoinTeam) call. No "Promo Spinner
+/// Panel" is built: no script receives the RefreshPowerups that RunUI sends it.
 /// </summary>
 public static class MenusPromo
 {
