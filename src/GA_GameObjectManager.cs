@@ -124,7 +124,7 @@ public class GA_GameObjectManager : MonoBehaviour
                 }
             }
         }
-        return _mapping[keys[_mapping.Count]];
+        return _mapping[keys[0]];
 
     }
     //These methods can be called from other scripts to send an analytic event of that type.

@@ -89,7 +89,7 @@ public class LeaderboardEntry
                 }
                 catch (FormatException ex)
                 {
-                    Debug.Log("Invalid personal leaderboard entry format! - " + ex.Message + "\n" + stringTokens);
+                    Debug.Log("Invalid personal leaderboard entry format! - " + ex.Message + "\n" + entryString);
                     return false;
                 }
                 

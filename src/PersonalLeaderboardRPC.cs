@@ -84,7 +84,7 @@ public class PersonalLeaderboardRPC
 				// the actual RPCResponse
 				System.Collections.Hashtable rpcResponse = (System.Collections.Hashtable)dictResponse[resultKey];
 				// Pull our result Ids
-				retMap[myKey] = (System.Collections.Hashtable)rpcResponse["result"];
+				retMap[myKey] = rpcResponse["result"] as System.Collections.Hashtable ?? new System.Collections.Hashtable();
 			}
 		}
 				

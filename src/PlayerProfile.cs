@@ -215,10 +215,10 @@ public class PlayerProfile
 
     public int GetLevel()
     {
-        // Starts at 1 and stays 1 if no row up to 99 exceeds exp, so a player past every listed
-        // threshold reports level 1. Needs LoadExpTable to have run first.
+        // Stays 99 if no row up to 99 exceeds exp, so a player past every listed threshold reports
+        // the top level. Needs LoadExpTable to have run first.
         int exp = GetExp();
-        int level = 1;
+        int level = 99;
         for (int i = 1, iMax = 100; i < iMax; ++i)
         {
             int totalExp = int.Parse(expTable[i.ToString()]["totalExp"]);

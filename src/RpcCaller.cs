@@ -10,7 +10,7 @@ public class RpcCaller {
 	
 	public delegate Hashtable CustomProcessingHook(string responseText);
 	
-	protected const string mUrl = "http://runlb.example/run-PC/runapp/v01/post";
+	protected const string mUrl = "https://runlb.example/run-PC/runapp/v01/post";
 	protected const string APPLICATION_ID = "YOUR_APPLICATION_ID";
 	protected const string API_KEY = "YOUR_API_KEY";
 	protected const string CLIENT_HASH = "YOUR_CLIENT_HASH";
@@ -100,7 +100,7 @@ public class RpcCaller {
 		headers.Add("Content-Type", "application/json");
 		headers.Add("Accept-Charset", "utf-8");
 		headers.Add("User-Agent", USER_AGENT);
-		headers.Add("Content-Length", jsonString.Length.ToString());
+		headers.Add("Content-Length", txBuffer.Length.ToString());
 
 		Debug.Log("WWW call: " + mUrl);
 	

@@ -106,7 +106,7 @@ public class SaveData : MonoBehaviour
 			// Attempt to Load it
 			bool tampered = false;
 			string res = MFLoadEncrypted(tmppath, out tampered);
-			if(tampered == false && string.IsNullOrEmpty(res) == false)
+			if(tampered == false && res != null)
 			{
 				// Success! Copy it to the real save location
 				string loadPath = UniState.GetDevicePath(mfSaveFile);
@@ -159,7 +159,7 @@ public class SaveData : MonoBehaviour
 				foreach(string str in strings)
 				{
 					// Cut it into the column data
-					columns = str.Split(MFColumnDelimiter);
+					columns = str.Split(new char[] { MFColumnDelimiter }, 2);
 					if(columns.Length != 2)
 					{
 						continue;

@@ -14,5 +14,8 @@ public class ExpTableTests
 		// rows 2 and 3 hold 50 and 150: 100 exp is past level 2's threshold only
 		SaveData.SetInt(PlayerProfile.eSaveDataKey.Exp.ToString(), 100);
 		Assert.Equal(2, profile.GetLevel());
+		// past row 99's 242550 is the top level
+		SaveData.SetInt(PlayerProfile.eSaveDataKey.Exp.ToString(), 300000);
+		Assert.Equal(99, profile.GetLevel());
 	}
 }

@@ -30,7 +30,7 @@ public class GameFixture
 		string save = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(save);
 		Environment.SetEnvironmentVariable("UNISTATE_PATH", save);
-		Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:" + ServerPort);
+		Environment.SetEnvironmentVariable("HTTPS_PROXY", "http://127.0.0.1:" + ServerPort);
 		Console.SetOut(TextWriter.Synchronized(mLog));
 		GameStart.Register();
 		GameStart.Boot();
@@ -83,7 +83,7 @@ public class GameFixture
 	}
 }
 
-// A test class of the shared game that starts the server stand-in on the port the game's HTTP_PROXY names for each
+// A test class of the shared game that starts the server stand-in on the port the game's HTTPS_PROXY names for each
 // test and stops it after.
 public abstract class ServerTest : IDisposable
 {

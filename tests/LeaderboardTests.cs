@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // Jobs 9 and 15: the results tally after a run, and the stats panel's boards, against the server stand-in started for
-// each test on the port the game's HTTP_PROXY names (job 16 is ServerTests').
+// each test on the port the game's HTTPS_PROXY names (job 16 is ServerTests').
 [Collection("Game")]
 public class LeaderboardTests : ServerTest
 {
@@ -113,6 +113,10 @@ public class LeaderboardTests : ServerTest
 		Press("Panel Stats/LowerButtonAnchor/StatsRadioButtons/TeamRankTab");
 		Assert.StartsWith("River Otters 1000;Canyon Bison 200;Harbor Hawks 0;", Rows(Board()));
 		Game.ui.HandlePanelTransition(Panels.Stats, Panels.Main);
+
+		// A day's result in the reply's documented array form reads as a day with no board.
+		Hashtable days = new PersonalLeaderboardRPC(31, 4, 10, null).CustomProcessing("[{\"PCgetHighScores\":{\"result\":[\"1\",\"2\"]}},{\"PCgetHighScores\":{\"result\":[]}}]");
+		Assert.Empty((Hashtable)days["today"]);
 	}
 
 	// Offline the tabs are covered and a touch explains why; a team board asked for meanwhile is asked again until

@@ -84,7 +84,7 @@ public class SaveDataTests : IDisposable
 		Assert.False(File.Exists(main));
 	}
 
-	// LoadGame's wipeSave: nothing of the old profile comes back on the next start.
+	// LoadGame's wipeSave, or a save with every key gone: nothing of the old profile comes back on the next start.
 	[Fact]
 	public void WipeSaveLeavesNothingToLoad()
 	{
@@ -95,5 +95,10 @@ public class SaveDataTests : IDisposable
 
 		Assert.False(SaveData.HasKey(PlayerProfile.eSaveDataKey.TotalCoins.ToString()));
 		Assert.Equal(string.Empty, mProfile.GetPlayerName());
+
+		SaveProfileAndRestart();
+		SaveData.Save();
+		SaveData.Load();
+		Assert.False(SaveData.HasKey(PlayerProfile.eSaveDataKey.TotalCoins.ToString()));
 	}
 }

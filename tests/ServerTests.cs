@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Jobs 16, 17 and 18 against the server stand-in, started for each test on the port the game's HTTP_PROXY names.
+// Jobs 16, 17 and 18 against the server stand-in, started for each test on the port the game's HTTPS_PROXY names.
 [Collection("Game")]
 public class ServerTests : ServerTest
 {

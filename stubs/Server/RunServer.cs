@@ -1,14 +1,19 @@
-// Stand-in for the game's remote server behind RpcCaller (http://runlb.example/run-PC/runapp/v01/post):
+// Stand-in for the game's remote server behind RpcCaller (https://runlb.example/run-PC/runapp/v01/post):
 // a small HTTP/1.1 service on 127.0.0.1 that keeps players, scores, contributions, sessions, receipts and
-// a tweak table in memory. It takes plain "/path" request targets and proxy-style absolute URLs alike, so
-// HTTP_PROXY=http://127.0.0.1:<port> points the game at it. Body: [{"func":F,"args":{..}},..];
+// a tweak table in memory. It takes plain "/path" request targets, proxy-style absolute URLs and proxy
+// CONNECT tunnels, in which it speaks TLS as runlb.example with a self-signed certificate kept in the file
+// SSL_CERT_FILE names (its key beside it, ".key"), so HTTPS_PROXY=http://127.0.0.1:<port> with the same
+// SSL_CERT_FILE points the game at it and has it trust the server. Body: [{"func":F,"args":{..}},..];
 // reply: [{"PC"+F:{"result":{..}}},..] in the same order. Days are UTC days of the server clock.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Security;
 using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -124,7 +129,7 @@ public class RunServer
     {
         try
         {
-            NetworkStream stream = client.GetStream();
+            Stream stream = client.GetStream();
             Stream input = new BufferedStream(stream);
             bool keepAlive = true;
             while (keepAlive)
@@ -148,6 +153,16 @@ public class RunServer
                 if (line == null)
                 {
                     break;
+                }
+                if (parts[0] == "CONNECT")
+                {
+                    // The tunnel a proxy opens for https: the request's TLS session runs through it to this server.
+                    Write(stream, "HTTP/1.1 200 Connection established\r\n\r\n");
+                    SslStream tls = new SslStream(stream);
+                    tls.AuthenticateAsServer(Certificate());
+                    stream = tls;
+                    input = new BufferedStream(tls);
+                    continue;
                 }
 
                 string value;
@@ -208,6 +223,26 @@ public class RunServer
             {
                 mClients.Remove(client);
             }
+        }
+    }
+
+    // The certificate of runlb.example in SSL_CERT_FILE and its key: made on the first call when they are not there.
+    private static X509Certificate2 Certificate()
+    {
+        lock (typeof(RunServer))
+        {
+            string file = Environment.GetEnvironmentVariable("SSL_CERT_FILE");
+            if (!File.Exists(file) || !File.Exists(file + ".key"))
+            {
+                CertificateRequest request = new CertificateRequest("CN=runlb.example", RSA.Create(2048), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+                SubjectAlternativeNameBuilder names = new SubjectAlternativeNameBuilder();
+                names.AddDnsName("runlb.example");
+                request.CertificateExtensions.Add(names.Build());
+                X509Certificate2 made = request.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddYears(5));
+                File.WriteAllText(file + ".key", made.GetRSAPrivateKey().ExportPkcs8PrivateKeyPem());
+                File.WriteAllText(file, made.ExportCertificatePem());
+            }
+            return X509Certificate2.CreateFromPemFile(file, file + ".key");
         }
     }
 

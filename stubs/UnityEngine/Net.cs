@@ -1,6 +1,7 @@
 // Stand-in for the game engine's WWW, NetworkReachability, Screen, Resolution, SystemInfo and RuntimePlatform
-// (namespace UnityEngine). WWW sends a real HTTP request through one shared HttpClient (which honours the
-// HTTP_PROXY environment variable); the screen is a headless one.
+// (namespace UnityEngine). WWW sends a real HTTP(S) request through one shared HttpClient (which honours the
+// HTTP_PROXY and HTTPS_PROXY environment variables, and trusts the certificates SSL_CERT_FILE holds); the screen
+// is a headless one.
 using System;
 using System.Collections;
 using System.Net;
