@@ -23,7 +23,7 @@ public class LoadGame : MonoBehaviour
 
     /// <summary>
     /// This static flag makes only the first LoadGame instance in the process do the setup work.
-    /// Later instances return from Awake, leaving LevelsToLoad null.
+    /// Later instances disable themselves in Awake, so their Start and Update never run.
     /// </summary>
     static bool isLoading = false;
 
@@ -31,6 +31,7 @@ public class LoadGame : MonoBehaviour
     {
         if(isLoading)
         {
+            enabled = false;
             return;
         }
         isLoading = true;

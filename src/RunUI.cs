@@ -577,7 +577,7 @@ public class RunUI : MonoBehaviour {
 				timeLeft.text = _formatTimespan(remainingTimeSpan);	
 				// Past the end of day _formatTimespan returns empty, so "Updating" is shown until
 				// a new end-of-day timestamp arrives.
-				if (remainingTimeSpan.Seconds < 0){
+				if (remainingTimeSpan.TotalSeconds < 0){
 					timeLeft.text = "Updating";
 				}
 				

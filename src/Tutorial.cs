@@ -101,8 +101,9 @@ public class Tutorial
             UIMessageDialog.Hide(MessageDialogType.NameIsChanging);
             UIMessageDialog.Show(MessageDialogType.BadPlayerName, "Could not contact the server!", true);
             
-            // Continue to main menu
+            // Continue to main menu; a later answer is dropped
             ContinueToMainMenu(false);
+            mAccountNameValidator = null;
         }
     }
     
@@ -372,12 +373,12 @@ public class Tutorial
     }
     
     /// <summary>
-    /// Runs only with a pending validator or when forced, so a repeat call after the validator is
-    /// cleared does nothing.
+    /// Runs once, only with a pending validator or when forced, so a repeat call after the validator
+    /// is cleared or the tutorial has ended does nothing.
     /// </summary>
     private void ContinueToMainMenu(bool force = false)
     {
-        if (mAccountNameValidator != null || force == true)
+        if (isActive && (mAccountNameValidator != null || force == true))
         {
             isActive = false;
             
@@ -698,8 +699,8 @@ public class Tutorial
     {
         foreach (Transform child in popup)
         {
-            // Counts as full opacity; TweenAlpha's target is passed as 255 here.
-            TweenAlpha.Begin(child.gameObject, sQuickFade, 255);
+            // Fades to full opacity, alpha 1.
+            TweenAlpha.Begin(child.gameObject, sQuickFade, 1);
         }
     }
 

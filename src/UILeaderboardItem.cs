@@ -117,7 +117,7 @@ public class UILeaderboardItem : MonoBehaviour {
 		mScore = entry.Score;
 		
 		// You may have to set your own custom limit for max digit count
-		UIScoreboardLabel scoreboardLabel = ScoreScoreboardLabel.GetComponent<UIScoreboardLabel>();
+		UIScoreboardLabel scoreboardLabel = ScoreScoreboardLabel ? ScoreScoreboardLabel.GetComponent<UIScoreboardLabel>() : null;
 		
 		if (scoreboardLabel)
 		{

@@ -16,7 +16,8 @@ public class UIPlayerGetJerseyPopupButton : MonoBehaviour
 	{
 		if(!string.IsNullOrEmpty(PlayerRenderSpritePath) && PlayerRenderSprite == null)
 		{
-			PlayerRenderSprite = RunUI.GetGameHud().Find(PlayerRenderSpritePath).gameObject;
+			Transform foundTransform = RunUI.GetGameHud().Find(PlayerRenderSpritePath);
+			PlayerRenderSprite = foundTransform != null ? foundTransform.gameObject : null;
 		}
 	}		
 	
@@ -24,6 +25,8 @@ public class UIPlayerGetJerseyPopupButton : MonoBehaviour
 	{
 		if (isPressed)
 		{
+			GetTargets();
+
 			if(GetJerseyPopup != null)
 			{
 				// Starting at the clip's end with speed -1 plays Slide Down in reverse.
@@ -40,7 +43,7 @@ public class UIPlayerGetJerseyPopupButton : MonoBehaviour
 			{
 				// This popup plays the same clip forward.
 				Animation a = ContinueWithPracticeJerseyPopup.GetComponent<Animation>();
-				a["Slide Down"].time = a["Slide Down"].length;
+				a["Slide Down"].time = 0;
 				a["Slide Down"].enabled = true;
 				a["Slide Down"].speed = 1;
 				a.clip = a["Slide Down"].clip;

@@ -39,12 +39,12 @@ public class UIReadInfo : MonoBehaviour
 			label.text = toRead;
 		}
 
-		if(slider != null)
+		if(slider != null && toRead != "none")
 		{
 			slider.sliderValue = System.Convert.ToSingle(toRead);
 		}
 		
-		if(checkbox != null)
+		if(checkbox != null && toRead != "none")
 		{
 			float num = System.Convert.ToSingle(toRead);
 			

@@ -33,7 +33,8 @@ public class UISendMessage : MonoBehaviour {
 
     void GetTargets(){
         if(!string.IsNullOrEmpty(eventReceiverPath) && eventReceiver == null){
-            eventReceiver = RunUI.GetGameHud().Find(eventReceiverPath).gameObject;
+            Transform foundTransform = RunUI.GetGameHud().Find(eventReceiverPath);
+            eventReceiver = foundTransform != null ? foundTransform.gameObject : null;
         }
     }
     

@@ -10,7 +10,8 @@ public class UISetBackbuttonButton : MonoBehaviour {
 
     void GetTargets(){
         if(!string.IsNullOrEmpty(NextBackButtonPath) && NextBackbuttonButton == null){
-            NextBackbuttonButton = RunUI.GetGameHud().Find(NextBackButtonPath).gameObject;
+            Transform foundTransform = RunUI.GetGameHud().Find(NextBackButtonPath);
+            NextBackbuttonButton = foundTransform != null ? foundTransform.gameObject : null;
         }
     }
     

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Builds the shop grid once from a CSV table: row 0 is always the current team's jersey, "divider"
-/// rows become headers, rows with a productID other than "none" become coin packs, and the rest are
+/// rows become headers, rows with a productID other than "none"/empty become coin packs, and the rest are
 /// power-up upgrades.
 /// </summary>
 public class UIShoppingList : MonoBehaviour
@@ -173,9 +173,8 @@ public class UIShoppingList : MonoBehaviour
             for (int i = 0; i < ShoppingTable.Count; i++)
             {
                 bool isDivider = (ShoppingTable[i.ToString()]["PowerupType"] =="divider");
-                // An empty productID counts as IAP here, although BuildShoppingItem treats an
-                // empty productID the same as "none".
-                bool isIAP = (ShoppingTable[i.ToString()]["productID"] != "none");
+                // An empty productID counts as "none" here, as in BuildShoppingItem.
+                bool isIAP = (ShoppingTable[i.ToString()]["productID"] != "none" && ShoppingTable[i.ToString()]["productID"] != string.Empty);
                 if (i == 0) // jersey "special" shop item
                 {
                     ShoppingItems[i] = BuildJerseyItemIAP(i, transform);

@@ -191,7 +191,7 @@ public class UISlotMachine : MonoBehaviour
         if (DoSpin)
         {
             DoSpin = false;
-            Spinning= true;
+            Spinning= UnlockedSlotMachineItems.Length > 0;
             SelectionDone = false;
             SpinTimer = SpinTime;
             if (UnlockedSlotMachineItems !=null)
@@ -218,7 +218,7 @@ public class UISlotMachine : MonoBehaviour
             }
 
             // The offset from the timer makes the highlight step across items and reach GoalItem
-            // as the timer nears 0; the modulo divides by zero if the array is empty.
+            // as the timer nears 0; a spin starts only with an unlocked item, as the modulo needs one.
             SelectedItem = (GoalItem + (int)(SpinTimer * 10)) % UnlockedSlotMachineItems.Length;
 
             if (SpinTimer <= 0.1)

@@ -69,6 +69,30 @@ public class CustomizeTests
 		Assert.Equal("Jersey_Otters", runner.materials[0].name);
 		Assert.Equal(45 / 255f, runner.materials[1].color.r);
 	}
+
+	// The practice button slides the practice popup in and the render, found by its path, away.
+	[Fact]
+	public void PracticeButtonSlidesThePracticePopupInAndTheRenderAway()
+	{
+		Transform screen = RunUI.GetGameHud().Find("Panel Player");
+		UIPlayerGetJerseyPopupButton practice = screen.Find("GetJerseyPopup/ButtonPractice").GetComponent<UIPlayerGetJerseyPopupButton>();
+		practice.ContinueWithPracticeJerseyPopup = new GameObject("PracticePopup");
+		Animation popup = practice.ContinueWithPracticeJerseyPopup.AddComponent<Animation>();
+		popup.AddClip(new AnimationClip { name = "Slide Down", length = 0.5f }, "Slide Down");
+		GameObject render = new GameObject("Render");
+		render.transform.parent = screen;
+		render.AddComponent<Animation>();
+		render.AddComponent<ActiveAnimation>();
+		practice.PlayerRenderSpritePath = "Panel Player/Render";
+		Press(practice.transform);
+		mGame.Step(1);
+		Assert.True(popup["Slide Down"].enabled);
+		Assert.Equal(-1f, render.GetComponent<Animation>()["Character Slide Right"].speed);
+		Object.Destroy(popup.gameObject);
+		Object.Destroy(render);
+		practice.ContinueWithPracticeJerseyPopup = practice.PlayerRenderSprite = null;
+		practice.PlayerRenderSpritePath = null;
+	}
 }
 
 // Job 18: the name and number typed on the player screen are kept when it is left, the name once the server stand-in

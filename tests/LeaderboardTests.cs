@@ -113,6 +113,13 @@ public class LeaderboardTests : ServerTest
 		Press("Panel Stats/LowerButtonAnchor/StatsRadioButtons/TeamRankTab");
 		Assert.StartsWith("River Otters 1000;Canyon Bison 200;Harbor Hawks 0;", Rows(Board()));
 		Game.ui.HandlePanelTransition(Panels.Stats, Panels.Main);
+
+		// A row made without a score counter still shows its rank.
+		UILeaderboardItem row = new GameObject("Row").AddComponent<UILeaderboardItem>();
+		row.RankNumberLabel = row.gameObject.AddComponent<UILabel>().gameObject;
+		row.Set(new LeaderboardEntry { Rank = 7 }, UILeaderboardItem.ItemType.Normal, UILeaderboard.LeaderboardType.Personal);
+		Assert.Equal("#7", row.GetComponent<UILabel>().text);
+		Object.Destroy(row.gameObject);
 	}
 
 	// Offline the tabs are covered and a touch explains why; a team board asked for meanwhile is asked again until

@@ -28,13 +28,17 @@ public class PromoTests
 		Game.profile.ResetBribeRixPromotions();
 		selector.CheckUnlocks();
 		Assert.True(selector.StartButton.activeSelf);
+		// The spinner reached with none unlocked ends its spin at once.
+		UISlotMachine machine = hud.Find("Spinner Panel").GetComponent<UISlotMachine>();
+		Game.ui.HandlePanelTransition(Panels.Main, Panels.Spin);
+		Assert.True(mGame.StepUntil(delegate { return !machine.DoSpin && !machine.Spinning; }, 60));
+		Game.ui.HandlePanelTransition(Panels.Spin, Panels.Main);
 		Game.profile.UnlockBribeRixPromotion(1);
 		Game.profile.UnlockBribeRixPromotion(2);
 		selector.CheckUnlocks();
 		Assert.True(selector.SpinButton.activeSelf);
 
 		Press(selector.SpinButton.transform);
-		UISlotMachine machine = hud.Find("Spinner Panel").GetComponent<UISlotMachine>();
 		Assert.Equal(2, machine.UnlockedSlotMachineItems.Length);
 		Press(hud.Find("Spinner Panel/ButtonSpin"));
 		Assert.True(mGame.StepUntil(delegate { return !machine.DoSpin && !machine.Spinning; }, 600));

@@ -70,6 +70,18 @@ public class SettingsTests
 		Assert.Equal("1.0", new CSVTable(File.ReadAllText(file))["Notifications", "value"]);
 		vibration.isChecked = true;
 		Settings("ButtonSave").gameObject.SendMessage("OnClick");
+
+		// Started before the store has loaded, a box is left as it is and the sprite still takes the placeholder.
+		UIDataStore.Initialized = false;
+		GameObject early = new GameObject("Early");
+		early.AddComponent<UIReadInfo>();
+		early.AddComponent<UICheckbox>().isChecked = true;
+		UISprite sprite = early.AddComponent<UISprite>();
+		mGame.Step(1);
+		UIDataStore.Initialized = true;
+		Assert.True(early.GetComponent<UICheckbox>().isChecked);
+		Assert.Equal("none", sprite.spriteName);
+		Object.Destroy(early);
 	}
 
 	// The XML tiles (loadTilesFromXML) replace a pool's tiles, with their pieces where the XML puts them; the
