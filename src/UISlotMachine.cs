@@ -191,7 +191,7 @@ public class UISlotMachine : MonoBehaviour
         if (DoSpin)
         {
             DoSpin = false;
-            Spinning= UnlockedSlotMachineItems.Length > 0;
+            Spinning= UnlockedSlotMachineItems != null && UnlockedSlotMachineItems.Length > 0;
             SelectionDone = false;
             SpinTimer = SpinTime;
             if (UnlockedSlotMachineItems !=null)

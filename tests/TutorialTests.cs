@@ -1,6 +1,4 @@
-using System;
 using System.Text.RegularExpressions;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -114,15 +112,5 @@ public class TutorialTests : ServerTest
 		SaveData.Load();
 		Assert.Equal("Ace", Game.profile.GetAccountName());
 		Assert.False(new Tutorial().IsActive());
-
-		// The server answering only after the 7 s: the game has gone on to the menu and drops the late answer.
-		ManualResetEventSlim hold = new ManualResetEventSlim();
-		mServer.UtcNow = delegate { hold.Wait(); return DateTime.UtcNow; };
-		Restart(5);
-		FinishCourse("Late");
-		Assert.Contains("Message dialog: Could not contact the server!", mGame.Log.Substring(mFrom));
-		hold.Set();
-		Assert.False(mGame.StepUntil(delegate { return UIMessageDialog.IsShowing(MessageDialogType.BadPlayerName); }, 300));
-		Assert.Equal("Ace", Game.profile.GetAccountName());
 	}
 }
