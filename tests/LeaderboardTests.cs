@@ -117,6 +117,12 @@ public class LeaderboardTests : ServerTest
 		// A day's result in the reply's documented array form reads as a day with no board.
 		Hashtable days = new PersonalLeaderboardRPC(31, 4, 10, null).CustomProcessing("[{\"PCgetHighScores\":{\"result\":[\"1\",\"2\"]}},{\"PCgetHighScores\":{\"result\":[]}}]");
 		Assert.Empty((Hashtable)days["today"]);
+		// A row made without a score counter still shows its rank.
+		UILeaderboardItem row = new GameObject("Row").AddComponent<UILeaderboardItem>();
+		row.RankNumberLabel = row.gameObject.AddComponent<UILabel>().gameObject;
+		row.Set(new LeaderboardEntry { Rank = 7 }, UILeaderboardItem.ItemType.Normal, UILeaderboard.LeaderboardType.Personal);
+		Assert.Equal("#7", row.GetComponent<UILabel>().text);
+		Object.Destroy(row.gameObject);
 	}
 
 	// Offline the tabs are covered and a touch explains why; a team board asked for meanwhile is asked again until
