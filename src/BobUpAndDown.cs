@@ -22,9 +22,9 @@ public class BobUpAndDown : MonoBehaviour {
 		}
 
 		Vector3 pos = Vector3.zero; 
-		// Since a sine velocity is applied with deltaTime, the offset swings by about ±1/speed
-		// around its start.
-		pos.y = Mathf.Sin(Time.time * speed);
+		// Since a sine velocity is applied with deltaTime, the offset swings by about
+		// ±magnitude/speed around its start.
+		pos.y = Mathf.Sin(Time.time * speed) * magnitude;
 		transform.Translate(pos * Time.deltaTime);
 	}
 	

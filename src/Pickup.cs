@@ -91,11 +91,11 @@ public class Pickup : TrackItem
             return;
         }
 
-        // This is used when a powerup is applied to the player.
+        // This is used when a powerup is applied to the player; a star or a letter shows the coin effect instead.
         Vector3 position = Game.run.transform.position;
         position.y += 0.5f;        
                 
-        GameObject item = (GameObject)Instantiate(Utilities.Load(powerPickupFX), position, Game.run.transform.rotation);
+        GameObject item = (GameObject)Instantiate(Utilities.Load(mType == ePickupType.star || mType == ePickupType.letter ? mCoinPickupFxName : powerPickupFX), position, Game.run.transform.rotation);
         Destroy(item, item.particleSystem.duration * 2);
 
         switch (mType)

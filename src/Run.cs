@@ -686,11 +686,12 @@ public class Run : MonoBehaviour
         }
 
         Tile tile = Utilities.GetTileScript(_collider.gameObject);
-		print ("dead from vertical collision in " + _collider.gameObject + "obstacle " + obstacle.gameObject.name + " tile " + tile);
+		GameObject hitObject = obstacle != null ? obstacle.gameObject : _collider.gameObject;
+		print ("dead from vertical collision in " + _collider.gameObject + "obstacle " + hitObject.name + " tile " + tile);
 
 
-        Game.profile.RecordCollision(obstacle.gameObject.name);
-        mLastHitObstacle = obstacle.gameObject;
+        Game.profile.RecordCollision(hitObject.name);
+        mLastHitObstacle = hitObject;
 		
 		Game.soundLoud.Play("hitBarrier" + UnityEngine.Random.Range(0, 3));
 		

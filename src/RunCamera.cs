@@ -83,7 +83,7 @@ public class RunCamera : MonoBehaviour
 		if (GameOperator == null)
 		{
 			// Without a GameOperator, ease 20% per frame toward CameraFocus. A null CameraFocus is
-			// logged, but the next access still fails.
+			// logged and the camera stays where it is.
 			transform.position = Vector3.Lerp(transform.position, GetSceneWithoutGameOperatorPosition(), 0.2f);
 			return;
 		}
@@ -254,6 +254,7 @@ public class RunCamera : MonoBehaviour
 		if (CameraFocus == null)
 		{
 			print("Please drag a gameobject onto the player slot of the camera script!");
+			return transform.position;
 		}
 
 		Vector3 returnVec;

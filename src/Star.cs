@@ -80,15 +80,13 @@ public class Star : TrackItem
 						if (Game.run.jumpShoes)
 						{
 							// With jump shoes, arc coins also count down to 4 units below the
-							// bottom plane.
+							// bottom plane; the check above takes those higher.
 							if (transform.position.y > bottomHeight - 4)
 							{
-								if (transform.position.y < topHeight)
+								if (transform.position.y <= bottomHeight)
 								{
 									if (this.name == "arcCoin")
 									{
-										// A coin inside both height ranges meets both checks and
-										// is collected twice in one frame.
 										GetStar();
 										RemovePickup();
 									}

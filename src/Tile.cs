@@ -45,8 +45,7 @@ public class Tile : MonoBehaviour
 
         // Mirrors about half of all activations; Random.Range with ints excludes the upper bound,
         // so it returns 0 or 1.
-        if(Random.Range(0,2) < 1)
-        { flipTile = true; }
+        flipTile = Random.Range(0,2) < 1;
 
         foreach(Transform child in transform)
         {

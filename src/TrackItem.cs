@@ -48,9 +48,9 @@ public class TrackItem : MonoBehaviour
             
             if(_type == ePickupType.none)
             {
-                // Int Range excludes the top, giving 0..totalRate; a roll equal to totalRate
-                // matches no total and falls back to the last item.
-                randNum = Random.Range(0, totalRate + 1);
+                // Int Range excludes the top, giving 0..totalRate-1, so each item gets its
+                // rate's share.
+                randNum = Random.Range(0, totalRate);
             }
 
             int count = 0;

@@ -257,7 +257,7 @@ public class TrackManager : MonoBehaviour
 		else if (end > Game.viewDistance) {
 			zEndOfTrack = end;
 		} else {
-			zEndOfTrack = Game.viewDistance;
+			zEndOfTrack = end;
 		}
 	
 		return zEndOfTrack;
@@ -269,11 +269,11 @@ public class TrackManager : MonoBehaviour
 		switch(mTransition)
 		{
 
-			// While a shift is in progress a normal tile is added so the track keeps growing; the
-			// transition waits until the shift ends, no football powerup exists, the player is on
-			// the ground and the background has caught up.
+			// While a shift is in progress, a football powerup exists or the player flies, a normal
+			// tile is added so the track keeps growing; the transition waits until none holds and
+			// the background has caught up.
 			case eSetTransition.TransitionOutPending:
-				if (IsLaneShifting()) {
+				if (IsLaneShifting() || GameObject.Find("powerup/football")!=null || Game.run.IsFlying()) {
 					AddTrack(GetAppropriateRandomTile());
 					break;
 				} else if (zEndOfTrack <= Game.background.GetTrackEnd() && IsLaneShifting() == false && GameObject.Find("powerup/football")==null && Game.run.IsFlying()==false)
@@ -401,9 +401,8 @@ public class TrackManager : MonoBehaviour
 
 		if (appropriateTiles.Count == 0) {
 			Debug.LogError ("FATAL ERROR! There are no appropriate tiles to choose from. INAPPROPRIATE!");
-			// Falls back to the first pool tile so track generation does not stop; that tile may
-			// already be active.
-			return tiles[0];
+			// Falls back to the first pool tile not on the track so track generation does not stop.
+			return tiles.Find(i => !activeTiles.Contains(i));
 		}
 
 		int index = Random.Range(0, appropriateTiles.Count);

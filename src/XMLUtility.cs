@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Xml;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class XMLUtility : MonoBehaviour {
     static string FilePath = Application.dataPath + "/Resources/TrackData/";
@@ -35,6 +36,7 @@ public class XMLUtility : MonoBehaviour {
             RestoreTrackItem(childObject, childNode);
             RestoreObstacle(childObject, childNode);
             RestoreObstaclePlayer(childObject, childNode);
+            RestoreObstacleEnemy(childObject, childNode);
             RestoreTutorialTrigger(childObject, childNode);
             childObject.transform.parent = tileContainer.transform;
 
@@ -62,8 +64,8 @@ public class XMLUtility : MonoBehaviour {
     public static GameObject RestoreTile(GameObject tileObject, XmlElement tileElement) {
         Tile tile = tileObject.AddComponent<Tile>();
         if (tileElement != null) {
-            tile.minSpeed = float.Parse(tileElement.GetAttribute("minSpeed"));
-			tile.maxSpeed = float.Parse(tileElement.GetAttribute("maxSpeed"));
+            tile.minSpeed = float.Parse(tileElement.GetAttribute("minSpeed"), CultureInfo.InvariantCulture);
+			tile.maxSpeed = float.Parse(tileElement.GetAttribute("maxSpeed"), CultureInfo.InvariantCulture);
 			tile.laneShiftAmount = int.Parse(tileElement.GetAttribute("laneShiftAmount"));
             if (!string.IsNullOrEmpty(tileElement.GetAttribute("UseWhenInvulnerability")))
             {
@@ -82,18 +84,18 @@ public class XMLUtility : MonoBehaviour {
 		XmlElement rotationNode = childNode["transform"]["rotation"];
 		XmlElement scaleNode = childNode["transform"]["scale"];
 
-		Vector3 pos = new Vector3(float.Parse(positionNode.Attributes[0].Value), 
-		                          float.Parse(positionNode.Attributes[1].Value), 
-		                          float.Parse(positionNode.Attributes[2].Value));
+		Vector3 pos = new Vector3(float.Parse(positionNode.Attributes[0].Value, CultureInfo.InvariantCulture), 
+		                          float.Parse(positionNode.Attributes[1].Value, CultureInfo.InvariantCulture), 
+		                          float.Parse(positionNode.Attributes[2].Value, CultureInfo.InvariantCulture));
 		childObject.transform.position = pos;
         childObject.name = childNode.GetAttribute("name");
-        childObject.transform.localEulerAngles = new Vector3(float.Parse(rotationNode.Attributes[0].Value),
-                                      float.Parse(rotationNode.Attributes[1].Value),
-                                      float.Parse(rotationNode.Attributes[2].Value));
+        childObject.transform.localEulerAngles = new Vector3(float.Parse(rotationNode.Attributes[0].Value, CultureInfo.InvariantCulture),
+                                      float.Parse(rotationNode.Attributes[1].Value, CultureInfo.InvariantCulture),
+                                      float.Parse(rotationNode.Attributes[2].Value, CultureInfo.InvariantCulture));
 
-		childObject.transform.localScale = new Vector3(float.Parse(scaleNode.Attributes[0].Value),
-		                                               float.Parse(scaleNode.Attributes[1].Value),
-		                                               float.Parse(scaleNode.Attributes[2].Value));
+		childObject.transform.localScale = new Vector3(float.Parse(scaleNode.Attributes[0].Value, CultureInfo.InvariantCulture),
+		                                               float.Parse(scaleNode.Attributes[1].Value, CultureInfo.InvariantCulture),
+		                                               float.Parse(scaleNode.Attributes[2].Value, CultureInfo.InvariantCulture));
 
         if (childObject.GetComponent<TrackItem>()) {
             TrackItem iObject = childObject.GetComponent<TrackItem>();
@@ -101,7 +103,7 @@ public class XMLUtility : MonoBehaviour {
             XmlElement trackItemNode = childNode["trackItem"];
             if (trackItemNode != null) {
                 iObject.mLane = int.Parse(trackItemNode.GetAttribute("mLane"));
-                iObject.mSpeed = float.Parse(trackItemNode.GetAttribute("mSpeed"));
+                iObject.mSpeed = float.Parse(trackItemNode.GetAttribute("mSpeed"), CultureInfo.InvariantCulture);
                 iObject.SpecificItem = trackItemNode.GetAttribute("SpecificItem");
             }
             if (trackItemNode != null && !String.IsNullOrEmpty(trackItemNode.GetAttribute("snapToGround"))) {
@@ -129,7 +131,7 @@ public class XMLUtility : MonoBehaviour {
                 iObject.mInitialBehaviour = (ObstaclePlayer.eBehaviour)Enum.Parse(typeof(ObstaclePlayer.eBehaviour), node.GetAttribute("mInitialBehaviour"));
                 iObject.mAttackPattern = (ObstaclePlayer.eAttackPattern)Enum.Parse(typeof(ObstaclePlayer.eAttackPattern), node.GetAttribute("mAttackPattern"));
                 iObject.mStance = (ObstaclePlayer.eStance)Enum.Parse(typeof(ObstaclePlayer.eStance), node.GetAttribute("mStance"));
-                iObject.mActDistance = float.Parse(node.GetAttribute("mActDistance"));
+                iObject.mActDistance = float.Parse(node.GetAttribute("mActDistance"), CultureInfo.InvariantCulture);
             }
         }
         return childObject;
@@ -144,7 +146,7 @@ public class XMLUtility : MonoBehaviour {
             if (node != null)
             {
                 iObject.mSkeletonID = int.Parse(node.GetAttribute("mSkeletonID"));
-                iObject.mDistToTriggerAnim = float.Parse(node.GetAttribute("mDistToTriggerAnim"));
+                iObject.mDistToTriggerAnim = float.Parse(node.GetAttribute("mDistToTriggerAnim"), CultureInfo.InvariantCulture);
                 iObject.mTriggerBySpeed = bool.Parse(node.GetAttribute("mTriggerBySpeed"));
                 iObject.mFlipDirection = bool.Parse(node.GetAttribute("mFlipDirection"));
             }

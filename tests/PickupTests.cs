@@ -107,6 +107,21 @@ public class PickupTests
 		EndRun();
 	}
 
+	// With jump shoes on, an arc coin at the runner's height is paid once and goes back to its pool once.
+	[Fact]
+	public void AnArcCoinPaysOnceWithJumpShoes()
+	{
+		mGame.StartRun();
+		FirstTilePickup(ePickupType.jumpShoes).CollectPickup();
+		mGame.Step(60);
+		int coins = Game.run.score.coins;
+		GameObject coin = CoinLine.AddCoin(Game.player.transform.position + new Vector3(0f, 0.5f, 3f), "arcCoin").gameObject;
+		Assert.True(mGame.StepUntil(delegate { return Game.run.score.coins != coins; }, 30));
+		Assert.Equal(coins + Game.run.score.coinsMultiplier, Game.run.score.coins);
+		Assert.Single(ItemPools.mPoolIdleCoins, coin);
+		EndRun();
+	}
+
 	// While a promo is unlocked the first tile's line is golden arches: the n-th adds n more, and at the run's end
 	// they go back to their own pool.
 	[Fact]

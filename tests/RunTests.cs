@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -45,8 +46,9 @@ public class RunTests
 		mGame.Step(2);
 		Assert.True(Game.run.IsSliding());
 
-		// Over the crate, and past the first tile, which goes back to the pool.
+		// Over the crate, the tiles laid end to end, and past the first tile, which goes back to the pool.
 		Assert.True(mGame.StepUntil(delegate { return Z > 67.8f; }, 600));
+		Assert.InRange(TrackManager.activeTiles[2].transform.position.z - TrackManager.activeTiles[0].transform.position.z, 99.99f, 100.01f);
 		Input.Press(KeyCode.Space);
 		mGame.Step(20);
 		Assert.True(runner.localPosition.y > 1.5f);
@@ -90,6 +92,69 @@ public class RunTests
 		Input.Press(KeyCode.LeftArrow);
 		Assert.True(mGame.StepUntil(delegate { return Game.run.IsStumbling(); }, 30));
 		Assert.Equal(GameState.gamePlay, Game.state);
+		EndRun();
+	}
+
+	// A solid piece of a tile with no obstacle script of its own ends the run as a wall does.
+	[Fact]
+	public void TerrainWithoutAnObstacleEndsTheRun()
+	{
+		mGame.StartRun();
+		BoxCollider box = new GameObject("terrain").AddComponent<BoxCollider>();
+		box.gameObject.layer = 10;
+		box.transform.parent = TrackManager.tiles[0].transform;
+		box.transform.localPosition = new Vector3(0f, 0f, 25f);
+		box.center = new Vector3(0f, 1.5f, 0f);
+		box.size = new Vector3(2f, 3f, 1f);
+		bool ended = mGame.StepUntil(delegate { return Game.state == GameState.conclusion; }, 200);
+		Object.Destroy(box.gameObject);
+		Assert.True(ended);
+		Game.ChangeState(GameState.menu);
+	}
+
+	// A tile laid again is mirrored or not afresh each time, so its side items don't just swap sides every time.
+	[Fact]
+	public void ATileLaidAgainIsMirroredAtRandom()
+	{
+		Tile tile = TrackManager.tiles[1].GetComponent<Tile>();
+		TrackItem letter = tile.transform.Find("LetterSlot").GetComponent<TrackItem>();
+		bool flipped = false, keptAfterFlip = false;
+		for (int i = 0; i < 20; i++)
+		{
+			float x = letter.mStartPos.x;
+			tile.Activate();
+			keptAfterFlip |= flipped && letter.mStartPos.x == x;
+			flipped |= letter.mStartPos.x != x;
+		}
+		tile.Deactivate();
+		Assert.True(keptAfterFlip);
+	}
+
+	// With only one tile fit to lay next (the run too slow for the others), no tile on the track is laid again.
+	[Fact]
+	public void NoTileIsLaidTwice()
+	{
+		for (int i = 2; i < 7; i++)
+			TrackManager.tiles[i].GetComponent<Tile>().minSpeed = 1000f;
+		mGame.StartRun();
+		bool laid = mGame.StepUntil(delegate { return Game.track.GetNumTilesPlaced() >= 2; }, 600);
+		for (int i = 2; i < 7; i++)
+			TrackManager.tiles[i].GetComponent<Tile>().minSpeed = 0f;
+		Assert.True(laid);
+		Assert.Equal(TrackManager.activeTiles.Count, TrackManager.activeTiles.Distinct().Count());
+		EndRun();
+	}
+
+	// A set change due during a football's flight waits for the landing; the track is laid for the landing all the same.
+	[Fact]
+	public void TrackIsLaidForTheLandingWhileASetChangeWaits()
+	{
+		mGame.StartRun();
+		TrackManager.tiles[0].transform.Find("PickupSlot/football").GetComponent<Pickup>().CollectPickup();
+		Assert.True(mGame.StepUntil(delegate { return Game.run.IsFlying(); }, 120));
+		Game.track.tileSetTimer = 0f;
+		Assert.True(mGame.StepUntil(delegate { return Game.run.endFlight < 30f; }, 600));
+		Assert.NotEmpty(TrackManager.activeTiles);
 		EndRun();
 	}
 }

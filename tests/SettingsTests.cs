@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -72,8 +73,8 @@ public class SettingsTests
 		Settings("ButtonSave").gameObject.SendMessage("OnClick");
 	}
 
-	// The XML tiles (loadTilesFromXML) replace a pool's tiles, with their pieces where the XML puts them; the
-	// free-coins button adds 10000 coins.
+	// The XML tiles (loadTilesFromXML) replace a pool's tiles, with their pieces where the XML puts them whatever the
+	// locale's decimal mark; the free-coins button adds 10000 coins.
 	[Fact]
 	public void DebugOptionsDoWhatTheyAreNamed()
 	{
@@ -82,7 +83,10 @@ public class SettingsTests
 		GameObject pool = new GameObject("tilePool");
 		GameObject old = new GameObject("old");
 		old.transform.parent = pool.transform;
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		Assert.Equal(18, XMLUtility.ReloadTilesFromXML().Count);
+		CultureInfo.CurrentCulture = culture;
 		mGame.Step(1);
 		Assert.Equal(18, pool.transform.childCount);
 		Transform tile = pool.transform.Find("GameTile0");
@@ -90,6 +94,7 @@ public class SettingsTests
 		Assert.Equal(8, tile.Find("CoinLine").GetComponent<CoinLine>().numCoins);
 		Assert.Equal(new Vector3(0f, 0f, 40f), tile.Find("Hurdle").position);
 		Assert.Equal(0, tile.Find("Hurdle").GetComponent<Obstacle>().mLane);
+		Assert.Equal(-2.8f, tile.Find("Wall").position.x);
 		Object.Destroy(pool);
 		saved.name = "tilePool";
 
