@@ -226,11 +226,18 @@ public class RunServer
         }
     }
 
-    // The certificate of runlb.example in SSL_CERT_FILE and its key: made on the first call when they are not there.
+    private static X509Certificate2 sCertificate;
+
+    // The certificate of runlb.example in SSL_CERT_FILE and its key: made on the first call when they are not there,
+    // and read once a process.
     private static X509Certificate2 Certificate()
     {
         lock (typeof(RunServer))
         {
+            if (sCertificate != null)
+            {
+                return sCertificate;
+            }
             string file = Environment.GetEnvironmentVariable("SSL_CERT_FILE");
             if (!File.Exists(file) || !File.Exists(file + ".key"))
             {
@@ -242,7 +249,8 @@ public class RunServer
                 File.WriteAllText(file + ".key", made.GetRSAPrivateKey().ExportPkcs8PrivateKeyPem());
                 File.WriteAllText(file, made.ExportCertificatePem());
             }
-            return X509Certificate2.CreateFromPemFile(file, file + ".key");
+            sCertificate = X509Certificate2.CreateFromPemFile(file, file + ".key");
+            return sCertificate;
         }
     }
 
