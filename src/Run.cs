@@ -123,8 +123,8 @@ public class Run : MonoBehaviour
 		HUDElements.Add("stars", Game.profile.GetStars());
 		HUDElements.Add("coins", 0);		
 		
-		animator = (Animator)runner.GetComponent<Animator>();
-		character = (CharacterController)GetComponent<CharacterController>();
+		animator = runner.GetComponent<Animator>();
+		character = GetComponent<CharacterController>();
 		stumbleBanner = GameObject.FindGameObjectWithTag("StumbleBanner");	
 		introBlobShadow = introBlobShadowObj.GetComponent("Projector") as Projector;
 		gameBlobShadow = gameBlobShadowObj.GetComponent("Projector") as Projector;
@@ -334,7 +334,6 @@ public class Run : MonoBehaviour
 			invulnerabilityBlend -= 0.03f;
 
 		}
-		Vector3 scale = runner.transform.localScale;
 		float t = invulnerabilityBlend;
 		float oneminust = 1.0f-invulnerabilityBlend;
 		runner.transform.localScale = new Vector3(t*runnerInvScale+oneminust*runnerBaseScale, t*runnerInvScale+oneminust*runnerBaseScale, t*runnerInvScale+oneminust*runnerBaseScale);
@@ -369,8 +368,7 @@ public class Run : MonoBehaviour
 			Vector3 displacement = new Vector3 (v.x, v.y * Time.deltaTime, v.z * Time.deltaTime);
 			Game.player.GetComponent<CharacterController>().Move(displacement);
 			
-			float nystrom=displacement.y/Time.deltaTime;
-			animator.SetFloat("Vy", nystrom);
+			animator.SetFloat("Vy", displacement.y/Time.deltaTime);
 			
 		}
 
@@ -1216,16 +1214,14 @@ public class Run : MonoBehaviour
 		
 		if(mLastHitObstacle != null)
 		{
-			Vector3 newPos = new Vector3();
-			newPos = runner.transform.position;
+			Vector3 newPos = runner.transform.position;
 			newPos.x = Game.track.GetLaneCenterPosition();
 			character.transform.position = newPos;
 			targetLane = Mathf.RoundToInt(Game.track.GetLaneCenterPosition()/2.8f);
 			List<GameObject> viableTiles = new List<GameObject>();
 			foreach(GameObject activeTile in TrackManager.activeTiles)
 			{
-				Vector3 tilePos = activeTile.transform.position;
-				if(tilePos.z < 15)
+				if(activeTile.transform.position.z < 15)
 				{
 					viableTiles.Add(activeTile);
 				}
@@ -1242,9 +1238,7 @@ public class Run : MonoBehaviour
 			foreach(GameObject vTile in viableTiles)
 			{
 				Tile viableTileScript = vTile.GetComponent<Tile>();
-				float compare = farthestPoint;
-	
-				if(compare < viableTileScript.mTileEnd.transform.position.z)
+				if(farthestPoint < viableTileScript.mTileEnd.transform.position.z)
 				{
 					farthestPoint = viableTileScript.mTileEnd.transform.position.z;
 				}
@@ -1261,8 +1255,7 @@ public class Run : MonoBehaviour
 			List<Transform> toDelete = new List<Transform>();
 			foreach(Transform child in Game.track.tempItemTransform)
 			{
-				Vector3 childPos = (child.position);
-				if(childPos.z < farthestPoint)
+				if(child.position.z < farthestPoint)
 				{
 					toDelete.Add(child);
 				}
