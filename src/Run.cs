@@ -996,35 +996,33 @@ public class Run : MonoBehaviour
 		endFlight = flightDistance;
 
 		int numStars = (int)flightDistance/4;
-		int laneFinish =0;
-		int laneStart = CollisionLayerTerrain();
-		int i = 0;
-		float angle;
+		int lane =0;
+		int starIndex = CollisionLayerTerrain();
+		int lastLane = 0;
+		float distanceRatio;
 		float initialAngle = Utilities.Deg2Rad(60.0f); //dropoff from flight
 		float deltaAngle = -initialAngle / 2;
 		
-		float dropOffHeight = 42.0f;
-		
-		while(laneStart < numStars)
+		while(starIndex < numStars)
 		{
-			int r = UnityEngine.Random.Range(1, 5);
-			laneFinish = ChangeLane(laneFinish, UnityEngine.Random.Range(-1,2));	
-			angle = (float)laneStart/(float)numStars;
-			float increment = 2.5f;	
-			float x = Mathf.Sin(angle*initialAngle + deltaAngle)*flightDistance - Mathf.Sin(deltaAngle) * flightDistance;
-			float y = (Mathf.Cos(angle*initialAngle + deltaAngle)*flightDistance - Mathf.Cos(deltaAngle)*flightDistance) / flightDistance * 90.0f + increment;
-			Star.AddToTrack(new Vector3((((float)laneFinish + (float)i) / 2.0f) * 2.8f, y ,x));
-			i = laneFinish;
-			laneStart++;
+			int starsInLane = UnityEngine.Random.Range(1, 5);
+			lane = ChangeLane(lane, UnityEngine.Random.Range(-1,2));	
+			distanceRatio = (float)starIndex/(float)numStars;
+			float heightOffset = 2.5f;	
+			float x = Mathf.Sin(distanceRatio*initialAngle + deltaAngle)*flightDistance - Mathf.Sin(deltaAngle) * flightDistance;
+			float y = (Mathf.Cos(distanceRatio*initialAngle + deltaAngle)*flightDistance - Mathf.Cos(deltaAngle)*flightDistance) / flightDistance * 90.0f + heightOffset;
+			Star.AddToTrack(new Vector3((((float)lane + (float)lastLane) / 2.0f) * 2.8f, y ,x));
+			lastLane = lane;
+			starIndex++;
 			
-			for(int j = 0; j < r; j++) {
-				angle = (float)laneStart/(float)numStars;
-				x = Mathf.Sin(angle*initialAngle + deltaAngle)*flightDistance - Mathf.Sin(deltaAngle) * flightDistance;
-				y = (Mathf.Cos(angle*initialAngle + deltaAngle)*flightDistance - Mathf.Cos(deltaAngle)*flightDistance) / flightDistance * 90.0f + increment;
-				Star.AddToTrack(new Vector3(laneFinish * 2.8f, y, x));
+			for(int j = 0; j < starsInLane; j++) {
+				distanceRatio = (float)starIndex/(float)numStars;
+				x = Mathf.Sin(distanceRatio*initialAngle + deltaAngle)*flightDistance - Mathf.Sin(deltaAngle) * flightDistance;
+				y = (Mathf.Cos(distanceRatio*initialAngle + deltaAngle)*flightDistance - Mathf.Cos(deltaAngle)*flightDistance) / flightDistance * 90.0f + heightOffset;
+				Star.AddToTrack(new Vector3(lane * 2.8f, y, x));
 				
-				laneStart++;
-				if(laneStart >= numStars)
+				starIndex++;
+				if(starIndex >= numStars)
 					break;
 			}
 		}
@@ -1338,13 +1336,13 @@ public class Run : MonoBehaviour
 	public int ChangeLane(int lane, int value)
 	{
 		previousLane = lane;
-		int minLane1 = Game.track.GetMinLaneSwitchNumber();
-		int maxLane1 = Game.track.GetMaxLaneSwitchNumber();
+		int minLane = Game.track.GetMinLaneSwitchNumber();
+		int maxLane = Game.track.GetMaxLaneSwitchNumber();
 		lane += value;
 		
-		lane = lane > maxLane1 ? maxLane1 : lane;
+		lane = lane > maxLane ? maxLane : lane;
 		
-		lane = lane < minLane1 ? minLane1 : lane;
+		lane = lane < minLane ? minLane : lane;
 
 		return lane;
 	}
