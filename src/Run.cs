@@ -1000,8 +1000,8 @@ public class Run : MonoBehaviour
 		int starIndex = CollisionLayerTerrain();
 		int lastLane = 0;
 		float distanceRatio;
-		float initialAngle = Utilities.Deg2Rad(60.0f); //dropoff from flight
-		float deltaAngle = -initialAngle / 2;
+		float deltaAngle = Utilities.Deg2Rad(60.0f); //dropoff from flight
+		float initialAngle = -deltaAngle / 2;
 		
 		while(starIndex < numStars)
 		{
@@ -1009,16 +1009,16 @@ public class Run : MonoBehaviour
 			lane = ChangeLane(lane, UnityEngine.Random.Range(-1,2));	
 			distanceRatio = (float)starIndex/(float)numStars;
 			float heightOffset = 2.5f;	
-			float x = Mathf.Sin(distanceRatio*initialAngle + deltaAngle)*flightDistance - Mathf.Sin(deltaAngle) * flightDistance;
-			float y = (Mathf.Cos(distanceRatio*initialAngle + deltaAngle)*flightDistance - Mathf.Cos(deltaAngle)*flightDistance) / flightDistance * 90.0f + heightOffset;
+			float x = Mathf.Sin(distanceRatio*deltaAngle + initialAngle)*flightDistance - Mathf.Sin(initialAngle) * flightDistance;
+			float y = (Mathf.Cos(distanceRatio*deltaAngle + initialAngle)*flightDistance - Mathf.Cos(initialAngle)*flightDistance) / flightDistance * 90.0f + heightOffset;
 			Star.AddToTrack(new Vector3((((float)lane + (float)lastLane) / 2.0f) * 2.8f, y ,x));
 			lastLane = lane;
 			starIndex++;
 			
 			for(int j = 0; j < starsInLane; j++) {
 				distanceRatio = (float)starIndex/(float)numStars;
-				x = Mathf.Sin(distanceRatio*initialAngle + deltaAngle)*flightDistance - Mathf.Sin(deltaAngle) * flightDistance;
-				y = (Mathf.Cos(distanceRatio*initialAngle + deltaAngle)*flightDistance - Mathf.Cos(deltaAngle)*flightDistance) / flightDistance * 90.0f + heightOffset;
+				x = Mathf.Sin(distanceRatio*deltaAngle + initialAngle)*flightDistance - Mathf.Sin(initialAngle) * flightDistance;
+				y = (Mathf.Cos(distanceRatio*deltaAngle + initialAngle)*flightDistance - Mathf.Cos(initialAngle)*flightDistance) / flightDistance * 90.0f + heightOffset;
 				Star.AddToTrack(new Vector3(lane * 2.8f, y, x));
 				
 				starIndex++;
