@@ -997,7 +997,7 @@ public class Run : MonoBehaviour
 
 		int numStars = (int)flightDistance/4;
 		int lane =0;
-		int starIndex = CollisionLayerTerrain();
+		int starIndex = 10;
 		int lastLane = 0;
 		float distanceRatio;
 		float deltaAngle = Utilities.Deg2Rad(60.0f); //dropoff from flight
@@ -1280,7 +1280,7 @@ public class Run : MonoBehaviour
         {
 			Game.announcer.LaneChange(0.0f);
             targetLane = ChangeLane(targetLane, value);
-			animator.SetFloat("Random", (float) UnityEngine.Random.Range (1, sCollisionLayerTerrain));
+			animator.SetFloat("Random", (float) UnityEngine.Random.Range (1, 10));
 			animator.SetFloat("LeftRight", (float)value);
             Game.soundLoud.Play("laneChange");
 			Game.enemy.NotifyPlayerLaneChange(value);
