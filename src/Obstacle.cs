@@ -82,11 +82,11 @@ public class Obstacle : TrackItem {
 		// reset breakable children
 		if(mType == eObstacleType.Breakable )
 		{
-			foreach(Transform t1 in transform)
+			foreach(Transform child in transform)
 			{
-				if(t1.GetComponent<BreakableObject>())
+				if(child.GetComponent<BreakableObject>())
 				{
-					t1.GetComponent<BreakableObject>().ResetBreakable();
+					child.GetComponent<BreakableObject>().ResetBreakable();
 				}
 			}
 		}
