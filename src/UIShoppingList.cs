@@ -44,8 +44,8 @@ public class UIShoppingList : MonoBehaviour
         dividerObject.transform.localScale = new Vector3(1,1,1);
 		dividerObject.transform.localPosition = new Vector3(0,0,-1);
 
-        Transform item_name = dividerObject.transform.FindChild("DividerLabel");
-        UILabel label = item_name.GetComponent<UILabel>();
+        Transform dividerLabel = dividerObject.transform.FindChild("DividerLabel");
+        UILabel label = dividerLabel.GetComponent<UILabel>();
 		label.text = ShoppingTable[i.ToString()]["name"];
 
         return dividerObject;
@@ -61,7 +61,7 @@ public class UIShoppingList : MonoBehaviour
 		newListItem.transform.localPosition = new Vector3(0,0,-1);
 
 
-        UIShopItem sic = newListItem.GetComponent<UIShopItem>();
+        UIShopItem shopItem = newListItem.GetComponent<UIShopItem>();
 
         string ind = i.ToString();
         // Create variable to hold the type from the shopList
@@ -69,7 +69,7 @@ public class UIShoppingList : MonoBehaviour
         string powerupType = ShoppingTable[ind]["PowerupType"]; 
         // The level is read before the cost because an upgrade's price depends on the level
         // already owned.
-        int powerupNumber  = Game.profile.GetPowerupLevel(ShoppingTable[i.ToString()]["PowerupType"]);
+        int powerupLevel  = Game.profile.GetPowerupLevel(ShoppingTable[i.ToString()]["PowerupType"]);
 
         // Enum.Parse throws if the table's PowerupType does not name an ePowerupType member, so
         // every non-divider, non-IAP row must hold a valid name.
@@ -84,12 +84,12 @@ public class UIShoppingList : MonoBehaviour
         {
             productID = null;
         }
-        int cost = MarketCost.GetUpgradePowerUpCost(powerupNumber);
+        int cost = MarketCost.GetUpgradePowerUpCost(powerupLevel);
         // Consumables override the level-based upgrade price with a fixed price per power-up type.
         if (itemConsumable)
             cost = MarketCost.GetConsumablePowerUpCost(iPowerupType);
 
-        sic.SetShopItem(name, iPowerupType,  desc, cost, powerupNumber, iconName, itemConsumable, WalletLabel);
+        shopItem.SetShopItem(name, iPowerupType,  desc, cost, powerupLevel, iconName, itemConsumable, WalletLabel);
         return newListItem;
     }
 
@@ -108,7 +108,7 @@ public class UIShoppingList : MonoBehaviour
             string title = coinData["name"];
             string price = "$" + coinData["price"];
             // int.Parse throws if the store's reward value is not a whole number.
-            int itemPrice = int.Parse(coinData["reward"]);
+            int coins = int.Parse(coinData["reward"]);
 
             GameObject newListItem = Instantiate(ListIAPItem) as GameObject;
             newListItem.name = i.ToString("D2") + "_CoinShopItem";
@@ -116,8 +116,8 @@ public class UIShoppingList : MonoBehaviour
             newListItem.transform.localScale = new Vector3(1, 1, 1);
             newListItem.transform.localPosition = new Vector3(0, 0, -1);
 
-            UICoinShopItem sic = newListItem.GetComponent<UICoinShopItem>();
-            sic.SetShopItem(title, desc, price, iconName, itemPrice, productID);
+            UICoinShopItem coinShopItem = newListItem.GetComponent<UICoinShopItem>();
+            coinShopItem.SetShopItem(title, desc, price, iconName, coins, productID);
             return newListItem;
         }
         return null;
@@ -145,7 +145,7 @@ public class UIShoppingList : MonoBehaviour
         {
             string title = coinData["name"];
             string price = "$" + coinData["price"];
-            int itemPrice = int.Parse(coinData["reward"]);
+            int coins = int.Parse(coinData["reward"]);
 
             GameObject newListItem = Instantiate(GetJerseyButton) as GameObject;
             newListItem.name = i.ToString("D2") + "_CoinShopItem";
@@ -153,8 +153,8 @@ public class UIShoppingList : MonoBehaviour
             newListItem.transform.localScale = new Vector3(1, 1, 1);
             newListItem.transform.localPosition = new Vector3(0, 0, -1);
 
-            UICoinShopItem sic = newListItem.GetComponent<UICoinShopItem>();
-            sic.SetShopItem(title, desc, price, iconName, itemPrice, productID);
+            UICoinShopItem coinShopItem = newListItem.GetComponent<UICoinShopItem>();
+            coinShopItem.SetShopItem(title, desc, price, iconName, coins, productID);
             return newListItem;
         }
         return null;
