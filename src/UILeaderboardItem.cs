@@ -82,9 +82,7 @@ public class UILeaderboardItem : MonoBehaviour {
 				
 				if (teamSpriteName != null)
 				{
-					string name = "Team_" + teamSpriteName;
-					
-					sprite.spriteName = name;
+					sprite.spriteName = "Team_" + teamSpriteName;
 				}
 			}
 		}
@@ -131,21 +129,21 @@ public class UILeaderboardItem : MonoBehaviour {
 		// Rank label
 		if (RankNumberLabel)
 		{
-			UILabel l = RankNumberLabel.GetComponent<UILabel>();
+			UILabel label = RankNumberLabel.GetComponent<UILabel>();
 			
-			if (l)
+			if (label)
 			{
 				// A rank of zero or below means unranked and is shown the same way as a rank past
 				// 99,999.
 				if ((entry.Rank <= 0) || (entry.Rank > 99999))
 				{
-					l.text = "#99,999+";
+					label.text = "#99,999+";
 					NGUITools.SetActive(RankNumberLabel, true);
 				}
 				else
 				if (entry.Rank > 3)
 				{
-					l.text = "#" + entry.Rank.ToString();
+					label.text = "#" + entry.Rank.ToString();
 					NGUITools.SetActive(RankNumberLabel, true);
 				}
 				else
@@ -160,11 +158,11 @@ public class UILeaderboardItem : MonoBehaviour {
 		{
 			if ((entry.Rank >= 1) && (entry.Rank <= 3))
 			{
-				UISprite s = RankIconSprite.GetComponent<UISprite>();
+				UISprite sprite = RankIconSprite.GetComponent<UISprite>();
 				
-				if (s)
+				if (sprite)
 				{
-					s.spriteName = "ranking_" + entry.Rank.ToString();
+					sprite.spriteName = "ranking_" + entry.Rank.ToString();
 				}
 				
 				NGUITools.SetActive(RankIconSprite, true);
@@ -177,15 +175,15 @@ public class UILeaderboardItem : MonoBehaviour {
 		
 		if (BackgroundSprite)
 		{
-			UISprite s = BackgroundSprite.GetComponent<UISprite>();
+			UISprite sprite = BackgroundSprite.GetComponent<UISprite>();
 			
 			if ((type == UILeaderboardItem.ItemType.Player) || (type == UILeaderboardItem.ItemType.PlayerTeam))
 			{
-				s.color = new Color(0.25f, 0.5f, 1.0f, 1.0f);
+				sprite.color = new Color(0.25f, 0.5f, 1.0f, 1.0f);
 			}
 			else
 			{
-				s.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
+				sprite.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
 			}
 		}
 	}
