@@ -39,7 +39,7 @@ public class UIShopItem : MonoBehaviour {
         int powerLevel, 
         string iconName, 
         bool consumable,
-        UILabel l)
+        UILabel walletLabel)
     {
         SetItemName(name);
         SetPowerupType(type);
@@ -48,16 +48,16 @@ public class UIShopItem : MonoBehaviour {
         SetConsumable(consumable);
         SetPowerupLevel(powerLevel);
         SetIcon(iconName);
-        SetWalletLabel(l);
+        SetWalletLabel(walletLabel);
         bool available = IsItemAvailable();
 
         UIPurchaseShopItem purchaseButton = this.BuyButton.GetComponent<UIPurchaseShopItem>();
         purchaseButton.SetButton(type, name, powerLevel, powerLevel + 1, price, available, consumable, WalletLabel);
     }
 
-    public void SetWalletLabel(UILabel l)
+    public void SetWalletLabel(UILabel walletLabel)
     {
-        WalletLabel = l;
+        WalletLabel = walletLabel;
     }
 
     public void SetPowerupType(ePowerupType type)
@@ -73,21 +73,21 @@ public class UIShopItem : MonoBehaviour {
 
     public void SetItemName(string name)
     {
-        UILabel l = this.ItemLabel.GetComponent<UILabel>();
+        UILabel label = this.ItemLabel.GetComponent<UILabel>();
         this.ItemName = name;
-        l.text = this.ItemName;
+        label.text = this.ItemName;
 		// The label is moved onto the item's layer.
-		l.gameObject.layer = this.gameObject.layer;
-        l.MarkAsChanged();
+		label.gameObject.layer = this.gameObject.layer;
+        label.MarkAsChanged();
     }
 
     public void SetDescription(string description)
     {
-        UILabel l = this.DescriptionLabel.GetComponent<UILabel>();
+        UILabel label = this.DescriptionLabel.GetComponent<UILabel>();
         this.ItemDescription = description;
-        l.text = this.ItemDescription;
-        l.gameObject.layer = this.gameObject.layer;
-        l.MarkAsChanged();
+        label.text = this.ItemDescription;
+        label.gameObject.layer = this.gameObject.layer;
+        label.MarkAsChanged();
     }
 
     public void SetPrice(int price)
