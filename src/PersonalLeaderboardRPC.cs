@@ -71,12 +71,12 @@ public class PersonalLeaderboardRPC
 			System.Collections.Hashtable dictResponse = (System.Collections.Hashtable)responseArrayList[i];
 			
 			string resultKey = "PCgetHighScores";
-			string myKey = string.Empty;
+			string dayKey = string.Empty;
 			
 			// Response index 0 maps to yesterday and index 1 to today, matching the daysAgo order
 			// in Init; any extra entries are skipped.
-			if (i == 0) myKey = "yesterday";
-			else if (i == 1) myKey = "today";
+			if (i == 0) dayKey = "yesterday";
+			else if (i == 1) dayKey = "today";
 			else continue;
 			
 			foreach (System.Collections.DictionaryEntry entry in dictResponse)
@@ -84,7 +84,7 @@ public class PersonalLeaderboardRPC
 				// the actual RPCResponse
 				System.Collections.Hashtable rpcResponse = (System.Collections.Hashtable)dictResponse[resultKey];
 				// Pull our result Ids
-				retMap[myKey] = rpcResponse["result"] as System.Collections.Hashtable ?? new System.Collections.Hashtable();
+				retMap[dayKey] = rpcResponse["result"] as System.Collections.Hashtable ?? new System.Collections.Hashtable();
 			}
 		}
 				
@@ -95,17 +95,17 @@ public class PersonalLeaderboardRPC
 	{
 		if (mRpcCaller == null) return false;
 		
-		bool myHackRetVal = mRpcCaller.Update();
+		bool responseReceived = mRpcCaller.Update();
 		
 		// The callback runs only when the caller's Update returns true, and it receives mContent.
-		if (myHackRetVal)
+		if (responseReceived)
 		{
 			// Invoke the Callback for us to Update our Leaderboard from the Server Results
             if (mResponseCallbackFunction != null )
 			    mResponseCallbackFunction( mRpcCaller.mContent );
 		}
 		
-		return myHackRetVal;
+		return responseReceived;
 	}
 	
 	public delegate void RpcResponseCallback( System.Collections.Hashtable response );
