@@ -61,8 +61,8 @@ public class UIGamesList : MonoBehaviour {
 		newItem.transform.localScale = new Vector3(1,1,1);
 		newItem.transform.localPosition = new Vector3(0,0,-1);
 		
-		UIGameItem g = newItem.GetComponent<UIGameItem>();
-		g.SetGameItem(company, game, icon, url);
+		UIGameItem gameItem = newItem.GetComponent<UIGameItem>();
+		gameItem.SetGameItem(company, game, icon, url);
 		return newItem;
 	}
 	
@@ -92,8 +92,8 @@ public class UIGamesList : MonoBehaviour {
 		}
 		
 		// The grid is repositioned after the entries are added so they are laid out.
-		UIGrid s = GetComponent<UIGrid>();
-		s.Reposition();
+		UIGrid grid = GetComponent<UIGrid>();
+		grid.Reposition();
 	}
 	
 	// Update is called once per frame
