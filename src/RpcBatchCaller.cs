@@ -61,11 +61,11 @@ public class RpcBatchCaller : RpcCaller {
 		{
 			foreach( KeyValuePair<string, Dictionary<string,string> > funcPair in mFuncArgs )
 			{
-				Hashtable p = new Hashtable();
-				p["func"] = funcPair.Key;
-				p["args"] = new Hashtable( funcPair.Value );
+				Hashtable call = new Hashtable();
+				call["func"] = funcPair.Key;
+				call["args"] = new Hashtable( funcPair.Value );
 				
-				funcArray.Add(p);
+				funcArray.Add(call);
 			}
 		}
 		else
@@ -76,16 +76,15 @@ public class RpcBatchCaller : RpcCaller {
 			
 				foreach( KeyValuePair<string, Dictionary<string,string> > funcPair in dict )
 				{
-					Hashtable p = new Hashtable();
-					p["func"] = funcPair.Key;
-					p["args"] = new Hashtable( funcPair.Value );
+					Hashtable call = new Hashtable();
+					call["func"] = funcPair.Key;
+					call["args"] = new Hashtable( funcPair.Value );
 
-					funcArray.Add(p);
+					funcArray.Add(call);
 				}
 			}
 		}
 		
-		string json = MiniJSON.JsonEncode(funcArray);
-		return json;
+		return MiniJSON.JsonEncode(funcArray);
 	}
 }
