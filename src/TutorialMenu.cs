@@ -10,9 +10,9 @@ using UnityEngine;
         {
             if (isPressed == true)
             {
-                GameObject TutorialUI = GameObject.Find("TutorialPanel");
-                TutorialUI.transform.Find("ChooseTeam").gameObject.SetActive(false);
-                GameObject enterNamePopup = TutorialUI.transform.Find("EnterName").gameObject;
+                GameObject tutorialPanel = GameObject.Find("TutorialPanel");
+                tutorialPanel.transform.Find("ChooseTeam").gameObject.SetActive(false);
+                GameObject enterNamePopup = tutorialPanel.transform.Find("EnterName").gameObject;
                 
                 // Reads the team straight from save data, which TutorialSetTeam wrote through the
                 // profile.
