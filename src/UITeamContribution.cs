@@ -43,7 +43,7 @@ public class UITeamContribution : MonoBehaviour
 		// Show Team Contribution Cost
 		if (ContributionLabel != null)
 		{
-			ContributionLabel.text = "Contribute " + 1000 + " points to your team!";
+			ContributionLabel.text = "Contribute " + MarketCost.sTeamContributionPoints + " points to your team!";
 		}
 	}
 }
