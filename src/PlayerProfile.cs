@@ -90,11 +90,11 @@ public class PlayerProfile
         // balance of 0 is never topped up.
         if(!SaveData.HasKey(PlayerProfile.eSaveDataKey.TotalCoins.ToString()))
         {
-            AddCoins(1000);
+            AddCoins(GameConfig.sStartingCoins);
         }
         if(!SaveData.HasKey(PlayerProfile.eSaveDataKey.TotalStars.ToString()))
         {
-            AddStars(5);
+            AddStars(GameConfig.sStartingStars);
         }
         if(!SaveData.HasKey(PlayerProfile.eSaveDataKey.AccountName.ToString()))
         {
@@ -152,8 +152,7 @@ public class PlayerProfile
 
     public float GetVolume()
     {
-        bool hasKey = SaveData.HasKey(eSaveDataKey.Volume.ToString());
-        if(hasKey)
+        if(SaveData.HasKey(eSaveDataKey.Volume.ToString()))
         {
             return SaveData.GetFloat(eSaveDataKey.Volume.ToString());
         }
@@ -452,8 +451,7 @@ public class PlayerProfile
         // Consumable counts use the powerup name plus "Count", which keeps them apart from the
         // level stored under the bare name.
         string key = powerupType.ToString() + consumablePowerupCountSuffix;
-        int coinCount = SaveData.GetInt(key);
-        return coinCount;
+        return SaveData.GetInt(key);
     }
     public void SetConsumablePowerupCount(ePowerupType powerupType, int count)
     {
@@ -499,7 +497,7 @@ public class PlayerProfile
         SaveData.SetInt(eSaveDataKey.TotalStars.ToString(), starCount);
 
 		// update the HUD
-		if((object)Game.run.HUDElements != null)
+		if(Game.run.HUDElements != null)
 			Game.run.HUDElements["stars"] = Game.profile.GetStars();
     }
 
@@ -514,7 +512,7 @@ public class PlayerProfile
         SaveData.SetInt(eSaveDataKey.TotalStars.ToString(), starCount);
 
 		// update the HUD
-		if((object)Game.run.HUDElements != null)
+		if(Game.run.HUDElements != null)
 			Game.run.HUDElements["stars"] = Game.profile.GetStars();
 
         return true;
@@ -530,7 +528,7 @@ public class PlayerProfile
         SaveData.SetInt(eSaveDataKey.TotalStars.ToString(), _amount);
 
 		// update the HUD
-		if((object)Game.run.HUDElements != null)
+		if(Game.run.HUDElements != null)
 			Game.run.HUDElements["stars"] = Game.profile.GetStars();
     }
 
@@ -787,8 +785,7 @@ public class PlayerProfile
                 string dataString = SaveData.GetString(key.ToString());
                 // DateTime.Parse uses the current culture, so a string saved under another culture
                 // may fail and fall back to MinValue.
-                DateTime time = DateTime.Parse(dataString);
-                return time;
+                return DateTime.Parse(dataString);
             }
             catch (FormatException) // couldn't parse the saved string
             {
