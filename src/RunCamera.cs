@@ -7,8 +7,8 @@ public class RunCamera : MonoBehaviour
 
 	public float startZ = 0.0f;
 
-	private float LerpToFootballThrowSpeed = 0.32f;
-	private float LerpFromIntroSpeed = 1.2f;
+	private float LerpToFootballThrowDuration = 0.32f;
+	private float LerpFromIntroDuration = 1.2f;
 
 	private float sPlayerFollowCamSpeed = 4.5f;
     private float sPlayerFollowCamHeightSpeedMult = 3.0f;
@@ -134,7 +134,7 @@ public class RunCamera : MonoBehaviour
         Vector3 target = GetPlayerTargetPosition();
         float fov = sFovGameplay;
 
-		float offsetX = 0.0f;
+		float offsetY = 0.0f;
 		float offsetZ = 0.0f;
 
 		GameObject currentTile = Game.track.GetCurrentTile();
@@ -142,10 +142,10 @@ public class RunCamera : MonoBehaviour
 		if (Game.run.jumpShoes)
 		{
 			// Apply the jump-shoe offset when there is no current tile or the tile is not a
-			// transition tile. The names are swapped: offsetX raises y.
+			// transition tile.
 			if (Game.run.jumpShoes && currentTile == null || (currentTile != null && !Game.track.IsTransitionTile(currentTile)))
 			{
-				offsetX = jumpyShoesCamOffsety;
+				offsetY = jumpyShoesCamOffsety;
 				offsetZ = jumpyShoesCamOffsetz;
 			}
 		}
@@ -158,7 +158,7 @@ public class RunCamera : MonoBehaviour
 				float yFollow = Mathf.Lerp(transform.position.y, GetPlayerFollowPosition().y, sPlayerFollowCamSpeed * sPlayerFollowCamHeightSpeedMult * Time.deltaTime);
 				// A deltaTime-scaled Slerp gives exponential easing toward the follow point. At
 				// 60fps each frame moves 7.5% of the gap. yFollow is computed but not applied.
-				pos = Vector3.Slerp(transform.position, new Vector3(camFollow.x, camFollow.y + offsetX, camFollow.z + offsetZ), sPlayerFollowCamSpeed * Time.deltaTime);
+				pos = Vector3.Slerp(transform.position, new Vector3(camFollow.x, camFollow.y + offsetY, camFollow.z + offsetZ), sPlayerFollowCamSpeed * Time.deltaTime);
 					            
 				target = Vector3.Slerp(new Vector3(transform.position.x, mAdditionalHeight, transform.position.z + 10 ), GetPlayerTargetPosition(), sPlayerFollowCamSpeed * Time.deltaTime);                               	
 				break;
@@ -166,13 +166,13 @@ public class RunCamera : MonoBehaviour
 			case eCameraMode.transitionPlayerToFootball:
 				// Position blend completes in 0.32s. The target instead uses a frame-rate based
 				// Slerp that restarts from the player target every frame.
-				pos = Vector3.Lerp(GetPlayerFollowPosition(), GetFootballFollowPosition(), mTransitionTimer / LerpToFootballThrowSpeed);
+				pos = Vector3.Lerp(GetPlayerFollowPosition(), GetFootballFollowPosition(), mTransitionTimer / LerpToFootballThrowDuration);
                 target = Vector3.Slerp(GetPlayerTargetPosition(), GetFootballTargetPosition(), sPlayerFollowCamSpeed * Time.deltaTime);
                 				
                 mTransitionTimer += Time.deltaTime;
 			    
                 // The timer must be zeroed on switching so the next transition starts from 0.
-                if (mTransitionTimer >= LerpToFootballThrowSpeed)
+                if (mTransitionTimer >= LerpToFootballThrowDuration)
                 {
                     mMode = eCameraMode.followFootball;
                     mTransitionTimer = 0.0f;
@@ -193,14 +193,14 @@ public class RunCamera : MonoBehaviour
 			case eCameraMode.transitionIntroToPlayer:
 			    // t runs from 0 to 1 over 1.2s. The look target uses t * 2, so it reaches the
 			    // player target at 0.6s, halfway through the move, because Lerp clamps above 1.
-			    float t = (mTransitionTimer / LerpFromIntroSpeed);
+			    float t = (mTransitionTimer / LerpFromIntroDuration);
 			    pos = Vector3.Lerp(IntroCameraStartPosition, GetPlayerFollowPosition(), t);
 			    target = Vector3.Lerp(IntroCameraLookatPosition, GetPlayerTargetPosition(), t * 2.0f);
                 fov = Mathf.Lerp(sFovMenu, sFovGameplay, t);
 				
                 mTransitionTimer += Time.deltaTime;
 
-			    if (mTransitionTimer >= LerpFromIntroSpeed)
+			    if (mTransitionTimer >= LerpFromIntroDuration)
                 {
                     mMode = eCameraMode.followPlayer;
                     mTransitionTimer = 0.0f;
