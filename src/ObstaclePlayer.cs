@@ -77,7 +77,7 @@ public class ObstaclePlayer : Obstacle
         if (Game.state == GameState.conclusion)
         {
             // Player has lost, animate only till the point they tackled the player
-            if ((int)mState < (int)eEnemyState.StartTackle)
+            if (mState < eEnemyState.StartTackle)
             {
                 GetAnimator().SetBool("Run", false);
                 return;
@@ -192,17 +192,17 @@ public class ObstaclePlayer : Obstacle
 			timeToPass = mActDistance / (Game.run.GetPlayerSpeed() - mSpeed) ;
 		}
 
-		float distArround = mSpeed * timeToPass;
+		float distanceCovered = mSpeed * timeToPass;
 		
 		// Only Straight and Steep shift the start; the other patterns keep mStartPos.
 		switch (mAttackPattern)
 		{
 		case eAttackPattern.Straight:
-			initialPos = mStartPos - new Vector3(0, 0, distArround);
+			initialPos = mStartPos - new Vector3(0, 0, distanceCovered);
 			break;
 
 		case eAttackPattern.Steep:
-			initialPos = mStartPos - new Vector3(0, 0, distArround);
+			initialPos = mStartPos - new Vector3(0, 0, distanceCovered);
 			break;
 			
 		}
