@@ -120,9 +120,9 @@ public class LeaderboardEntry
                         CSVTable table = Customize.jerseys;
                         if (table != null)
                         {
-                            string tnString = table[Team.ToString(), "team"];
-                            if (tnString != null)
-                                this.Name = tnString;
+                            string teamName = table[Team.ToString(), "team"];
+                            if (teamName != null)
+                                this.Name = teamName;
                         }
                     }
 
