@@ -102,8 +102,7 @@ public class LoadGame : MonoBehaviour
     void DoLocalTweakLoad()
     {
         Debug.Log("Unable to load Tweaks RPC data - pulling from file instead");
-        Dictionary<string, string> tweaksDictionary = new Dictionary<string, string>();
-        tweaksDictionary = Tweaks.GetLocalTweakTable();
+        Dictionary<string, string> tweaksDictionary = Tweaks.GetLocalTweakTable();
         Tweaks.OnTweakTableReceived(tweaksDictionary);
     }
 
