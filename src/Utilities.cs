@@ -102,9 +102,9 @@ public class Utilities {
 		return assetName;
 	}
 	public static void DestroyMeshes(GameObject go) {
-		MeshFilter m = go.GetComponent<MeshFilter>();
-		if (m != null && m.mesh != null) {
-			MonoBehaviour.Destroy(m.mesh);
+		MeshFilter meshFilter = go.GetComponent<MeshFilter>();
+		if (meshFilter != null && meshFilter.mesh != null) {
+			MonoBehaviour.Destroy(meshFilter.mesh);
 		}
 	}
 
