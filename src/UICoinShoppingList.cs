@@ -26,8 +26,8 @@ public class UICoinShoppingList : MonoBehaviour {
 	/// </summary>
 	public CSVTable LoadTable(string path)
 	{
-		TextAsset ta = (TextAsset)Resources.Load(path);
-		return new CSVTable (ta.text);
+		TextAsset textAsset = (TextAsset)Resources.Load(path);
+		return new CSVTable (textAsset.text);
 
 	}
 
@@ -43,12 +43,12 @@ public class UICoinShoppingList : MonoBehaviour {
 			
 			for (int c = 0; c < ShoppingTable.Count; c++)
 			{
-				GameObject ahh = BuildShoppingItem(c, transform);
+				GameObject shoppingItem = BuildShoppingItem(c, transform);
 				
 				// Products that IAP does not know leave a null slot, so the array may hold gaps.
-				if (ahh != null)
+				if (shoppingItem != null)
 				{
-					ShoppingItems[c] = ahh;
+					ShoppingItems[c] = shoppingItem;
 				}
 			}
 		}
@@ -56,8 +56,7 @@ public class UICoinShoppingList : MonoBehaviour {
 
 		
 		// Lays out the rows in the grid after they are created.
-		UIGrid s = GetComponent<UIGrid>();
-		s.Reposition();
+		GetComponent<UIGrid>().Reposition();
 	}
 	
 	GameObject BuildShoppingItem(int i, Transform parent)
@@ -71,16 +70,16 @@ public class UICoinShoppingList : MonoBehaviour {
 
 		if(items != null)
 		{
-			string lit_itemName   =	items["name"].ToString();
-			string lit_itemPrice  = "$"+items["price"].ToString();
+			string itemName   =	items["name"].ToString();
+			string itemPrice  = "$"+items["price"].ToString();
 			// Throws if the reward value is not an integer.
-			int lit_itemReward = int.Parse(items["reward"]);
+			int itemReward = int.Parse(items["reward"]);
 			// Any product whose name contains "Coin" is labelled as coins. Every other product is
 			// labelled as stars.
-			string what_did_you_buy = (lit_itemName.Contains("Coin")) ? " coins!" : " stars!";
+			string rewardSuffix = (itemName.Contains("Coin")) ? " coins!" : " stars!";
 			// The reward is shown with thousands separators, e.g. 25000 becomes "Get 25,000
 			// coins!".
-			string description = "Get "+lit_itemReward.ToString("#,##0")+what_did_you_buy;
+			string description = "Get "+itemReward.ToString("#,##0")+rewardSuffix;
 
 			GameObject thisItem = Instantiate(ListItem) as GameObject;
 			thisItem.name = i.ToString() + "_CoinShopItem";
@@ -89,8 +88,7 @@ public class UICoinShoppingList : MonoBehaviour {
 			// A z of -1 keeps the row in front of the grid.
 			thisItem.transform.localPosition = new Vector3(0, 0, -1);
 			
-			UICoinShopItem g = thisItem.GetComponent<UICoinShopItem>();
-			g.SetShopItem(lit_itemName, description, lit_itemPrice, icon, lit_itemReward, productID);
+			thisItem.GetComponent<UICoinShopItem>().SetShopItem(itemName, description, itemPrice, icon, itemReward, productID);
 			return thisItem;
 		}
 		
