@@ -50,8 +50,7 @@ public class UIToggleSound : MonoBehaviour
 			if(Game.profile.IsVolumeSet())
 			{
 				
-				float vol = Game.profile.GetVolume();
-				volume = vol;
+				volume = Game.profile.GetVolume();
 				AudioListener.volume = volume;
 				
 				// Any volume above zero counts as sound on, shown as a checked box.
