@@ -30,40 +30,39 @@ public class UIPlayerGetJerseyPopupButton : MonoBehaviour
 			if(GetJerseyPopup != null)
 			{
 				// Starting at the clip's end with speed -1 plays Slide Down in reverse.
-				Animation a = GetJerseyPopup.GetComponent<Animation>();
-				a["Slide Down"].time = a["Slide Down"].length;
-				a["Slide Down"].enabled = true;
-				a["Slide Down"].speed = -1;
-				a.clip = a["Slide Down"].clip;
-				a["Slide Down"].wrapMode = WrapMode.Once;
-				a.Play();
+				Animation anim = GetJerseyPopup.GetComponent<Animation>();
+				anim["Slide Down"].time = anim["Slide Down"].length;
+				anim["Slide Down"].enabled = true;
+				anim["Slide Down"].speed = -1;
+				anim.clip = anim["Slide Down"].clip;
+				anim["Slide Down"].wrapMode = WrapMode.Once;
+				anim.Play();
 			}
 			
 			if(ContinueWithPracticeJerseyPopup != null)
 			{
 				// This popup plays the same clip forward.
-				Animation a = ContinueWithPracticeJerseyPopup.GetComponent<Animation>();
-				a["Slide Down"].time = 0;
-				a["Slide Down"].enabled = true;
-				a["Slide Down"].speed = 1;
-				a.clip = a["Slide Down"].clip;
-				a["Slide Down"].wrapMode = WrapMode.Once;
-				a.Play();
+				Animation anim = ContinueWithPracticeJerseyPopup.GetComponent<Animation>();
+				anim["Slide Down"].time = 0;
+				anim["Slide Down"].enabled = true;
+				anim["Slide Down"].speed = 1;
+				anim.clip = anim["Slide Down"].clip;
+				anim["Slide Down"].wrapMode = WrapMode.Once;
+				anim.Play();
 			}
 			
 			if(PlayerRenderSprite != null)
 			{
-				Animation a = PlayerRenderSprite.GetComponent<Animation>();
-				a["Character Slide Right"].time = a["Character Slide Right"].length;
-				a["Character Slide Right"].enabled = true;
-				a["Character Slide Right"].speed = -1;
-				a.clip = a["Character Slide Right"].clip;
-				a["Character Slide Right"].wrapMode = WrapMode.Once;
-				a.Play();
+				Animation anim = PlayerRenderSprite.GetComponent<Animation>();
+				anim["Character Slide Right"].time = anim["Character Slide Right"].length;
+				anim["Character Slide Right"].enabled = true;
+				anim["Character Slide Right"].speed = -1;
+				anim.clip = anim["Character Slide Right"].clip;
+				anim["Character Slide Right"].wrapMode = WrapMode.Once;
+				anim.Play();
 
 				// ActiveAnimation is switched on alongside the reversed character slide.
-				ActiveAnimation aa = PlayerRenderSprite.GetComponent<ActiveAnimation>();
-				aa.enabled = true;
+				PlayerRenderSprite.GetComponent<ActiveAnimation>().enabled = true;
 			}
 		}
 	}
