@@ -28,11 +28,10 @@ public class UIJerseySwap : MonoBehaviour {
 
 				// The analytics event is sent only if an object with this name exists in the
 				// scene.
-				GameObject g = GameObject.Find("GA_SystemTracker");
-                                if (g)
+				GameObject gaTracker = GameObject.Find("GA_SystemTracker");
+                                if (gaTracker)
                                 {
-                                        GA_GameObjectManager ga = g.GetComponent<GA_GameObjectManager>();
-                                        ga.AnalyticEventCustomizeTeam(Customize.previewJerseyIndex);
+                                        gaTracker.GetComponent<GA_GameObjectManager>().AnalyticEventCustomizeTeam(Customize.previewJerseyIndex);
                                 }				
 			}
 		}
