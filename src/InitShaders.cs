@@ -12,16 +12,16 @@ public class InitShaders : MonoBehaviour {
 		
 		Shader.SetGlobalTexture("_DiffCube", diffTex);
 		Shader.SetGlobalTexture("_SpecCube", specTex);
-		Shader.SetGlobalFloat("_DiffuseBrightness", 2.0f);
-		Shader.SetGlobalFloat("_SpecularBrightness", .5f);
+		Shader.SetGlobalFloat("_DiffuseBrightness", GameConfig.sDiffEnvBrightness);
+		Shader.SetGlobalFloat("_SpecularBrightness", GameConfig.sSpecEnvBrightness);
 		
 		
 		if(doBend){
-			Shader.SetGlobalFloat("_StartDist",0f);
-			Shader.SetGlobalFloat("_BendLRAmount",-.001f);
-			Shader.SetGlobalFloat("_BendUDAmount",-.0012f);
-			Shader.SetGlobalFloat("_PinchAmount",.0001f);
-			Shader.SetGlobalFloat("_PinchStart",0f);
+			Shader.SetGlobalFloat("_StartDist",GameConfig.sStartDist);
+			Shader.SetGlobalFloat("_BendLRAmount",GameConfig.sBendLfRt);
+			Shader.SetGlobalFloat("_BendUDAmount",GameConfig.sBendUpDn);
+			Shader.SetGlobalFloat("_PinchAmount",GameConfig.sPinchAmount);
+			Shader.SetGlobalFloat("_PinchStart",GameConfig.sPinchStart);
 		}else{
 			Shader.SetGlobalFloat("_StartDist",0f);
 			Shader.SetGlobalFloat("_BendLRAmount",0f);
