@@ -25,14 +25,12 @@ public class Enemy : MonoBehaviour
 
     public void PauseAnimations()
     {
-        Animator component = base.GetComponent<Animator>();
-        component.speed = 0f;
+        base.GetComponent<Animator>().speed = 0f;
     }
 
     public void ResumeAnimations()
     {
-        Animator component = base.GetComponent<Animator>();
-        component.speed = 1f;
+        base.GetComponent<Animator>().speed = 1f;
     }
 
     public void SetState(eEnemyState state)
@@ -54,17 +52,17 @@ public class Enemy : MonoBehaviour
         this.ResetAnimation();
         // Parks the enemy one hundred units behind the runner, which is the same offset Retreat
         // uses when it deactivates.
-        base.transform.localPosition = new Vector3(Game.run.transform.localPosition.x, Game.run.transform.localPosition.y, Game.run.transform.localPosition.z + -100f);
-        Animator component = base.GetComponent<Animator>();
-        if (component)
+        base.transform.localPosition = new Vector3(Game.run.transform.localPosition.x, Game.run.transform.localPosition.y, Game.run.transform.localPosition.z + sDisabledDistance);
+        Animator enemyAnimator = base.GetComponent<Animator>();
+        if (enemyAnimator)
         {
-            component.SetBool("TackleStart", false);
-            component.SetBool("TackleEnd", false);
+            enemyAnimator.SetBool("TackleStart", false);
+            enemyAnimator.SetBool("TackleEnd", false);
         }
-        Animator component2 = Game.run.runner.GetComponent<Animator>();
-        if (component2)
+        Animator runnerAnimator = Game.run.runner.GetComponent<Animator>();
+        if (runnerAnimator)
         {
-            component2.SetBool("Tackle", false);
+            runnerAnimator.SetBool("Tackle", false);
         }
         else
         {
@@ -90,7 +88,7 @@ public class Enemy : MonoBehaviour
         // the enemy is parked far behind.
         if (this.mState > eEnemyState.Deactivated)
         {
-            Vector3 localPosition = Game.run.transform.localPosition;
+            Vector3 runnerPosition = Game.run.transform.localPosition;
             switch (this.mState)
             {
                 case eEnemyState.Deactivated:
@@ -98,20 +96,20 @@ public class Enemy : MonoBehaviour
                 case eEnemyState.Pursuit:
                     if (Game.state == GameState.gamePlay)
                     {
-                        Vector3 a = new Vector3(localPosition.x, localPosition.y, localPosition.z + -5f);
-                        Vector3 b = new Vector3(localPosition.x, localPosition.y, localPosition.z + -2f);
+                        Vector3 pursuitStart = new Vector3(runnerPosition.x, runnerPosition.y, runnerPosition.z + sStartDistance);
+                        Vector3 pursuitEnd = new Vector3(runnerPosition.x, runnerPosition.y, runnerPosition.z + sTackleDistance);
                         // Pursuit closes in from five units behind the runner to two behind over
                         // PursuitTime seconds, e.g. with PursuitTime 3 and 1.5 s elapsed the enemy
                         // sits at z - 3.5. The lerp is clamped, so a timer past the state time
                         // holds at two behind.
-                        Vector3 localPosition2 = Vector3.Lerp(a, b, this.mStateTimer / this.mStateTimes[(int)this.mState]);
-                        base.transform.localPosition = localPosition2;
+                        Vector3 pursuitPosition = Vector3.Lerp(pursuitStart, pursuitEnd, this.mStateTimer / this.mStateTimes[(int)this.mState]);
+                        base.transform.localPosition = pursuitPosition;
                         // Pursuit always hands over to Retreat when its time runs out; a tackle
                         // only happens if Tackle() is called before then. mStatePos keeps the last
                         // pursuit position.
                         if (this.mStateTimer >= this.mStateTimes[(int)this.mState])
                         {
-                            this.mStatePos = localPosition2;
+                            this.mStatePos = pursuitPosition;
                             this.mStateTimer = 0f;
                             this.mState = eEnemyState.Retreat;
                         }
@@ -122,8 +120,7 @@ public class Enemy : MonoBehaviour
                         // Curves from where the tackle started to the runner's current position
                         // over TackleTime, so the enemy still lands on the runner if the runner
                         // has moved meanwhile.
-                        Vector3 localPosition3 = Vector3.Slerp(this.mStatePos, localPosition, this.mStateTimer / this.mStateTimes[(int)this.mState]);
-                        base.transform.localPosition = localPosition3;
+                        base.transform.localPosition = Vector3.Slerp(this.mStatePos, runnerPosition, this.mStateTimer / this.mStateTimes[(int)this.mState]);
                         if (this.mStateTimer >= this.mStateTimes[(int)this.mState])
                         {
                             this.mStateTimer = 0f;
@@ -135,19 +132,19 @@ public class Enemy : MonoBehaviour
                 // and glues the enemy to the runner until NewGame or SetState changes it.
                 case eEnemyState.Tackled:
                     {
-                        Animator component = Game.run.runner.GetComponent<Animator>();
-                        Animator component2 = base.GetComponent<Animator>();
-                        if (component2)
+                        Animator runnerAnimator = Game.run.runner.GetComponent<Animator>();
+                        Animator enemyAnimator = base.GetComponent<Animator>();
+                        if (enemyAnimator)
                         {
-                            component2.SetBool("TackleEnd", true);
+                            enemyAnimator.SetBool("TackleEnd", true);
                         }
                         else
                         {
                             print("FATAL ERROR! Cannot get enemy animation controller");
                         }
-                        if (component)
+                        if (runnerAnimator)
                         {
-                            component.SetBool("Tackle", true);
+                            runnerAnimator.SetBool("Tackle", true);
                         }
                         else
                         {
@@ -170,15 +167,14 @@ public class Enemy : MonoBehaviour
                     {
                         // Mirror of Pursuit: falls back from two behind to five behind over
                         // RetreatTime.
-                        Vector3 a2 = new Vector3(localPosition.x, localPosition.y, localPosition.z + -2f);
-                        Vector3 b2 = new Vector3(localPosition.x, localPosition.y, localPosition.z + -5f);
-                        Vector3 localPosition4 = Vector3.Lerp(a2, b2, this.mStateTimer / this.mStateTimes[(int)this.mState]);
-                        base.transform.localPosition = localPosition4;
+                        Vector3 retreatStart = new Vector3(runnerPosition.x, runnerPosition.y, runnerPosition.z + sTackleDistance);
+                        Vector3 retreatEnd = new Vector3(runnerPosition.x, runnerPosition.y, runnerPosition.z + sStartDistance);
+                        base.transform.localPosition = Vector3.Lerp(retreatStart, retreatEnd, this.mStateTimer / this.mStateTimes[(int)this.mState]);
                         if (this.mStateTimer >= this.mStateTimes[(int)this.mState])
                         {
                             // Once retreat ends, the enemy is moved to the parked spot one hundred
                             // units behind and stops updating until Enable() is called.
-                            this.mStatePos = new Vector3(Game.run.transform.localPosition.x, Game.run.transform.localPosition.y, Game.run.transform.localPosition.z + -100f);
+                            this.mStatePos = new Vector3(Game.run.transform.localPosition.x, Game.run.transform.localPosition.y, Game.run.transform.localPosition.z + sDisabledDistance);
                             this.mStateTimer = 0f;
                             this.mState = eEnemyState.Deactivated;
                             base.transform.localPosition = this.mStatePos;
@@ -216,10 +212,10 @@ public class Enemy : MonoBehaviour
     {
         this.mAnimator.SetBool("TackleStart", false);
         this.mAnimator.SetBool("TackleEnd", false);
-        Animator component = Game.run.runner.GetComponent<Animator>();
-        if (component)
+        Animator runnerAnimator = Game.run.runner.GetComponent<Animator>();
+        if (runnerAnimator)
         {
-            component.SetBool("Tackle", false);
+            runnerAnimator.SetBool("Tackle", false);
         }
     }
 
@@ -233,7 +229,7 @@ public class Enemy : MonoBehaviour
 
     public void NotifyPlayerLaneChange(int _laneValue)
     {
-        this.mAnimator.SetFloat("LeftRight", (float)_laneValue);
+        this.mAnimator.SetFloat("LeftRight", _laneValue);
     }
 
     public void Enable()
@@ -242,9 +238,8 @@ public class Enemy : MonoBehaviour
         // timer is not reset here, so Retreat must have zeroed it already.
         if (this.mState == eEnemyState.Deactivated)
         {
-            Vector3 localPosition = Game.run.transform.localPosition;
-            Vector3 localPosition2 = new Vector3(localPosition.x, localPosition.y, localPosition.z + -5f);
-            base.transform.localPosition = localPosition2;
+            Vector3 runnerPosition = Game.run.transform.localPosition;
+            base.transform.localPosition = new Vector3(runnerPosition.x, runnerPosition.y, runnerPosition.z + sStartDistance);
             this.mState = eEnemyState.Pursuit;
             base.enabled = true;
         }
@@ -256,10 +251,10 @@ public class Enemy : MonoBehaviour
         // moving position.
         if (this.mState != eEnemyState.Tackling)
         {
-            Animator component = base.GetComponent<Animator>();
-            if (component)
+            Animator enemyAnimator = base.GetComponent<Animator>();
+            if (enemyAnimator)
             {
-                component.SetBool("TackleStart", true);
+                enemyAnimator.SetBool("TackleStart", true);
             }
             this.mStateTimer = 0f;
             this.mStatePos = base.transform.localPosition;
