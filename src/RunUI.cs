@@ -66,7 +66,7 @@ public class RunUI : MonoBehaviour {
 		UIStumblePopup bannerScript = bannerRef.GetComponent<UIStumblePopup>();
 		
 		StumbleResetEvent += bannerScript.ResetStumble;
-		StumbleResetEvent((object)this, null);
+		StumbleResetEvent(this, null);
 		
 		isReady = true;
 
@@ -112,8 +112,7 @@ public class RunUI : MonoBehaviour {
 			// ShowBestResultsDialog nulls the dictionary once shown, which stops this from firing
 			// every frame until a new result arrives.
 			if (timeSinceObtainingResults.TotalSeconds > aDayInSeconds && mBestScoreResultDict != null){
-				string score = mBestScoreResultDict["score"];
-				ShowBestResultsDialog(score, mBestScoreResultDict["rank"], mBestScoreResultDict["teamId"]);
+				ShowBestResultsDialog(mBestScoreResultDict["score"], mBestScoreResultDict["rank"], mBestScoreResultDict["teamId"]);
 			}
 		}
 
@@ -479,8 +478,8 @@ public class RunUI : MonoBehaviour {
 		DateTime lastDayEndedUTC = Game.profile.GetCurrentEndOfDayTimestamp();
 		// Negative when the stored end of day is already past, meaning a new day has begun and
 		// yesterday's ranking can be fetched.
-		TimeSpan currentDay = lastDayEndedUTC - DateTime.UtcNow;
-		if (currentDay.TotalSeconds < 0){
+		TimeSpan timeToEndOfDay = lastDayEndedUTC - DateTime.UtcNow;
+		if (timeToEndOfDay.TotalSeconds < 0){
 			// fetch information.
 			mBestScoreRPC = new YesterdaysBestScoreRPC(Game.profile.GetSolleviaPlayerId(), Game.profile.GetTeam(), ProcessPlayerRanking);
 			mBestScoreRPC.Init();
@@ -634,7 +633,7 @@ public class RunUI : MonoBehaviour {
 				//Reset the Stumble Banner
 				if(StumbleResetEvent != null)
 				{	
-					StumbleResetEvent((object)this, null);
+					StumbleResetEvent(this, null);
 				}
 				else
 				{			
@@ -644,7 +643,7 @@ public class RunUI : MonoBehaviour {
 					UIStumblePopup bannerScript = bannerRef.GetComponent<UIStumblePopup>();
 					
 					StumbleResetEvent += bannerScript.ResetStumble;
-					StumbleResetEvent((object)this, null);
+					StumbleResetEvent(this, null);
 				}
 
 				if (ClearPowerupEvent != null){
@@ -673,7 +672,7 @@ public class RunUI : MonoBehaviour {
 			}
 			if(StumbleResetEvent != null)
 			{	
-				StumbleResetEvent((object)this, null);
+				StumbleResetEvent(this, null);
 			}
 			else
 			{			
@@ -681,7 +680,7 @@ public class RunUI : MonoBehaviour {
 				UIStumblePopup bannerScript = bannerRef.GetComponent<UIStumblePopup>();
 				
 				StumbleResetEvent += bannerScript.ResetStumble;
-				StumbleResetEvent((object)this, null);
+				StumbleResetEvent(this, null);
 			}
 			break;
 		case GameState.conclusion:
@@ -700,7 +699,7 @@ public class RunUI : MonoBehaviour {
 
 			if(StumbleResetEvent != null)
 			{	
-				StumbleResetEvent((object)this, null);
+				StumbleResetEvent(this, null);
 			}
 			if (ClearPowerupEvent != null){
 				ClearPowerupEvent();	
@@ -708,8 +707,8 @@ public class RunUI : MonoBehaviour {
 			if (ResetWordCollectorEvent != null){
 				ResetWordCollectorEvent();
 			} else {
-				GameObject bannerRef = GameObject.FindGameObjectWithTag("WordPopup");
-				ResetWordCollectorEvent += bannerRef.GetComponent<UIWordCollector>().ResetWordPopup;
+				GameObject wordPopup = GameObject.FindGameObjectWithTag("WordPopup");
+				ResetWordCollectorEvent += wordPopup.GetComponent<UIWordCollector>().ResetWordPopup;
 				ResetWordCollectorEvent();
 			}
 			
@@ -718,8 +717,8 @@ public class RunUI : MonoBehaviour {
 			if (ResetWordCollectorEvent != null){
 				ResetWordCollectorEvent();
 			} else {
-				GameObject bannerRef = GameObject.FindGameObjectWithTag("WordPopup");
-				ResetWordCollectorEvent += bannerRef.GetComponent<UIWordCollector>().ResetWordPopup;
+				GameObject wordPopup = GameObject.FindGameObjectWithTag("WordPopup");
+				ResetWordCollectorEvent += wordPopup.GetComponent<UIWordCollector>().ResetWordPopup;
 				ResetWordCollectorEvent();
 			}
 			break;
