@@ -70,9 +70,9 @@ public class Tile : MonoBehaviour
                 // Enemies also get their scale flipped so their art faces the mirrored way.
                 if(child.gameObject.GetComponent<ObstacleEnemy>()) 
                 {
-                    Vector3 temp = child.transform.localScale;
-                    temp.x *= -1;
-                    child.transform.localScale = temp;
+                    Vector3 scale = child.transform.localScale;
+                    scale.x *= -1;
+                    child.transform.localScale = scale;
                 }
             }
 
@@ -104,9 +104,7 @@ public class Tile : MonoBehaviour
                         {
                             Game.run.letterCollectionManager.GenerateCollectableWord();
                         }
-                        string letterToAssign = string.Empty + Game.run.letterCollectionManager.NextRandomLetter();
-                        
-                        letterMesh.text = letterToAssign;
+                        letterMesh.text = string.Empty + Game.run.letterCollectionManager.NextRandomLetter();
                     }
                 }
             }
