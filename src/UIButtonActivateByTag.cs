@@ -31,7 +31,7 @@ public class UIButtonActivateByTag : MonoBehaviour
                 // Tagged objects destroyed since the lookup show up as null here and are skipped.
                 if (go == null) continue;
 
-                UIButton UioButton = go.GetComponent<UIButton>();
+                UIButton button = go.GetComponent<UIButton>();
                 bool Activate = go.activeSelf;
 
                 if (Option == options.enable)
@@ -49,17 +49,17 @@ public class UIButtonActivateByTag : MonoBehaviour
 
                 // Objects with a UIButton are enabled or disabled as buttons and stay active;
                 // toggle flips from activeSelf, not from isEnabled.
-                if (UioButton != null)
+                if (button != null)
                 {
-                    UioButton.isEnabled = Activate;
+                    button.isEnabled = Activate;
                 }
                 else
                 {
-                    UISetActivateByGameState UioHS =
+                    UISetActivateByGameState stateActivator =
                         go.GetComponent<UISetActivateByGameState>();
-                    if (UioHS != null)
+                    if (stateActivator != null)
                     {
-                        bool hiddenInTut = UioHS.HiddenInTutorial;
+                        bool hiddenInTut = stateActivator.HiddenInTutorial;
                         bool tutorialCompleted =
                                     Game.tutorial.IsTutorialCompleted();
                         // Until the tutorial is completed, objects marked hidden in it are kept
@@ -84,9 +84,9 @@ public class UIButtonActivateByTag : MonoBehaviour
 
     void GetTargetsWithTag(string tag)
     {
-        GameObject[] ArrayTmp = GameObject.FindGameObjectsWithTag(tag);
-        targets = new GameObject[ArrayTmp.Length];
-        ArrayTmp.CopyTo(targets, 0);
+        GameObject[] taggedObjects = GameObject.FindGameObjectsWithTag(tag);
+        targets = new GameObject[taggedObjects.Length];
+        taggedObjects.CopyTo(targets, 0);
     }
 
     void Start()
