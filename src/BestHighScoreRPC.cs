@@ -53,27 +53,26 @@ public class BestHighScoreRPC {
     public Hashtable CustomProcessing(string responseText)
     {
         // Parse the response
-        ArrayList resultsP = (ArrayList)MiniJSON.JsonDecode(responseText);
+        ArrayList responseList = (ArrayList)MiniJSON.JsonDecode(responseText);
         Hashtable result = new Hashtable();
 
-        for (int i = 0; i < resultsP.Count; i++)
+        for (int i = 0; i < responseList.Count; i++)
         {
-            Hashtable results = (Hashtable) resultsP[i];
-            string firstName = string.Empty;
+            Hashtable functionResults = (Hashtable) responseList[i];
+            string functionName = string.Empty;
             // Do the below for each item in the response
-            foreach (DictionaryEntry item in results)
+            foreach (DictionaryEntry item in functionResults)
             {
                 if (item.Key.ToString() == "PCgetBestScore")
                 {
-                    firstName = "PCgetBestScore";
+                    functionName = "PCgetBestScore";
                 }
                 else
                 {
                     continue;
                 }
-                Hashtable step1Entries;
-                step1Entries = (Hashtable)results[firstName];
-                result = (Hashtable)step1Entries["result"];
+                Hashtable bestScoreEntry = (Hashtable)functionResults[functionName];
+                result = (Hashtable)bestScoreEntry["result"];
             }
         }
         return result;
