@@ -57,21 +57,20 @@ public class RpcBatchFuncCaller : RpcCaller {
 				string value = Convert.ToString(kv.Value[i]);
 				foreach(KeyValuePair<string, Dictionary<string,string> > funcPair in mFuncArgs )
 				{
-					Hashtable p = new Hashtable();
+					Hashtable call = new Hashtable();
 					
-					p["func"] = funcPair.Key;
+					call["func"] = funcPair.Key;
 					
 					//replace the value of the key with the multi val
 					funcPair.Value[kv.Key] = value;
 					
-					p["args"] = new Hashtable( funcPair.Value );
+					call["args"] = new Hashtable( funcPair.Value );
 
-					funcArray.Add(p);
+					funcArray.Add(call);
 				}
 			}
 		}
 		
-		string json = MiniJSON.JsonEncode(funcArray);
-		return json;
+		return MiniJSON.JsonEncode(funcArray);
 	}
 }
