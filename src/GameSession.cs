@@ -54,10 +54,10 @@ public class GameSession : MonoBehaviour
             return 60.0f;
         }
 
-        float tempLast = mSessionIntervals[mLastIndex];
+        float intervalEnd = mSessionIntervals[mLastIndex];
         mLastIndex += 1;
-        float result = UnityEngine.Random.Range(mLastTimeInterval, tempLast);
-        mLastTimeInterval = tempLast;
+        float result = UnityEngine.Random.Range(mLastTimeInterval, intervalEnd);
+        mLastTimeInterval = intervalEnd;
         return result;
     }
 
@@ -113,8 +113,7 @@ public class GameSessionLogger
             return false;
         }
 
-        bool isComplete = mRpcCaller.Update();
-        return isComplete;
+        return mRpcCaller.Update();
     }
 
 
@@ -144,12 +143,12 @@ public class GameSessionLogger
         }
         
         mVersionInfo = new List<string>();
-        string[] temp = Version.bundleVersion.Split ('.');
+        string[] versionParts = Version.bundleVersion.Split ('.');
         
         int i;
-        for ( i = 0; i < temp.Count(); ++i) 
+        for ( i = 0; i < versionParts.Count(); ++i) 
         {
-            mVersionInfo.Add(temp[i]);
+            mVersionInfo.Add(versionParts[i]);
         }
 
         for(int j = 3; j > i; j--)
