@@ -14,8 +14,7 @@ public class Tweaks : TrackItem
     // -------------------------------------------------------------------------
     public static int GetTeamMultiplier(int team)
     {
-        string urlKey = "teamMultiplier" + team;
-        string val = GetTweakValue(urlKey);
+        string val = GetTweakValue("teamMultiplier" + team);
         // A missing key gives a multiplier of 1; a non-numeric value throws FormatException.
         return null != val ? Convert.ToInt32(val) : 1;
     }
@@ -59,15 +58,13 @@ public class Tweaks : TrackItem
 
     public static int[] GetPowerUpCostPerLevel()
     {
-        string tweakName = "powerUpCostPerLevel";
-        string val = GetTweakValue(tweakName);
+        string val = GetTweakValue("powerUpCostPerLevel");
         if (null != val)
         {
             string[] strArray = val.Split(',');
             // One non-integer entry, including an empty one from a trailing comma, makes int.Parse
             // throw for the whole list.
-            int[] intArr = strArray.Select(x => int.Parse(x)).ToArray(); //convert ot int 
-            return intArr;
+            return strArray.Select(x => int.Parse(x)).ToArray(); //convert ot int 
         }
         return null;
     }
