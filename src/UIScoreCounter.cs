@@ -337,7 +337,6 @@ public class UIScoreCounter : MonoBehaviour
     /// </summary>
     public void UpdateBestScoreString()
     {
-        DateTime unixTime = new DateTime(1970,1,1,0,0,0);
         // Compared against UtcNow, so sNextContributionTime is treated as UTC.
         TimeSpan resetTimeSpan = sNextContributionTime - DateTime.UtcNow;
         int team = Game.profile.GetTeam();
