@@ -16,9 +16,9 @@ public class SolleviaPlayerIdLoader
     {
         mRpcCaller = new RpcCaller ();
         mRpcCaller.SetFunction ("getPlayerId");
-        RuntimePlatform rp = Application.platform;
+        RuntimePlatform platform = Application.platform;
         string typeEnum = "0";
-            switch (rp) {
+            switch (platform) {
                 case RuntimePlatform.Android:
                     typeEnum = "1";
                     break;

@@ -29,17 +29,17 @@ public class UIDisablePanelsOnGameState : MonoBehaviour {
 			// active.
 			if (Game.state == DeactivateState)
 			{
-				foreach(GameObject g in Panels)
+				foreach(GameObject panel in Panels)
 				{
-					g.SetActive(false);
+					panel.SetActive(false);
 				}
 			}
 				
 			if (Game.state == ActivateState)
 			{
-				foreach(GameObject g in Panels)
+				foreach(GameObject panel in Panels)
 				{
-					g.SetActive(true);
+					panel.SetActive(true);
 				}
 			}
 			

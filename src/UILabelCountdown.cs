@@ -47,11 +47,11 @@ public class UILabelCountdown : MonoBehaviour {
 			CultureInfo ci = new CultureInfo("en-us");
 			
 			count -= Time.deltaTime;
-			string s = count.ToString("F2", ci);
+			string countText = count.ToString("F2", ci);
 
 			if(label != null)
 			{
-				label.text = s;
+				label.text = countText;
 			}
 				
 			// Clamps at zero so the label never shows a negative time.

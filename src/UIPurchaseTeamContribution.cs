@@ -47,10 +47,10 @@ public class UIPurchaseTeamContribution : MonoBehaviour
 				mTeamContributionRPC.Init();
 				
 				// send 'Analytic Event Team Contribution Purchase' if object in scene
-				GameObject a = GameObject.Find("GA_SystemTracker");
-				if( a )
+				GameObject gaTracker = GameObject.Find("GA_SystemTracker");
+				if( gaTracker )
 				{
-					GA_GameObjectManager manager = a.GetComponent<GA_GameObjectManager>();
+					GA_GameObjectManager manager = gaTracker.GetComponent<GA_GameObjectManager>();
 					manager.AnalyticEventTeamContributionPurchase();
 				}
             }

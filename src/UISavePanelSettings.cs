@@ -16,17 +16,17 @@ public class UISavePanelSettings : MonoBehaviour
 			{				
 				// Checkboxes are stored as "1.0" or "0.0" so UIReadInfo's greater-than-zero test
 				// restores them.
-				string isChecked = check.isChecked?"1.0":"0.0";
+				string checkedValue = check.isChecked?"1.0":"0.0";
 				
 				// Rows are keyed by object name, so two saved objects with the same name overwrite
 				// each other.
-				UIDataStore.SetItem(file,check.name, Value, isChecked);
+				UIDataStore.SetItem(file,check.name, Value, checkedValue);
 			}
 			
-			UILabel l = child.GetComponent<UILabel>();
-			if(l)
+			UILabel label = child.GetComponent<UILabel>();
+			if(label)
 			{
-				UIDataStore.SetItem(file, l.name, Value, l.text);
+				UIDataStore.SetItem(file, label.name, Value, label.text);
 			}
 		}
 		
