@@ -88,13 +88,13 @@ public class TrackManager : MonoBehaviour
 	{
 		// Sets cycle in this order and wrap around; GameTile appears twice, so the list holds
 		// duplicates on purpose and is indexed by tileSetIndex.
-		var vals = new List<eTileSet>();
-		vals.Add(eTileSet.GameTile);
-		vals.Add(eTileSet.HalfTime);
-		vals.Add(eTileSet.OpenField);
-		vals.Add(eTileSet.GameTile);
-		vals.Add(eTileSet.ParkingLot);
-		mSetOrder = vals;
+		var setOrder = new List<eTileSet>();
+		setOrder.Add(eTileSet.GameTile);
+		setOrder.Add(eTileSet.HalfTime);
+		setOrder.Add(eTileSet.OpenField);
+		setOrder.Add(eTileSet.GameTile);
+		setOrder.Add(eTileSet.ParkingLot);
+		mSetOrder = setOrder;
 		GeneratePools();
 	}
 
@@ -105,7 +105,7 @@ public class TrackManager : MonoBehaviour
 	void GeneratePools()
 	{
 		tiles.Clear();
-		List<TrackItem> mSpawnedItems = new List<TrackItem>();
+		List<TrackItem> spawnedItems = new List<TrackItem>();
 
 		if (GameObject.Find("GameLoader")!=null && GameObject.Find("GameLoader").GetComponent<LoadGame>().loadTilesFromXML) {
 				
@@ -136,12 +136,12 @@ public class TrackManager : MonoBehaviour
 			tile.SetActive (true);
 			foreach (Transform child in tile.transform) {
 				if (child.GetComponent<TrackItem>()) {
-					mSpawnedItems.Add (child.GetComponent<TrackItem>());
+					spawnedItems.Add (child.GetComponent<TrackItem>());
 				}
 			}	
 		}
 		
-		foreach (TrackItem t in mSpawnedItems)
+		foreach (TrackItem t in spawnedItems)
 		{
 				t.Init();
 		}
@@ -181,8 +181,7 @@ public class TrackManager : MonoBehaviour
 	{
 		if (Game.tutorial.IsActive()) {
 
-			GameObject tutObj = Game.tutorial.GetNextTile();
-			AddTrack(tutObj);
+			AddTrack(Game.tutorial.GetNextTile());
 
 		} else if ((mLaneShift == eLaneShiftMode.LaneShiftPending ) && mLaneShiftTile != null) {
 			AddTrack(mLaneShiftTile);
@@ -265,7 +264,6 @@ public class TrackManager : MonoBehaviour
 
 	void DetermineTransitionTile()
 	{
-		GameObject tile = null;
 		switch(mTransition)
 		{
 
@@ -331,8 +329,7 @@ public class TrackManager : MonoBehaviour
 			if (Game.track.GetNumTilesPlaced () < 5) {//no lane shifts before 5 tiles are placed (first tree)
 				return true;
 			}
-			GameObject objFootball = GameObject.Find("powerup/football");
-			if (objFootball)
+			if (GameObject.Find("powerup/football"))
 			{
 				return true;
 			}
@@ -488,7 +485,6 @@ public class TrackManager : MonoBehaviour
 		// Sets the transition tile to shift back by the current offset, e.g. centre 2 gives -2,
 		// returning placement to centre 0.
 		_objToSet.GetComponent<Tile>().laneShiftAmount				= -mTilePlacementCenter;
-		Tile _tileClass = _objToSet.GetComponent<Tile>();
 
 		activeTiles.Add (_objToSet);
 
@@ -497,10 +493,10 @@ public class TrackManager : MonoBehaviour
 		
 		//go back towards center
 		mLaneShift = eLaneShiftMode.LaneShiftTileQueued;
-		mPendingLaneShiftAmount += _tileClass.laneShiftAmount;
-		mCurrentLaneShiftAmount = _tileClass.laneShiftAmount;
+		mPendingLaneShiftAmount += _objTileToSet.laneShiftAmount;
+		mCurrentLaneShiftAmount = _objTileToSet.laneShiftAmount;
 		mTilePlacementCenter += mCurrentLaneShiftAmount;
-		Game.background.SetTileShift (_tileClass.laneShiftAmount, GetTileLength(_objToSet));
+		Game.background.SetTileShift (_objTileToSet.laneShiftAmount, GetTileLength(_objToSet));
 
 		mNumTilesAdded++; //increment number of tiles added for the tile counter
 	}
@@ -508,7 +504,6 @@ public class TrackManager : MonoBehaviour
 	void CleanTrack()
 	{
 		List<GameObject> tilesToReplace = new List<GameObject>();
-		List<GameObject> tilesToConvert = new List<GameObject>();
 		foreach (GameObject tile in activeTiles)
 		{
 			if (CheckActiveTilePassed(tile))
@@ -518,7 +513,6 @@ public class TrackManager : MonoBehaviour
 			}
 		}
 		
-		GameObject nextTile = null;
 		foreach (GameObject tile in tilesToReplace) {
 
 			tile.transform.parent = tilePoolTransform;
@@ -537,11 +531,9 @@ public class TrackManager : MonoBehaviour
 
 		foreach(Transform child in tempItemTransform)
 		{
-			Vector3 pos = child.position;
-
 			// Temporary items more than 20 units behind are destroyed unless they belong to a
 			// pool, which reuses them.
-			if (pos.z < -20 && !ItemPools.IsPooled(child.gameObject))
+			if (child.position.z < -20 && !ItemPools.IsPooled(child.gameObject))
 			{
 				Utilities.DestroyMeshes(child.gameObject);
 				toDestroy.Add (child);
@@ -565,9 +557,7 @@ public class TrackManager : MonoBehaviour
 			return;
 		}
 		
-		Tile _tile = tile.GetComponent<Tile>();
-	
-		if (_tile.laneShiftAmount != 0 || tile.GetComponent<BGTile>()) {
+		if (tile.GetComponent<Tile>().laneShiftAmount != 0 || tile.GetComponent<BGTile>()) {
 
 			// The player centre moves once per shift, not once every frame spent on the shift
 			// tile.
@@ -631,8 +621,6 @@ public class TrackManager : MonoBehaviour
 			
 	bool CheckActiveTilePassed(GameObject tile)
 	{
-		Tile tileClass = tile.GetComponent<Tile>();
-		
 		if ((tile.transform.position.z + GetTileLength(tile)) < GetCleanPos()) {
 			return true;
 		}
@@ -670,8 +658,6 @@ public class TrackManager : MonoBehaviour
 
 		List<GameObject> toDestroy = new List<GameObject>();
 		
-		Transform tempItemTransform = this.tempItemTransform;
-
 		foreach(Transform child in tempItemTransform)
 		{
 			if (!ItemPools.IsPooled(child.gameObject))
