@@ -70,7 +70,7 @@ public class TrackManager : MonoBehaviour
 
 	private float mTilePlacementPosZ;
 
-	public float tileSetTimer = 50.0f;
+	public float tileSetTimer = GameConfig.sTileSetTimer;
 	public int tileSetIndex = 0;
 	public eTileSet currentSet;
 	public eTileSet previousSet;
@@ -78,11 +78,11 @@ public class TrackManager : MonoBehaviour
 
 	private eTileSet transitionCheckSet;
 
-	public float mLaneShiftTimer = 28.0f;
+	public float mLaneShiftTimer = GameConfig.sLaneShiftTimer;
 
 	public List<eTileSet> mSetOrder;
 
-	public static InGameTimer		invulnerabilityTileCoolDown		= new InGameTimer(120.0f);
+	public static InGameTimer		invulnerabilityTileCoolDown		= new InGameTimer(GameConfig.sInvulnerabilityTileCooldown);
 
 	void Awake()
 	{
@@ -223,7 +223,7 @@ public class TrackManager : MonoBehaviour
 
 		Game.background.SetTransitionTiles();
 
-		tileSetTimer = 50;
+		tileSetTimer = GameConfig.sTileSetTimer;
 		// Only queues the change; currentSet is switched in DetermineTransitionTile once the
 		// transition tiles are placed.
 		mTransition = eSetTransition.TransitionOutPending;
@@ -340,7 +340,7 @@ public class TrackManager : MonoBehaviour
 
 			// Keeps the sum of pending shifts within -3..3 lanes, e.g. pending 2 with a +2 tile
 			// gives 4 and is rejected.
-			if(Game.track.mPendingLaneShiftAmount + laneShiftAmount > 3 ||Game.track.mPendingLaneShiftAmount + laneShiftAmount < -3 ) //no lane shifts allowd to the world that takes us 3 shifts away off the centre rail
+			if(Game.track.mPendingLaneShiftAmount + laneShiftAmount > GameConfig.sMaxLaneShift ||Game.track.mPendingLaneShiftAmount + laneShiftAmount < GameConfig.sMinLaneShift ) //no lane shifts allowd to the world that takes us 3 shifts away off the centre rail
 			{
 				return true;
 			}
@@ -373,7 +373,7 @@ public class TrackManager : MonoBehaviour
 	{
 		// Returns the already chosen shift tile again instead of drawing a new one.
 		if (mLaneShift == eLaneShiftMode.LaneShiftPending)
-		{	mLaneShiftTimer = 28;	//we are adding a lane shift tile so reset the timer
+		{	mLaneShiftTimer = GameConfig.sLaneShiftTimer;	//we are adding a lane shift tile so reset the timer
 			return mLaneShiftTile;
 		}
 		
@@ -421,7 +421,7 @@ public class TrackManager : MonoBehaviour
 			}
 
 			if(laneShiftTiles.Count>0){
-				mLaneShiftTimer = 28;	//we are adding a lane shift tile so reset the timer
+				mLaneShiftTimer = GameConfig.sLaneShiftTimer;	//we are adding a lane shift tile so reset the timer
 
 				index = Random.Range(0, laneShiftTiles.Count);
 				selectedTile = laneShiftTiles[index];
@@ -680,8 +680,8 @@ public class TrackManager : MonoBehaviour
 		// reset tile set
 		tileSetIndex = 0;
 		
-		mLaneShiftTimer = 28;
-		tileSetTimer = 50;
+		mLaneShiftTimer = GameConfig.sLaneShiftTimer;
+		tileSetTimer = GameConfig.sTileSetTimer;
 		invulnerabilityTileCoolDown.Reset ();
 		
 		mTransitionInTile  = null;
@@ -727,7 +727,7 @@ public class TrackManager : MonoBehaviour
 
 	public float GetLaneWidth()
 	{
-		return 2.8f;
+		return GameConfig.sLaneWidth;
 	}
 	
 	public bool IsLaneShifting()
@@ -799,7 +799,7 @@ public class TrackManager : MonoBehaviour
 	
 	public float GetCleanPos()
 	{
-		return -20.0f;
+		return GameConfig.sTileCleanupPosZ;
 	}
 	
 	public float GetTilePlacementPosZ()
