@@ -292,7 +292,7 @@ public class UILeaderboard : MonoBehaviour
     private void Refresh()
     {
         // Teams button
-        GameObject NGUIRoot = RunUI.GetGameHud().Find("Panel Stats/LeaderboardScreen/TeamsButton").gameObject;
+        GameObject teamsButton = RunUI.GetGameHud().Find("Panel Stats/LeaderboardScreen/TeamsButton").gameObject;
         
         // The arrow buttons are hidden at the first and last period, so the title also reflects
         // the ends of the range.
@@ -320,7 +320,7 @@ public class UILeaderboard : MonoBehaviour
             if (mCurTeam > 0) SubtitleLabel.text = Customize.GetFullTeamName(mCurTeam);
             
             // Moves the teams button to a different height for each mode.
-            NGUIRoot.transform.localPosition = new Vector3(0, 460, 0);
+            teamsButton.transform.localPosition = new Vector3(0, 460, 0);
         }
         else
         if (mCurType == LeaderboardType.Team)
@@ -380,7 +380,7 @@ public class UILeaderboard : MonoBehaviour
                 SubtitleLabel.text = "YOUR TEAM IS BEHIND";
             }
             
-            NGUIRoot.transform.localPosition = new Vector3(0, 800, 0);
+            teamsButton.transform.localPosition = new Vector3(0, 800, 0);
         }
         
         RefreshPlayerItem();
@@ -527,9 +527,7 @@ public class UILeaderboard : MonoBehaviour
         // dy = 1000.
         float dy = MaxItemCount * grid.cellHeight / 2.0f;
         
-        Vector3 anchor = new Vector3(transform.localPosition.x, transform.localPosition.y + dy, transform.localPosition.z);
-        
-        transform.localPosition = anchor;
+        transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y + dy, transform.localPosition.z);
         
         GameObject parent = transform.parent.gameObject;
         
