@@ -20,13 +20,13 @@ public class LeaderboardData
     private InGameTimer timerPersonalRPC = null;
     private InGameTimer timerTeamRPC = null;
 
-    private int ptTeamId;
-    private int ptMaxResults;
-    private PersonalLeaderboardDataCallback ptCallback;
-    private TeamLeaderboardDataCallback ttCallback;
+    private int personalTeamId;
+    private int personalMaxResults;
+    private PersonalLeaderboardDataCallback personalCallback;
+    private TeamLeaderboardDataCallback teamCallback;
 
-    public delegate void PersonalLeaderboardDataCallback(string _ylboard, string _tlboard);
-    public delegate void TeamLeaderboardDataCallback(string _lwklboard, string _ysdlboard, string _todlboard, string _twklboard, string _sealboard);
+    public delegate void PersonalLeaderboardDataCallback(string yesterdaysLeaderboard, string todaysLeaderboard);
+    public delegate void TeamLeaderboardDataCallback(string lastWeeksLeaderboard, string yesterdaysLeaderboard, string todaysLeaderboard, string thisWeeksLeaderboard, string seasonLeaderboard);
 
     /// <summary>
     /// Must be called every frame so the pending RPCs can poll for their replies.
@@ -51,9 +51,9 @@ public class LeaderboardData
     {
         if (mPersonalLeaderboardRPC == null)
         {
-            ptTeamId = teamId;
-            ptMaxResults = maxResults;
-            ptCallback = _callback;
+            personalTeamId = teamId;
+            personalMaxResults = maxResults;
+            personalCallback = _callback;
 
             // The timer is registered with Game.gameTimers so it ticks. When it fires, it is
             // removed and rebuilt on the resend.
@@ -86,7 +86,7 @@ public class LeaderboardData
         if (mPersonalLeaderboardRPC != null)
         {
             mPersonalLeaderboardRPC = null;
-            GetPersonalLeaderboard(ptCallback, ptTeamId, ptMaxResults);
+            GetPersonalLeaderboard(personalCallback, personalTeamId, personalMaxResults);
         }
     }
     private void _clearPersonalTimer()
@@ -127,10 +127,10 @@ public class LeaderboardData
         string retString = string.Empty;
         if (_toProcess.ContainsKey("playerInfo"))
         {
-            // Holds one slot per rank up to ptMaxResults. Slots still holding " " are dropped at
+            // Holds one slot per rank up to personalMaxResults. Slots still holding " " are dropped at
             // the end.
             ArrayList entryListUnsorted = new ArrayList();
-            for (int i = 0; i < ptMaxResults; i++)
+            for (int i = 0; i < personalMaxResults; i++)
             {
                 entryListUnsorted.Add(" ");
             }
@@ -148,30 +148,30 @@ public class LeaderboardData
                 if (entryRank == 0)
                     continue;
                 int entryScore = Convert.ToInt32(entryObject["score"]);
-                // Rank is 1-based. A rank above ptMaxResults would index past the slot list and
+                // Rank is 1-based. A rank above personalMaxResults would index past the slot list and
                 // throw.
                 entryListUnsorted[entryRank - 1] = string.Format(PersonalLeaderboardStringFormat, entryObject["name"], entryScore, teamId, entryRank, "0");
             }
             Hashtable playerObject = (Hashtable)_toProcess["playerInfo"];
             int playerScore = Convert.ToInt32(playerObject["score"]);
-            int entryRanking = Convert.ToInt32(playerObject["rank"]);
+            int playerRank = Convert.ToInt32(playerObject["rank"]);
             string player_name = Convert.ToString(playerObject["name"]);
             if (player_name.CompareTo("name") != 0)       // if the player's rank is beyond this page, the player's entry takes the last place
             {
-                // For example, with ptMaxResults 10 and a player ranked 57, the entry goes in slot
+                // For example, with personalMaxResults 10 and a player ranked 57, the entry goes in slot
                 // 10 but keeps rank 57 in its text, with bold set to "1".
-                int sbrdPos = entryRanking;
-                if (entryRanking > ptMaxResults)
-                    sbrdPos = ptMaxResults;
-                entryListUnsorted[sbrdPos - 1] = string.Format(PersonalLeaderboardStringFormat, playerObject["name"], playerScore, teamId, entryRanking, "1");
+                int slot = playerRank;
+                if (playerRank > personalMaxResults)
+                    slot = personalMaxResults;
+                entryListUnsorted[slot - 1] = string.Format(PersonalLeaderboardStringFormat, playerObject["name"], playerScore, teamId, playerRank, "1");
             }
 
             ArrayList sortedArray = new ArrayList();
-            for (int o = 0; o < entryListUnsorted.Count; o++)
+            for (int i = 0; i < entryListUnsorted.Count; i++)
             {
-                if ((string)entryListUnsorted[o] == " ")
+                if ((string)entryListUnsorted[i] == " ")
                     continue;
-                sortedArray.Add(entryListUnsorted[o]);
+                sortedArray.Add(entryListUnsorted[i]);
             }
             retString = string.Join(",", sortedArray.ToArray(typeof(string)) as string[]);
         }
@@ -182,7 +182,7 @@ public class LeaderboardData
     {
         if (mTeamLeaderboardRPC == null)
         {
-            ttCallback = _callback;
+            teamCallback = _callback;
 
             if (timerTeamRPC == null)
             {
@@ -208,7 +208,7 @@ public class LeaderboardData
         if (mTeamLeaderboardRPC != null)
         {
             mTeamLeaderboardRPC = null;
-            GetTeamLeaderboard(ttCallback);
+            GetTeamLeaderboard(teamCallback);
         }
     }
     public void _clearTeamTimer()
@@ -277,20 +277,19 @@ public class LeaderboardData
                 entriesArrayComplete.Remove(entryId.ToString());
 
                 // Convert the rank to an array value - array value 0 is rank 1
-                int entryRankS = entryRank - 1;
+                int rankIndex = entryRank - 1;
                 // Ranks outside 1 to 32 are dropped from the ranked part, but their team id has
                 // already been removed from the unscored list.
-                if (entryRankS >= 0 && entryRankS < entryListUnsorted.Count)
+                if (rankIndex >= 0 && rankIndex < entryListUnsorted.Count)
                 {
-                    entryListUnsorted[entryRankS] = string.Format("{0}:{1}", entryId.ToString(), Convert.ToString(entryObject["score"]));
+                    entryListUnsorted[rankIndex] = string.Format("{0}:{1}", entryId.ToString(), Convert.ToString(entryObject["score"]));
                 }
             }
 
             ArrayList sortedArray = new ArrayList();
             for (int i = 0; i < entryListUnsorted.Count; i++)
             {
-                string test = Convert.ToString(entryListUnsorted[i]);
-                if (test == " ")
+                if (Convert.ToString(entryListUnsorted[i]) == " ")
                     continue;
                 sortedArray.Add(entryListUnsorted[i]);
             }
