@@ -154,13 +154,13 @@ public class Pickup : TrackItem
                 }
                                
                 // Update the pause menu word of the day
-                GameObject[] woldUIElements = GameObject.FindGameObjectsWithTag("WOTD");
+                GameObject[] wordUIElements = GameObject.FindGameObjectsWithTag("WOTD");
                 // Every object tagged WOTD must carry a UIPauseWordCollection.
-                if (woldUIElements.Length > 0)
+                if (wordUIElements.Length > 0)
                 {
-                    foreach (GameObject wordUIe in woldUIElements)
+                    foreach (GameObject wordUIElement in wordUIElements)
                     {
-                        UIPauseWordCollection pauseUIWordCollection = wordUIe.GetComponent<UIPauseWordCollection>();
+                        UIPauseWordCollection pauseUIWordCollection = wordUIElement.GetComponent<UIPauseWordCollection>();
                         pauseUIWordCollection.SetWord(Game.profile.GetCurrentWordToCollect());
                         pauseUIWordCollection.UnlockWord(Game.profile.GetLettersCollected());
                     }
