@@ -34,9 +34,9 @@ public class UICoinShopItem : MonoBehaviour
 		{
 			// A missing button or component is skipped, so rows without a buy button can still be
 			// filled.
-			UIPurchaseCoinsItem p = (UIPurchaseCoinsItem)BuyButton.GetComponent("UIPurchaseCoinsItem");
-			if (p != null)
-				p.SetButton(productID);
+			UIPurchaseCoinsItem purchaseItem = (UIPurchaseCoinsItem)BuyButton.GetComponent("UIPurchaseCoinsItem");
+			if (purchaseItem != null)
+				purchaseItem.SetButton(productID);
 		}
 	}
 	
@@ -50,9 +50,9 @@ public class UICoinShopItem : MonoBehaviour
 	{
 		if (BuyButton != null)
 		{
-			UIButton b = (UIButton)BuyButton.GetComponent("UIButton");
-			if (b != null)
-				b.isEnabled = !state;
+			UIButton button = (UIButton)BuyButton.GetComponent("UIButton");
+			if (button != null)
+				button.isEnabled = !state;
 		}
 		
 		// The labels are swapped only when both exist, so the price and purchased labels are never
@@ -85,9 +85,9 @@ public class UICoinShopItem : MonoBehaviour
 		
 		if (BuyButton != null)
 		{
-			UIPurchaseCoinsItem p = (UIPurchaseCoinsItem)BuyButton.GetComponent("UIPurchaseCoinsItem");
-			if (p != null)
-				p.SetButton(productID);
+			UIPurchaseCoinsItem purchaseItem = (UIPurchaseCoinsItem)BuyButton.GetComponent("UIPurchaseCoinsItem");
+			if (purchaseItem != null)
+				purchaseItem.SetButton(productID);
 		}
 	}	
 }
