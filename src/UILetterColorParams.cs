@@ -14,8 +14,8 @@ public class UILetterColorParams : MonoBehaviour {
 	public bool EnableAnim;
 	public Animation Anim;
 	public float timeOffset;
-	public void SetLabel(UILabel l ){
-		Label = l;
+	public void SetLabel(UILabel label ){
+		Label = label;
 	}
 
 	void Start () {

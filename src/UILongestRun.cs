@@ -22,9 +22,9 @@ public class UILongestRun : MonoBehaviour {
 		{
 			
 			update = false;
-		  	UILabel fLabel = gameObject.GetComponent<UILabel>();
-			Debug.Log(fLabel.text);
-			fLabel.text = Game.profile.GetLongestRun().ToString();
+		  	UILabel label = gameObject.GetComponent<UILabel>();
+			Debug.Log(label.text);
+			label.text = Game.profile.GetLongestRun().ToString();
 
 		}
 				
