@@ -19,7 +19,7 @@ public class UIScoreboardTimer : MonoBehaviour
     public void SetTime(System.TimeSpan timeSpan)
     {
         // only update scoreboard if timeSpan has changed.
-        if(timeSpan.TotalSeconds == CurTotalSeconds * 1.0f)
+        if(timeSpan.TotalSeconds == CurTotalSeconds)
         {
             return;
         }

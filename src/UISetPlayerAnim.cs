@@ -14,7 +14,7 @@ public class UISetPlayerAnim : MonoBehaviour {
     public void OnPress( bool isPressed ) {
 			if(isPressed) {
             // The Animator's "State" integer receives the enum's numeric value.
-            if((bool)animator) animator.SetInteger("State", (int)playerState);
+            if(animator) animator.SetInteger("State", (int)playerState);
         }
     }
 }
