@@ -102,9 +102,9 @@ public class ItemPools : MonoBehaviour
 		return CreateGeneric (mPoolIdleGoldenArches, mPoolActiveGoldenArches, pos, "Pickups/GoldenArches");
 	}
 	
-	public static void DestroyGoldenArch (GameObject ga)
+	public static void DestroyGoldenArch (GameObject goldenArch)
 	{
-		DestroyGeneric (mPoolIdleGoldenArches, mPoolActiveGoldenArches, ga);
+		DestroyGeneric (mPoolIdleGoldenArches, mPoolActiveGoldenArches, goldenArch);
 	}
 	
 	public static void DestroyAllGoldenArches ()
