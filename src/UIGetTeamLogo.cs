@@ -9,10 +9,9 @@ public class UIGetTeamLogo : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (Started == false && Game.profile != null) {
-			UISprite ss = (UISprite)gameObject.GetComponent(typeof(UISprite));
+			UISprite sprite = (UISprite)gameObject.GetComponent(typeof(UISprite));
 			int currentTeam = Game.profile.GetTeam();
-			string s = Customize.GetTeamIcon(currentTeam);
-			ss.spriteName=s;
+			sprite.spriteName = Customize.GetTeamIcon(currentTeam);
 			Started=true;
 		}
 		
