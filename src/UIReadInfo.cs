@@ -46,13 +46,11 @@ public class UIReadInfo : MonoBehaviour
 		
 		if(checkbox != null && toRead != "none")
 		{
-			float num = System.Convert.ToSingle(toRead);
+			float checkedValue = System.Convert.ToSingle(toRead);
 			
 			// Any value above zero counts as checked, e.g. "1.0" as written by
 			// UISavePanelSettings.
-			bool set = (num > 0 ? true : false);
-			
-			checkbox.isChecked = set;
+			checkbox.isChecked = (checkedValue > 0 ? true : false);
 		}		
 
 		if(sprite != null)
