@@ -50,19 +50,15 @@ public class RpcCaller {
 
 	protected virtual string CreateJsonPayload()
 	{
-		Hashtable p = new Hashtable();
-		p["func"] = mFunctionName.ToString();
-		p["args"] = new Hashtable( mParameters );
+		Hashtable payload = new Hashtable();
+		payload["func"] = mFunctionName.ToString();
+		payload["args"] = new Hashtable( mParameters );
 
-		string jsonString = "[" + MiniJSON.JsonEncode(p) + "]";
-		
-		return jsonString;
+		return "[" + MiniJSON.JsonEncode(payload) + "]";
 	}
 
 	private string _cryptoHash(string epoch, string data)
 	{
-		UTF8Encoding enc 		= new UTF8Encoding();
-
 		//hash the application key with the epoch and the data
 		SHA256 sha				= new SHA256Managed();
 
@@ -139,23 +135,23 @@ public class RpcCaller {
 			if(string.IsNullOrEmpty(respText))
 				return true;
 			
-			ArrayList matchResp		= MiniJSON.JsonDecode(respText) as ArrayList;
+			ArrayList responses		= MiniJSON.JsonDecode(respText) as ArrayList;
 			
-			if(null == matchResp)
+			if(null == responses)
 			{
 				Debug.LogWarning("Received non JSON response: " + respText);
 				return false;
 			}
 			
-			Hashtable matchRespT	= (Hashtable)matchResp[0];
+			Hashtable response		= (Hashtable)responses[0];
 			
 			string searchStr		= "PC" + mFunctionName;
 			
-			if(matchRespT.ContainsKey(searchStr))
+			if(response.ContainsKey(searchStr))
 			{
-				Hashtable swingCont		= (Hashtable)matchRespT[searchStr];
+				Hashtable functionResponse	= (Hashtable)response[searchStr];
 
-				mContent				= (Hashtable)swingCont["result"];
+				mContent				= (Hashtable)functionResponse["result"];
 			}
 		}
 		
