@@ -11,7 +11,7 @@ using System.Collections.Generic;
 public class UIDataStore : MonoBehaviour
 {
     public string[] DataStores;
-    private static string[] dStores;
+    private static string[] storeNames;
     public static ArrayList stores;
     /// <summary>
     /// This flag is static, so the first instance loads the tables and later instances reuse them.
@@ -26,15 +26,15 @@ public class UIDataStore : MonoBehaviour
         {
             // The names are copied so the static lookups keep working even after this component is
             // gone.
-            dStores = new string[DataStores.Length];
-            DataStores.CopyTo(dStores, 0);
+            storeNames = new string[DataStores.Length];
+            DataStores.CopyTo(storeNames, 0);
             stores = new ArrayList();
 
             foreach (string s in DataStores)
             {
                 // Tables are read from the Resources/Info folder under Application.dataPath.
-                CSVTable d = new CSVTable(File.ReadAllText(Application.dataPath + "/Resources/Info/" + s + ".csv"));
-                stores.Add(d);
+                CSVTable table = new CSVTable(File.ReadAllText(Application.dataPath + "/Resources/Info/" + s + ".csv"));
+                stores.Add(table);
             }
             Initialized = true;
         }
@@ -49,9 +49,9 @@ public class UIDataStore : MonoBehaviour
 
         int i = 0;
         bool found = false;
-        // The position of the name in dStores is the index into stores, because both were filled
+        // The position of the name in storeNames is the index into stores, because both were filled
         // in the same order.
-        foreach (string s in dStores)
+        foreach (string s in storeNames)
         {
             if (tableName == s)
             {
@@ -63,9 +63,9 @@ public class UIDataStore : MonoBehaviour
 
         if (found)
         {
-            CSVTable c_table = (CSVTable)stores[i];
-            if (c_table != null)
-                return c_table.Rows.Count;
+            CSVTable table = (CSVTable)stores[i];
+            if (table != null)
+                return table.Rows.Count;
             else
                 return 0;
         }
@@ -82,7 +82,7 @@ public class UIDataStore : MonoBehaviour
 
         int i = 0;
         bool found = false;
-        foreach (string s in dStores)
+        foreach (string s in storeNames)
         {
             if (tableName == s)
             {
@@ -94,9 +94,9 @@ public class UIDataStore : MonoBehaviour
 
         if (found)
         {
-            CSVTable c_table = (CSVTable)stores[i];
-            if (c_table != null)
-                return c_table[Key, Value];
+            CSVTable table = (CSVTable)stores[i];
+            if (table != null)
+                return table[Key, Value];
             else
                 return "none";
         }
@@ -113,7 +113,7 @@ public class UIDataStore : MonoBehaviour
 
         int i = 0;
         bool found = false;
-        foreach (string s in dStores)
+        foreach (string s in storeNames)
         {
             if (tableName == s)
             {
@@ -125,10 +125,10 @@ public class UIDataStore : MonoBehaviour
 
         if (found)
         {
-            CSVTable c_table = (CSVTable)stores[i];
-            if (c_table != null)
+            CSVTable table = (CSVTable)stores[i];
+            if (table != null)
             {
-                c_table[Key, Value] = v;
+                table[Key, Value] = v;
                 return true;
             }
             else
@@ -147,7 +147,7 @@ public class UIDataStore : MonoBehaviour
 
         int i = 0;
         bool found = false;
-        foreach (string s in dStores)
+        foreach (string s in storeNames)
         {
             if (tableName == s)
             {
@@ -158,8 +158,8 @@ public class UIDataStore : MonoBehaviour
         }
         if (found)
         {
-            CSVTable c_table = (CSVTable)stores[i];
-            if (c_table != null)
+            CSVTable table = (CSVTable)stores[i];
+            if (table != null)
             {
                 string save_path = Application.dataPath + "/Resources/Info/" + tableName + ".csv";
 
@@ -167,7 +167,7 @@ public class UIDataStore : MonoBehaviour
                 using (StreamWriter sw = new StreamWriter(save_path))
                 {
                     sw.WriteLine("key,value");
-                    foreach (KeyValuePair<string, Dictionary<string, string>> kvp in c_table)
+                    foreach (KeyValuePair<string, Dictionary<string, string>> kvp in table)
                     {
                         sw.WriteLine("{0},{1}", kvp.Key, kvp.Value["value"]);
                     }
