@@ -66,22 +66,22 @@ public class UIPauseWordCollection : MonoBehaviour
 			
 		for (int i=0;i<letterchars.Length;i++)
 		{
-			string l = letterchars[i].ToString();
-			this.Letters[i] = l;
+			string letter = letterchars[i].ToString();
+			this.Letters[i] = letter;
 			
 			// Worked example for 5 letters: width 100 and offset -200 place them at -200, -100, 0,
 			// 100 and 200. Scale is 100/80 = 1.25.
 			float width = ( this.WordsWidth / letterchars.Length );
 			float offset = -(this.WordsWidth*0.5f) + width*0.5f;
 			float scale = width/this.LetterSpacing ;	
-			LetterObjects[i] = MakeLetter(i, l, offset,width,scale);
+			LetterObjects[i] = MakeLetter(i, letter, offset,width,scale);
 		}
 	}
 
-	GameObject MakeLetter(int index, string l, float offset, float spacing, float scale)
+	GameObject MakeLetter(int index, string letter, float offset, float spacing, float scale)
 	{
 		GameObject obj = Instantiate(this.LetterPrefab) as GameObject;
-		obj.name = index.ToString()+"_"+l;
+		obj.name = index.ToString()+"_"+letter;
 		obj.layer = gameObject.layer;
 		obj.transform.parent = gameObject.transform;
 		obj.transform.localScale = Vector3.one;
@@ -89,13 +89,13 @@ public class UIPauseWordCollection : MonoBehaviour
 		
 		UILabel label = obj.GetComponentInChildren<UILabel>();
 		label.font = this.font;				
-		label.text = l;
+		label.text = letter;
 		// The label sits one depth above its sprite (sprite 100+i), so each letter draws over its
 		// own backing.
 		label.depth = 100+index + 1;
 		label.effectStyle = UILabel.Effect.Outline;
 		label.effectDistance = new Vector2(1, 1);
-		label.name = l+"_label";				
+		label.name = letter+"_label";				
 		label.color = this.InactiveColor;
 		label.MakePixelPerfect();
 		label.gameObject.transform.localScale = Vector3.one * 100;
@@ -103,8 +103,8 @@ public class UIPauseWordCollection : MonoBehaviour
 		
 		// offset the animation so they don't all move at once
 		float timeOffset = index%7 * 0.1f;
-		UILetterColorParams p = obj.GetComponentInChildren<UILetterColorParams>();
-		p.timeOffset = timeOffset;
+		UILetterColorParams colorParams = obj.GetComponentInChildren<UILetterColorParams>();
+		colorParams.timeOffset = timeOffset;
 		
 		UISprite sprite = obj.GetComponentInChildren<UISprite>();
 		if(sprite)
@@ -122,8 +122,8 @@ public class UIPauseWordCollection : MonoBehaviour
 					
 		for (int i=0; i<letters.Length; i++)
 		{
-			string l = testletters[i].ToString();
-			if ( l == this.Letters[i] ) {
+			string letter = testletters[i].ToString();
+			if ( letter == this.Letters[i] ) {
 				this.LetterObjects[i].GetComponentInChildren<UILabel>().color = this.ActiveColor;
 			}
 			else {
