@@ -16,21 +16,21 @@ public class UIPurchaseShopItem : MonoBehaviour
 	public UILabel		WalletLabel;
 	public GameObject	CoinShopButton;
 	
-	public void SetWalletLabel(UILabel l)
+	public void SetWalletLabel(UILabel walletLabel)
 	{
-		WalletLabel = l;
+		WalletLabel = walletLabel;
 	}
 	
-	public void SetWalletText(string s)
+	public void SetWalletText(string text)
 	{
 		if(WalletLabel != null)
 		{
-			WalletLabel.text = "^^$ " + s;
+			WalletLabel.text = "^^$ " + text;
 			WalletLabel.MarkAsChanged();
 		}		
 	}
 	
-	public void SetButton(ePowerupType type, string pName, int cLvl, int nLvl, int cost, bool available, bool consumable, UILabel l)
+	public void SetButton(ePowerupType type, string pName, int cLvl, int nLvl, int cost, bool available, bool consumable, UILabel walletLabel)
 	{	
 		PurchasePowerupType = type;
 		PurchasePowerupName = pName;
@@ -38,7 +38,7 @@ public class UIPurchaseShopItem : MonoBehaviour
 		PurchaseNextLevel = nLvl;
 		PurchaseConsumable = consumable;
 		
-		SetWalletLabel(l);
+		SetWalletLabel(walletLabel);
 		
 		// Formats with thousands separators, e.g. 12345 becomes "12,345".
 		LabelPrice = cost.ToString("#,##0");
@@ -103,11 +103,11 @@ public class UIPurchaseShopItem : MonoBehaviour
 			if(success)
 			{
 				// The parent shop item is refreshed so that level and count reflect the purchase.
-				UIShopItem si = this.transform.parent.GetComponent<UIShopItem>();
+				UIShopItem shopItem = this.transform.parent.GetComponent<UIShopItem>();
 				
-				if(si)
+				if(shopItem)
 				{
-					si.Refresh();
+					shopItem.Refresh();
 				}
 
 				WalletLabel.text = "^^$ " + Game.profile.GetCoins().ToString("#,##0");	
