@@ -130,10 +130,10 @@ public class GA_GameObjectManager : MonoBehaviour
     //These methods can be called from other scripts to send an analytic event of that type.
     public void AnalyticEventYards(int _numYards)
     {
-        string s = GetStringMappingForNumber(_numYards, mYardStrings);
+        string bucket = GetStringMappingForNumber(_numYards, mYardStrings);
         // Enum ToString yields the member name, so a 600-yard run sends
         // "GA:GamePlay:Performance:Yards:500-999".
-        string eventName = "GA:" + (eEventCategory.GamePlay).ToString() + ":" + (eEventTopic.Performance).ToString() + ":" + eEventId.Yards + ":" + s;
+        string eventName = "GA:" + (eEventCategory.GamePlay).ToString() + ":" + (eEventTopic.Performance).ToString() + ":" + eEventId.Yards + ":" + bucket;
         GA.API.Design.NewEvent(eventName);
         // Submits right after queuing, so the event is sent without waiting for the queue's own
         // timer.
@@ -141,8 +141,8 @@ public class GA_GameObjectManager : MonoBehaviour
     }
     public void AnalyticEventCoins(int _numCoins)
     {
-        string s = GetStringMappingForNumber(_numCoins, mCoinStrings);
-        string eventName = "GA:" + (eEventCategory.GamePlay).ToString() + ":" + (eEventTopic.Items).ToString() + ":" + eEventId.Coin + ":" + s;
+        string bucket = GetStringMappingForNumber(_numCoins, mCoinStrings);
+        string eventName = "GA:" + (eEventCategory.GamePlay).ToString() + ":" + (eEventTopic.Items).ToString() + ":" + eEventId.Coin + ":" + bucket;
         GA.API.Design.NewEvent(eventName);
         GA_Queue.SubmitQueue();
     }
@@ -163,8 +163,8 @@ public class GA_GameObjectManager : MonoBehaviour
         // directly after the type name.
         if(_type.ToString() == "headStart")
         {
-            string s = GetStringMappingForNumber(_count,mHeadStartStrings);
-            string eventName = "GA:" + (eEventCategory.CoinPurchase).ToString() + ":" + (eEventTopic.Items).ToString() + ":" + _type.ToString() + s;
+            string bucket = GetStringMappingForNumber(_count,mHeadStartStrings);
+            string eventName = "GA:" + (eEventCategory.CoinPurchase).ToString() + ":" + (eEventTopic.Items).ToString() + ":" + _type.ToString() + bucket;
             GA.API.Design.NewEvent(eventName);
 
         }
