@@ -150,7 +150,7 @@ public class Star : TrackItem
 	public void GetStar ()
 	{
 		//Flip coin effects 180 degrees.
-		Quaternion star = Quaternion.AngleAxis(180,new Vector3(0,1,0));
+		Quaternion flip = Quaternion.AngleAxis(180,new Vector3(0,1,0));
 		
 		//Add pickup effect cloud.
 		Vector3 position = Game.run.runner.transform.position;
@@ -160,7 +160,7 @@ public class Star : TrackItem
 		if(Game.run.IsFlying())
 			position = Game.run.football.transform.position;
 			
-		GameObject gameObject = (GameObject)Instantiate(Utilities.Load(mCoinPickupFxName),position,star);
+		GameObject pickupFx = (GameObject)Instantiate(Utilities.Load(mCoinPickupFxName),position,flip);
 		
 		
 		//Play the pickup sound.
@@ -170,13 +170,13 @@ public class Star : TrackItem
 		switch (Random.Range(0,3))
 		{
 			case 0:
-				sound = (GameObject)Instantiate(Utilities.Load(mCoinSFX1),position,star);
+				sound = (GameObject)Instantiate(Utilities.Load(mCoinSFX1),position,flip);
 				break;
 			case 1:
-				sound = (GameObject)Instantiate(Utilities.Load(mCoinSFX2),position,star);
+				sound = (GameObject)Instantiate(Utilities.Load(mCoinSFX2),position,flip);
 				break;
 			default:
-				sound = (GameObject)Instantiate(Utilities.Load(mCoinSFX3),position,star);
+				sound = (GameObject)Instantiate(Utilities.Load(mCoinSFX3),position,flip);
 				break;
 		}
 		
@@ -257,7 +257,7 @@ public class Star : TrackItem
 					break;
 			}
 			
-			addTextGameObject = (GameObject)Instantiate(Utilities.Load(item),position,star);
+			addTextGameObject = (GameObject)Instantiate(Utilities.Load(item),position,flip);
 			
 			}
 			
@@ -320,17 +320,17 @@ public class Star : TrackItem
 					break;
 			}
 			
-			addTextGameObject = (GameObject)Instantiate(Utilities.Load(item),position,star);			
+			addTextGameObject = (GameObject)Instantiate(Utilities.Load(item),position,flip);			
 			}
 		}
 		
-		gameObject.transform.parent = Game.SFX;
+		pickupFx.transform.parent = Game.SFX;
 		if (addTextGameObject != null)
 			addTextGameObject.transform.parent = Game.runCamera.transform;
 		
-		gameObject.SetActive(true);		
+		pickupFx.SetActive(true);		
 		// Kept for twice the particle duration so the effect can finish.
-		Destroy(gameObject,gameObject.particleSystem.duration*2f);
+		Destroy(pickupFx,pickupFx.particleSystem.duration*2f);
 		if (addTextGameObject != null)
 			Destroy(addTextGameObject,addTextGameObject.particleSystem.duration*2f);
 		
@@ -368,13 +368,12 @@ public class Star : TrackItem
 	//note: transform.parent is set to the track's temporary item transform...
 	public static GameObject AddToTrack(Vector3 pos)
 	{
-        GameObject lpowerupObject = ItemPools.CreateCoin (pos);
-        lpowerupObject.transform.parent = Game.track.tempItemTransform;
+        GameObject coinObject = ItemPools.CreateCoin (pos);
+        coinObject.transform.parent = Game.track.tempItemTransform;
         // Pooled coins are reused, so links and magnet state from a previous use are cleared here.
-        Star lastCoin = lpowerupObject.GetComponent<Star>();
-        lastCoin.Reset();
+        coinObject.GetComponent<Star>().Reset();
 
-        return lpowerupObject;
+        return coinObject;
 	}
 	
 	public void PassThroughPosition()
