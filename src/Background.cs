@@ -112,9 +112,9 @@ public class Background : MonoBehaviour
             return;
         }
         backgroundPool = GameObject.Find(sTilePoolName).transform;
-        Transform tempBackgroundTransform
+        Transform templatesTransform
             = GameObject.Find(sTemplateName).transform;
-        foreach(Transform child in tempBackgroundTransform)
+        foreach(Transform child in templatesTransform)
         {
             for (int i = 0; i < numTiles; i++)
             {
@@ -193,7 +193,7 @@ public class Background : MonoBehaviour
         results.AddRange(tilePool);
         // Leaves only pooled tiles that are not on screen and belong to the current set, or to no
         // set, or any tile when the current set is Any.
-        results.RemoveAll(i => (activeTiles.Contains(i) == true));
+        results.RemoveAll(tile => (activeTiles.Contains(tile) == true));
         results.RemoveAll(PredicateTileSet);
         //
         if (results.Count == 0)
@@ -562,22 +562,22 @@ public class Background : MonoBehaviour
     }
     public void SetTransitionTiles()
     {
-        List<GameObject> doc
+        List<GameObject> outTiles
                 = transitionPool.FindAll(PredicateTransitionOut);
-        List<GameObject> candyCane
+        List<GameObject> inTiles
                  = transitionPool.FindAll(PredicateTransitionIn);
         // Transition tiles already on the track are excluded; if none is left, the track keeps its
         // earlier out or in tile.
-        doc.RemoveAll(i => (activeTiles.Contains(i) == true));
-        candyCane.RemoveAll(i => (activeTiles.Contains(i) == true));
+        outTiles.RemoveAll(tile => (activeTiles.Contains(tile) == true));
+        inTiles.RemoveAll(tile => (activeTiles.Contains(tile) == true));
 
-        if (doc.Count != 0)
+        if (outTiles.Count != 0)
             Game.track.SetOutTile
-            (doc[UnityEngine.Random.Range(0, doc.Count)]);
+            (outTiles[UnityEngine.Random.Range(0, outTiles.Count)]);
 
-        if (candyCane.Count != 0)
+        if (inTiles.Count != 0)
             Game.track.SetInTile
-            (candyCane[UnityEngine.Random.Range(0, candyCane.Count)]);
+            (inTiles[UnityEngine.Random.Range(0, inTiles.Count)]);
     }
     /// <summary>
     /// Matches out-transition tiles that lead from the track's previous set to its next set.
