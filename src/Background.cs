@@ -204,9 +204,7 @@ public class Background : MonoBehaviour
             return tilePool[0];
         }
         int index = UnityEngine.Random.Range(0, results.Count);
-        GameObject newBGTile
-            = results[index];
-        return newBGTile;
+        return results[index];
     }
     /// <summary>
     /// End of track is the front edge of the furthest tile: its z plus its size. For example a tile
@@ -287,8 +285,7 @@ public class Background : MonoBehaviour
             = null;
         // Range with int bounds excludes the upper bound, so only 0 or 1 comes back and the
         // default case never runs.
-        int value = UnityEngine.Random.Range(0, 2);
-        switch (value)
+        switch (UnityEngine.Random.Range(0, 2))
         {
             case 0:
                 soundObject = (GameObject)MonoBehaviour.Instantiate((GameObject)Utilities.Load("Sound/StompStompClapSFX"), soundPos, Quaternion.identity);
