@@ -305,15 +305,14 @@ public class Background : MonoBehaviour
             AddBGTileAtEnd(GetBGTile());
         }
         // place markers
-        const float kStartGameMarkerApron = 50f;
-        float currentZPosition = kStartGameMarkerApron;
+        float currentZPosition = sStartGameMarkerApron;
         while(currentZPosition < Game.track.GetTilePlacementPosZ())
         {
             float halfW = Game.track.GetLaneWidth() * 0.5f;
-            Vector3 spawnPosR = new Vector3(halfW + Game.track.GetLaneWidth() + 1f, 0f, currentZPosition);
-            Vector3 spawnPosL = new Vector3(-halfW - Game.track.GetLaneWidth() - 1f, 0f, currentZPosition);
+            Vector3 spawnPosR = new Vector3(halfW + Game.track.GetLaneWidth() + sSideMarkerOffset, 0f, currentZPosition);
+            Vector3 spawnPosL = new Vector3(-halfW - Game.track.GetLaneWidth() - sSideMarkerOffset, 0f, currentZPosition);
             // cycle the marker
-            if (mNumMarkersPlaced % 3 == 0) {
+            if (mNumMarkersPlaced % sSideMarkerYardRate == 0) {
                 mNumMarkersPlaced = 0;
             }
             eMarkerType markerType =
