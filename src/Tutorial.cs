@@ -454,16 +454,16 @@ public class Tutorial
         
         ContinueToMainMenu(false);
         
-        string name;
+        string error;
         // On failure the out value is shown as the error text and the local name goes back to the
         // stored one.
-        if( NameValidator.GetRPCUsernameResponse( content, out name ) )
+        if( NameValidator.GetRPCUsernameResponse( content, out error ) )
         {
             UIMessageDialog.Show(MessageDialogType.BadPlayerName, "Player name change success!", true);
         }
         else
         {
-            UIMessageDialog.Show(MessageDialogType.BadPlayerName, name, true);
+            UIMessageDialog.Show(MessageDialogType.BadPlayerName, error, true);
             mAccountName = Game.profile.GetAccountName();
         }
         
