@@ -66,8 +66,7 @@ public class Game : MonoBehaviour
         // scene does not duplicate it.
         if (GameObject.Find("SaveData") == null)
         {
-            GameObject save_data = Resources.Load("SaveData") as GameObject;
-            Instantiate(save_data);
+            Instantiate(Resources.Load("SaveData") as GameObject);
         }
 
         Shader.WarmupAllShaders();
@@ -544,26 +543,26 @@ public class Game : MonoBehaviour
         return Game.GameStateQued;
     }
 
-    private static void PauseSource(AudioSource source, out bool flag)
+    private static void PauseSource(AudioSource source, out bool wasPlaying)
     {
         // Records whether the source was playing so resume restarts only the sounds the pause
         // actually stopped.
-        flag = source.isPlaying;
+        wasPlaying = source.isPlaying;
         if (source.isPlaying)
         {
             source.Pause();
         }
     }
 
-    private static void ResumeSource(AudioSource source, ref bool flag)
+    private static void ResumeSource(AudioSource source, ref bool wasPlaying)
     {
-        // Play() is used to resume, and it continues a paused source from where it stopped. The
-        // flag is cleared either way so a second resume does nothing.
-        if (flag)
+        // Play() is used to resume, and it continues a paused source from where it stopped.
+        // wasPlaying is cleared either way so a second resume does nothing.
+        if (wasPlaying)
         {
             source.Play();
         }
-        flag = false;
+        wasPlaying = false;
     }
 
     public static void PauseAudio()
