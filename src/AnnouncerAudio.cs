@@ -230,16 +230,16 @@ public class AnnouncerAudio : MonoBehaviour
 		};	
 		// Loop through the existing clips and activate their timers.
 		// Also Add the Clip timers to the Run timer updated each frame.  
-		foreach (KeyValuePair<string, TimedClip> pairTemp in timedClipDic) {
+		foreach (KeyValuePair<string, TimedClip> entry in timedClipDic) {
 			// Only entries with a timer are resumed and registered. Timers not added to
 			// Run.audioTimers are never advanced by Run, so they would stay blocked.
-			if (pairTemp.Value.timer!=null)
+			if (entry.Value.timer!=null)
 			{
-				pairTemp.Value.timer.Resume();
+				entry.Value.timer.Resume();
 				// The timer is updated once right after Resume, before Run first advances it, so
 				// it starts from a current state.
-				pairTemp.Value.timer.Update();
-				Run.audioTimers.Add(pairTemp.Value.timer);
+				entry.Value.timer.Update();
+				Run.audioTimers.Add(entry.Value.timer);
 			}
 			
 		}
