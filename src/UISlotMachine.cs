@@ -44,8 +44,7 @@ public class UISlotMachine : MonoBehaviour
 
         foreach (GameObject slotMachineItem in SlotMachineItems)
         {
-            UISlotMachineItem smi = slotMachineItem.GetComponent<UISlotMachineItem>();
-            smi.CheckForLock();
+            slotMachineItem.GetComponent<UISlotMachineItem>().CheckForLock();
         }
     }
 
@@ -59,17 +58,16 @@ public class UISlotMachine : MonoBehaviour
         
         SpinTimer = SpinTime;
 
-        ArrayList ulSMI = new ArrayList();
+        ArrayList unlockedItems = new ArrayList();
         foreach (GameObject slotMachineItem in SlotMachineItems)
         {
-            UISlotMachineItem smi = slotMachineItem.GetComponent<UISlotMachineItem>();
-            if (smi.CheckForLock())
+            if (slotMachineItem.GetComponent<UISlotMachineItem>().CheckForLock())
             {
-                ulSMI.Add(slotMachineItem);
+                unlockedItems.Add(slotMachineItem);
             }
         }
 
-        UnlockedSlotMachineItems = ulSMI.ToArray(typeof(GameObject)) as GameObject[];
+        UnlockedSlotMachineItems = unlockedItems.ToArray(typeof(GameObject)) as GameObject[];
 	}
 
     private void ResetSpin()
@@ -79,18 +77,17 @@ public class UISlotMachine : MonoBehaviour
             DescriptionLabel.text = string.Empty;
         }
         
-        ArrayList ulSMI = new ArrayList();
+        ArrayList unlockedItems = new ArrayList();
         foreach (GameObject slotMachineItem in SlotMachineItems)
         {
-            UISlotMachineItem smi = slotMachineItem.GetComponent<UISlotMachineItem>();
-            if (smi.CheckForLock())
+            if (slotMachineItem.GetComponent<UISlotMachineItem>().CheckForLock())
             {
-                ulSMI.Add(slotMachineItem);
+                unlockedItems.Add(slotMachineItem);
               
             }
         }
 
-        UnlockedSlotMachineItems = ulSMI.ToArray(typeof(GameObject)) as GameObject[];
+        UnlockedSlotMachineItems = unlockedItems.ToArray(typeof(GameObject)) as GameObject[];
 
         // With zero or one unlocked item there is nothing to choose, so the spin starts at once
         // and the Play button replaces Spin.
@@ -170,17 +167,16 @@ public class UISlotMachine : MonoBehaviour
         // items unlocked at that moment.
         UnlockedSlotMachineItems = new GameObject[0];
         // update list of valid items
-        ArrayList ulSMI = new ArrayList();
+        ArrayList unlockedItems = new ArrayList();
         foreach (GameObject slotMachineItem in SlotMachineItems)
         {
-            UISlotMachineItem smi = slotMachineItem.GetComponent<UISlotMachineItem>();
-            if (smi.CheckForLock())
+            if (slotMachineItem.GetComponent<UISlotMachineItem>().CheckForLock())
             {
-                ulSMI.Add(slotMachineItem);
+                unlockedItems.Add(slotMachineItem);
             }
         }
 
-        UnlockedSlotMachineItems = ulSMI.ToArray(typeof(GameObject)) as GameObject[];
+        UnlockedSlotMachineItems = unlockedItems.ToArray(typeof(GameObject)) as GameObject[];
 	}
 	
 	
