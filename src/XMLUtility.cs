@@ -41,19 +41,19 @@ public class XMLUtility : MonoBehaviour {
             childObject.transform.parent = tileContainer.transform;
 
             // apply any pickup attributes
-            Pickup iObject = childObject.GetComponent<Pickup>();
+            Pickup pickup = childObject.GetComponent<Pickup>();
             XmlElement pickupNode = childNode["PickupAttributes"];
-            if (pickupNode != null && iObject != null) {
-                iObject.mIsRandom = bool.Parse(pickupNode.GetAttribute("isRandom"));
-                iObject.mType = (ePickupType)int.Parse(pickupNode.GetAttribute("type"));
+            if (pickupNode != null && pickup != null) {
+                pickup.mIsRandom = bool.Parse(pickupNode.GetAttribute("isRandom"));
+                pickup.mType = (ePickupType)int.Parse(pickupNode.GetAttribute("type"));
             }
 
             // apply any coin-line attributes
-            CoinLine cObject = childObject.GetComponent<CoinLine>();
+            CoinLine coinLine = childObject.GetComponent<CoinLine>();
             XmlElement coinLineNode = childNode["coinLineAttributes"];
-            if (coinLineNode != null && cObject != null) {
-                cObject.numCoins = int.Parse(coinLineNode.GetAttribute("numCoins"));
-                cObject.snapToGround = bool.Parse(coinLineNode.GetAttribute("snapToGround"));
+            if (coinLineNode != null && coinLine != null) {
+                coinLine.numCoins = int.Parse(coinLineNode.GetAttribute("numCoins"));
+                coinLine.snapToGround = bool.Parse(coinLineNode.GetAttribute("snapToGround"));
             }
         }
         // Restore Tile
@@ -98,13 +98,13 @@ public class XMLUtility : MonoBehaviour {
 		                                               float.Parse(scaleNode.Attributes[2].Value, CultureInfo.InvariantCulture));
 
         if (childObject.GetComponent<TrackItem>()) {
-            TrackItem iObject = childObject.GetComponent<TrackItem>();
-            iObject.mStartPos = pos;
+            TrackItem trackItem = childObject.GetComponent<TrackItem>();
+            trackItem.mStartPos = pos;
             XmlElement trackItemNode = childNode["trackItem"];
             if (trackItemNode != null) {
-                iObject.mLane = int.Parse(trackItemNode.GetAttribute("mLane"));
-                iObject.mSpeed = float.Parse(trackItemNode.GetAttribute("mSpeed"), CultureInfo.InvariantCulture);
-                iObject.SpecificItem = trackItemNode.GetAttribute("SpecificItem");
+                trackItem.mLane = int.Parse(trackItemNode.GetAttribute("mLane"));
+                trackItem.mSpeed = float.Parse(trackItemNode.GetAttribute("mSpeed"), CultureInfo.InvariantCulture);
+                trackItem.SpecificItem = trackItemNode.GetAttribute("SpecificItem");
             }
             if (trackItemNode != null && !String.IsNullOrEmpty(trackItemNode.GetAttribute("snapToGround"))) {
                 childObject.GetComponent<CoinLine>().snapToGround = bool.Parse(trackItemNode.GetAttribute("snapToGround"));
@@ -115,23 +115,23 @@ public class XMLUtility : MonoBehaviour {
 
     public static GameObject RestoreObstacle(GameObject childObject, XmlElement childNode) {
         if (childObject.GetComponent<Obstacle>()) {
-            Obstacle iObject = childObject.GetComponent<Obstacle>();
+            Obstacle obstacle = childObject.GetComponent<Obstacle>();
             XmlElement node = childNode["Obstacle"];
             if (node != null && (!string.IsNullOrEmpty(node.GetAttribute("canCollideFront")))) {
-                iObject.canCollideFront = bool.Parse(node.GetAttribute("canCollideFront"));
+                obstacle.canCollideFront = bool.Parse(node.GetAttribute("canCollideFront"));
             }
         }
         return childObject;
     }
     public static GameObject RestoreObstaclePlayer(GameObject childObject, XmlElement childNode) {
         if (childObject.GetComponent<ObstaclePlayer>()) {
-            ObstaclePlayer iObject = childObject.GetComponent<ObstaclePlayer>();
+            ObstaclePlayer obstaclePlayer = childObject.GetComponent<ObstaclePlayer>();
             XmlElement node = childNode["ObstaclePlayer"];
             if (node != null) {
-                iObject.mInitialBehaviour = (ObstaclePlayer.eBehaviour)Enum.Parse(typeof(ObstaclePlayer.eBehaviour), node.GetAttribute("mInitialBehaviour"));
-                iObject.mAttackPattern = (ObstaclePlayer.eAttackPattern)Enum.Parse(typeof(ObstaclePlayer.eAttackPattern), node.GetAttribute("mAttackPattern"));
-                iObject.mStance = (ObstaclePlayer.eStance)Enum.Parse(typeof(ObstaclePlayer.eStance), node.GetAttribute("mStance"));
-                iObject.mActDistance = float.Parse(node.GetAttribute("mActDistance"), CultureInfo.InvariantCulture);
+                obstaclePlayer.mInitialBehaviour = (ObstaclePlayer.eBehaviour)Enum.Parse(typeof(ObstaclePlayer.eBehaviour), node.GetAttribute("mInitialBehaviour"));
+                obstaclePlayer.mAttackPattern = (ObstaclePlayer.eAttackPattern)Enum.Parse(typeof(ObstaclePlayer.eAttackPattern), node.GetAttribute("mAttackPattern"));
+                obstaclePlayer.mStance = (ObstaclePlayer.eStance)Enum.Parse(typeof(ObstaclePlayer.eStance), node.GetAttribute("mStance"));
+                obstaclePlayer.mActDistance = float.Parse(node.GetAttribute("mActDistance"), CultureInfo.InvariantCulture);
             }
         }
         return childObject;
@@ -141,14 +141,14 @@ public class XMLUtility : MonoBehaviour {
     {
         if (childObject.GetComponent<ObstacleEnemy>())
         {
-            ObstacleEnemy iObject = childObject.GetComponent<ObstacleEnemy>();
+            ObstacleEnemy obstacleEnemy = childObject.GetComponent<ObstacleEnemy>();
             XmlElement node = childNode["ObstacleEnemy"];
             if (node != null)
             {
-                iObject.mSkeletonID = int.Parse(node.GetAttribute("mSkeletonID"));
-                iObject.mDistToTriggerAnim = float.Parse(node.GetAttribute("mDistToTriggerAnim"), CultureInfo.InvariantCulture);
-                iObject.mTriggerBySpeed = bool.Parse(node.GetAttribute("mTriggerBySpeed"));
-                iObject.mFlipDirection = bool.Parse(node.GetAttribute("mFlipDirection"));
+                obstacleEnemy.mSkeletonID = int.Parse(node.GetAttribute("mSkeletonID"));
+                obstacleEnemy.mDistToTriggerAnim = float.Parse(node.GetAttribute("mDistToTriggerAnim"), CultureInfo.InvariantCulture);
+                obstacleEnemy.mTriggerBySpeed = bool.Parse(node.GetAttribute("mTriggerBySpeed"));
+                obstacleEnemy.mFlipDirection = bool.Parse(node.GetAttribute("mFlipDirection"));
             }
         }
         return childObject;
@@ -158,12 +158,12 @@ public class XMLUtility : MonoBehaviour {
     {
         if (childObject.GetComponent<TutorialTrigger>())
         {
-            TutorialTrigger iObject = childObject.GetComponent<TutorialTrigger>();
+            TutorialTrigger trigger = childObject.GetComponent<TutorialTrigger>();
             XmlElement node = childNode["TutorialTrigger"];
             if (node != null)
             {
-                iObject.mMethod = node.GetAttribute("mMethod");
-                iObject.mArg = node.GetAttribute("mArg");
+                trigger.mMethod = node.GetAttribute("mMethod");
+                trigger.mArg = node.GetAttribute("mArg");
             }
         }
         return childObject;
@@ -191,9 +191,9 @@ public class XMLUtility : MonoBehaviour {
         };
         List<GameObject> tiles = new List<GameObject>();
     
-        foreach(string s in fileNames) {
+        foreach(string baseName in fileNames) {
             for (int i = 0; i < 200; i++) {
-                string fileName = s + i;
+                string fileName = baseName + i;
                 GameObject tile = XMLUtility.LoadFromXML(fileName);
                 if (tile != null) {
                     tile.transform.parent = parentObject;
