@@ -28,13 +28,13 @@ public class Powerup {
 	}
 
 	public float GetDuration(int curLevel) {
-		float levelBonus = 1f;
+		float durationMultiplier = 1f;
 		if (mType == ePowerupType.magnet && Game.profile.BribeRixPromoGrippyGlovesActive()) {
-			levelBonus = 2f;
+			durationMultiplier = 2f;
 		} else if (mType == ePowerupType.jumpShoes && Game.profile.BribeRixPromoJumpyShoesActive()) {
-			levelBonus = 2f;
+			durationMultiplier = 2f;
 		}
-		return (((float) curLevel) * 3f + this.mDef.mBaseDuration) * levelBonus;
+		return (curLevel * 3f + this.mDef.mBaseDuration) * durationMultiplier;
 	}
 
 	public void Update() {
@@ -89,9 +89,7 @@ public class Powerup {
 	}
 
 	public virtual ePickupType GetPickupType() {
-		string popupseed = mType.ToString();
-		ePickupType parsed = (ePickupType)System.Enum.Parse(typeof(ePickupType), popupseed);
-		return parsed;
+		return (ePickupType)System.Enum.Parse(typeof(ePickupType), mType.ToString());
 	}
 
 	public virtual bool IsActivateOnPickup() {
@@ -179,18 +177,18 @@ public class Powerup {
 		XmlElement documentElement = document.DocumentElement;
 		foreach (XmlElement element in documentElement) {
 			ePowerupType key = (ePowerupType) Enum.Parse(typeof(ePowerupType), element.GetAttribute("name"));
-			XmlElement element2 = element["stats"];
+			XmlElement stats = element["stats"];
 			PowDef def = new PowDef {
-				mLabel = element2.GetAttribute("mLabel"),
-			        mBaseDuration = float.Parse(element2.GetAttribute("mBaseDuration")),
-			        mHasLevel = bool.Parse(element2.GetAttribute("mHasLevel")),
-			        mConsumable = bool.Parse(element2.GetAttribute("mConsumable"))
+				mLabel = stats.GetAttribute("mLabel"),
+			        mBaseDuration = float.Parse(stats.GetAttribute("mBaseDuration")),
+			        mHasLevel = bool.Parse(stats.GetAttribute("mHasLevel")),
+			        mConsumable = bool.Parse(stats.GetAttribute("mConsumable"))
 			};
-			if (!string.IsNullOrEmpty(element2.GetAttribute("Start"))) {
-				def.Start = element2.GetAttribute("Start");
+			if (!string.IsNullOrEmpty(stats.GetAttribute("Start"))) {
+				def.Start = stats.GetAttribute("Start");
 			}
-			if (!string.IsNullOrEmpty(element2.GetAttribute("End"))) {
-				def.End = element2.GetAttribute("End");
+			if (!string.IsNullOrEmpty(stats.GetAttribute("End"))) {
+				def.End = stats.GetAttribute("End");
 			}
 			dictionary.Add(key, def);
 		}
