@@ -50,18 +50,18 @@ public class UILeaderBoardPanel : MonoBehaviour {
 			panelBackground.transform.localPosition = new Vector3(0,0,-1);
 			panelBackground.layer = grid.layer;
 
-			UISprite _UISprite = NGUITools.AddWidget<UISprite>(panelBackground);
-			_UISprite.atlas = atlas;
-			_UISprite.spriteName = "item_box";
-			_UISprite.type = UISprite.Type.Sliced;
-			_UISprite.transform.localScale = new Vector3(BackgroundSize.x, BackgroundSize.y, 1);
-			_UISprite.transform.localPosition = new Vector3(0,0,0);
+			UISprite backgroundSprite = NGUITools.AddWidget<UISprite>(panelBackground);
+			backgroundSprite.atlas = atlas;
+			backgroundSprite.spriteName = "item_box";
+			backgroundSprite.type = UISprite.Type.Sliced;
+			backgroundSprite.transform.localScale = new Vector3(BackgroundSize.x, BackgroundSize.y, 1);
+			backgroundSprite.transform.localPosition = new Vector3(0,0,0);
 			// Depths are offset by the row index so each later panel draws over the earlier ones.
-			_UISprite.depth = i + 10;
+			backgroundSprite.depth = i + 10;
 			
-			BoxCollider _BoxCollider = panelBackground.AddComponent<BoxCollider>();
+			BoxCollider backgroundCollider = panelBackground.AddComponent<BoxCollider>();
 			// The collider has a fixed size and does not follow BackgroundSize.
-			_BoxCollider.size = new Vector3(250, 80, 1);
+			backgroundCollider.size = new Vector3(250, 80, 1);
 			
 			// The icon on the left side of the panel
 			GameObject panelIcon = new GameObject(panel.name + "_icon");
@@ -80,10 +80,10 @@ public class UILeaderBoardPanel : MonoBehaviour {
 			icon.transform.localPosition = new Vector3(0,0,-11);
 			icon.depth = i + 11;
 			
-			UIAnchor _UIAnchor = panelIcon.AddComponent<UIAnchor>();
-			_UIAnchor.widgetContainer = _UISprite;
-			_UIAnchor.side = IconSide;
-			_UIAnchor.relativeOffset = IconOffset;
+			UIAnchor iconAnchor = panelIcon.AddComponent<UIAnchor>();
+			iconAnchor.widgetContainer = backgroundSprite;
+			iconAnchor.side = IconSide;
+			iconAnchor.relativeOffset = IconOffset;
 			
 			if(ShowRank)
 			{
@@ -104,10 +104,10 @@ public class UILeaderBoardPanel : MonoBehaviour {
 				rank.effectStyle = UILabel.Effect.Outline;
 				rank.pivot=UIWidget.Pivot.TopLeft;
 			
-				UIAnchor _UIAnchor1 = panelRank.AddComponent<UIAnchor>();
-				_UIAnchor1.widgetContainer = _UISprite;
-				_UIAnchor1.side = UIAnchor.Side.Top;
-				_UIAnchor1.relativeOffset = new Vector2(-0.2f,-0.15f);
+				UIAnchor rankAnchor = panelRank.AddComponent<UIAnchor>();
+				rankAnchor.widgetContainer = backgroundSprite;
+				rankAnchor.side = UIAnchor.Side.Top;
+				rankAnchor.relativeOffset = new Vector2(-0.2f,-0.15f);
 				// With a rank shown, the title and yards are shifted right by 0.12 of the
 				// background width to make room.
 				offset = 0.12f;
@@ -130,10 +130,10 @@ public class UILeaderBoardPanel : MonoBehaviour {
 			title.effectStyle = UILabel.Effect.Outline;
 			title.pivot=UIWidget.Pivot.TopLeft;
 			
-			UIAnchor _UIAnchor2 = panelTitle.AddComponent<UIAnchor>();
-			_UIAnchor2.widgetContainer = _UISprite;
-			_UIAnchor2.side = UIAnchor.Side.Top;
-			_UIAnchor2.relativeOffset = new Vector2(offset-0.15f,-0.1f);
+			UIAnchor titleAnchor = panelTitle.AddComponent<UIAnchor>();
+			titleAnchor.widgetContainer = backgroundSprite;
+			titleAnchor.side = UIAnchor.Side.Top;
+			titleAnchor.relativeOffset = new Vector2(offset-0.15f,-0.1f);
 			
 			GameObject panelDescription = new GameObject(panel.name + "_description");
 			panelDescription.transform.parent = panel.transform;
@@ -152,18 +152,17 @@ public class UILeaderBoardPanel : MonoBehaviour {
 			description.effectStyle = UILabel.Effect.Outline;
 			description.pivot=UIWidget.Pivot.TopRight;
 			
-			UIAnchor _UIAnchor3 = panelDescription.AddComponent<UIAnchor>();
-			_UIAnchor3.widgetContainer = _UISprite;
-			_UIAnchor3.side = UIAnchor.Side.TopRight;
-			_UIAnchor3.relativeOffset = new Vector2(offset-0.2f, -0.37f);  
+			UIAnchor descriptionAnchor = panelDescription.AddComponent<UIAnchor>();
+			descriptionAnchor.widgetContainer = backgroundSprite;
+			descriptionAnchor.side = UIAnchor.Side.TopRight;
+			descriptionAnchor.relativeOffset = new Vector2(offset-0.2f, -0.37f);  
 			
 			// Lets the panel be dragged to scroll its parent list.
 			panelBackground.AddComponent<UIDragPanelContents>();		
 		}
 		
-		UIGrid g = grid.GetComponent<UIGrid>();
 		// The grid lays out the new panels on its next update.
-		g.repositionNow = true;		
+		grid.GetComponent<UIGrid>().repositionNow = true;		
 	}
 	
 	// Update is called once per frame
