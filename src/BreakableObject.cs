@@ -33,22 +33,22 @@ public class BreakableObject : Obstacle
         Game.soundMedium.Play("hitBarrier" + Random.Range(0,3 ));
         gameObject.SetActive(false);
         Game.announcer.Compliment(1f);
-        Vector3 lPos = transform.position;
-        GameObject explosion = (GameObject) GameObject.Instantiate(explosionPrefab, lPos, Quaternion.identity);
+        Vector3 breakPosition = transform.position;
+        GameObject explosion = (GameObject) GameObject.Instantiate(explosionPrefab, breakPosition, Quaternion.identity);
         explosion.transform.parent = Game.track.tempItemTransform;
 
         // The effect is chosen by the exact GameObject name, so renaming the prefab instance
         // changes which effect plays.
         if(gameObject.name == "BarrelStack")
         {
-            GameObject sandExplosion = (GameObject)GameObject.Instantiate((GameObject)Utilities.Load(mSandFX), lPos, Quaternion.identity);
+            GameObject sandExplosion = (GameObject)GameObject.Instantiate((GameObject)Utilities.Load(mSandFX), breakPosition, Quaternion.identity);
             sandExplosion.transform.parent = Game.world.transform;
             ParticleSystem sand = sandExplosion.GetComponentInChildren<ParticleSystem>();
             Destroy(sandExplosion, sand.duration * 2f);
         }
         else if( gameObject.name == "breakable_cooler" )
         {
-            explosion = (GameObject)GameObject.Instantiate( (GameObject)Utilities.Load( mSplash ), lPos, Quaternion.identity );
+            explosion = (GameObject)GameObject.Instantiate( (GameObject)Utilities.Load( mSplash ), breakPosition, Quaternion.identity );
             // Range(0, 5) gives 0 to 4; case 4 keeps the prefab's own colour.
             switch( Random.Range( 0, 5 ) )
             {
@@ -70,21 +70,21 @@ public class BreakableObject : Obstacle
             Destroy( explosion, explosion.particleSystem.duration * 2f );
             Game.soundLoud.PlayDelayed( "coolerSplashIce", 0.5f );
 
-            GameObject ice = (GameObject)GameObject.Instantiate( (GameObject)Utilities.Load( mIceCubes ), lPos, Quaternion.identity );
+            GameObject ice = (GameObject)GameObject.Instantiate( (GameObject)Utilities.Load( mIceCubes ), breakPosition, Quaternion.identity );
             ice.transform.parent = Game.world.transform;
-            ParticleSystem iceP = ice.GetComponentInChildren<ParticleSystem>();
-            Destroy(ice, iceP.duration * 2f);
+            ParticleSystem iceParticles = ice.GetComponentInChildren<ParticleSystem>();
+            Destroy(ice, iceParticles.duration * 2f);
         }
         else if (gameObject.name == "Cooler_whole")
         {
-            GameObject ice = (GameObject)GameObject.Instantiate((GameObject)Utilities.Load(mIceCubes), lPos, Quaternion.identity);
+            GameObject ice = (GameObject)GameObject.Instantiate((GameObject)Utilities.Load(mIceCubes), breakPosition, Quaternion.identity);
             ice.transform.parent = Game.world.transform;
-            ParticleSystem iceP = ice.GetComponentInChildren<ParticleSystem>();
-            Destroy(ice, iceP.particleSystem.duration * 2f);
+            ParticleSystem iceParticles = ice.GetComponentInChildren<ParticleSystem>();
+            Destroy(ice, iceParticles.particleSystem.duration * 2f);
         }
         else
         {
-            explosion = (GameObject)GameObject.Instantiate((GameObject)Utilities.Load(mBreakFx), lPos, Quaternion.identity);
+            explosion = (GameObject)GameObject.Instantiate((GameObject)Utilities.Load(mBreakFx), breakPosition, Quaternion.identity);
             Destroy(explosion, explosion.particleSystem.duration * 2f);
         }
 
@@ -112,27 +112,27 @@ public class BreakableObject : Obstacle
             switch (explosiveValue)
             {
                 case 0:
-                    explosion = (GameObject)GameObject.Instantiate((GameObject)Utilities.Load(mCoinPlus5), lPos, Quaternion.identity);
+                    explosion = (GameObject)GameObject.Instantiate((GameObject)Utilities.Load(mCoinPlus5), breakPosition, Quaternion.identity);
                     Destroy(explosion, explosion.particleSystem.duration * 2f);
                     break;
                 case 1:
-                    explosion = (GameObject)GameObject.Instantiate((GameObject)Utilities.Load(mCoinPlus6), lPos, Quaternion.identity);
+                    explosion = (GameObject)GameObject.Instantiate((GameObject)Utilities.Load(mCoinPlus6), breakPosition, Quaternion.identity);
                     Destroy(explosion, explosion.particleSystem.duration * 2f);
                     break;
                 case 2:
-                    explosion = (GameObject)GameObject.Instantiate((GameObject)Utilities.Load(mCoinPlus7), lPos, Quaternion.identity);
+                    explosion = (GameObject)GameObject.Instantiate((GameObject)Utilities.Load(mCoinPlus7), breakPosition, Quaternion.identity);
                     Destroy(explosion, explosion.particleSystem.duration * 2f);
                     break;
                 case 3:
-                    explosion = (GameObject)GameObject.Instantiate((GameObject)Utilities.Load(mCoinPlus8), lPos, Quaternion.identity);
+                    explosion = (GameObject)GameObject.Instantiate((GameObject)Utilities.Load(mCoinPlus8), breakPosition, Quaternion.identity);
                     Destroy(explosion, explosion.particleSystem.duration * 2f);
                     break;
                 case 4:
-                    explosion = (GameObject)GameObject.Instantiate((GameObject)Utilities.Load(mCoinPlus9), lPos, Quaternion.identity);
+                    explosion = (GameObject)GameObject.Instantiate((GameObject)Utilities.Load(mCoinPlus9), breakPosition, Quaternion.identity);
                     Destroy(explosion, explosion.particleSystem.duration * 2f);
                     break;
                 default:
-                    explosion = (GameObject)GameObject.Instantiate((GameObject)Utilities.Load(mCoinPlus10), lPos, Quaternion.identity);
+                    explosion = (GameObject)GameObject.Instantiate((GameObject)Utilities.Load(mCoinPlus10), breakPosition, Quaternion.identity);
                     Destroy(explosion, explosion.particleSystem.duration * 2f);
                     break;
             }
