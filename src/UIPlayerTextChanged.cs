@@ -103,9 +103,7 @@ public class UIPlayerTextChanged : MonoBehaviour
 				// A non-numeric entry is not copied, so the mesh keeps the last value that parsed
 				// as an integer.
 				int value = 0;
-				bool check = int.TryParse(input.text,out value);
-				
-				if(check)
+				if(int.TryParse(input.text,out value))
 				{
 					textMesh.text = input.text;	
 				}
