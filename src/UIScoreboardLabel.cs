@@ -23,10 +23,10 @@ public class UIScoreboardLabel : MonoBehaviour
         ActivateDigits();
         ClearDigits();
         // Written right to left, so 123 sets Digit0 to 3, Digit1 to 2 and Digit2 to 1.
-        string num = number.ToString();
-        for(uint i = 0; i < num.Length; ++i)
+        string digits = number.ToString();
+        for(uint i = 0; i < digits.Length; ++i)
         {
-            string digit = num.Substring(num.Length - 1 - (int)i, 1);
+            string digit = digits.Substring(digits.Length - 1 - (int)i, 1);
             SetDigit(i, digit);
         }
     }
@@ -67,15 +67,13 @@ public class UIScoreboardLabel : MonoBehaviour
         UISprite digitSprite = GetDigitSprite(index);
         if(digitSprite != null)
         {
-            string spriteName = "scoreboard_" + digit;
-            digitSprite.spriteName = spriteName;
+            digitSprite.spriteName = "scoreboard_" + digit;
         }
     }
 
     private GameObject GetDigitObject(uint index)
     {
-        string name = "Digit" + index;
-        Transform digitXform = this.transform.FindChild(name);
+        Transform digitXform = this.transform.FindChild("Digit" + index);
         if(digitXform != null)
         {
             return digitXform.gameObject;
@@ -89,8 +87,7 @@ public class UIScoreboardLabel : MonoBehaviour
         GameObject digitObj = GetDigitObject(index);
         if(digitObj != null)
         {
-            UISprite sprite = digitObj.GetComponent<UISprite>();
-            return sprite;
+            return digitObj.GetComponent<UISprite>();
         }
 
         return null;
