@@ -75,8 +75,8 @@ public class TeamLeaderboardRPC
             // if it ran once per nonempty table.
             foreach(DictionaryEntry item in respTable)
             {
-                Hashtable temp = (Hashtable)respTable[func];
-                content[key] = (Hashtable)temp["result"];
+                Hashtable funcResponse = (Hashtable)respTable[func];
+                content[key] = (Hashtable)funcResponse["result"];
             }
         }
         return content;
