@@ -69,14 +69,14 @@ public class UILoadTeamIcons : MonoBehaviour {
             UIButtonScale buttonscale = child.AddComponent<UIButtonScale>();
             buttonscale.tweenTarget = selectionSprite.transform;
 
-            UIButtonSound buttonSound = child.AddComponent<UIButtonSound>();
+            child.AddComponent<UIButtonSound>();
 
-            UIDragPanelContents dragpanelContents = child.AddComponent<UIDragPanelContents>();
+            child.AddComponent<UIDragPanelContents>();
 
             checkbox.checkSprite = highlightSprite;
 
-            UIPreviewJersey enableJersey = child.AddComponent<UIPreviewJersey>();
-            enableJersey.index = i;
+            UIPreviewJersey previewJersey = child.AddComponent<UIPreviewJersey>();
+            previewJersey.index = i;
         }
 
         // Lays out the grid on its next update, after all the children have been added.
