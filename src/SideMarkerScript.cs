@@ -37,21 +37,20 @@ public class SideMarkerScript : MonoBehaviour
                 // twice that, 0.5 s by default.
                 mFlashTimer = 0;
 
-                GameObject childObj1 = this.transform.GetChild(0).gameObject;
-                GameObject childObj2 = this.transform.GetChild(1).gameObject;
+                GameObject firstChild = this.transform.GetChild(0).gameObject;
+                GameObject secondChild = this.transform.GetChild(1).gameObject;
                 // Left and right flashing alternate the first two children so exactly one is shown
                 // at a time.
                 if (mFlash != eFlashType.FlashFoward)
                 {
-                    childObj1.SetActive(mFlashState);
-                    childObj2.SetActive(!mFlashState);
+                    firstChild.SetActive(mFlashState);
+                    secondChild.SetActive(!mFlashState);
                 }
                 else
                 {
                     // Forward flashing blinks only the child at index 1; the object needs at least
                     // two children.
-                    GameObject childObj3 = this.transform.GetChild(1).gameObject;
-                    childObj3.SetActive(mFlashState);
+                    this.transform.GetChild(1).gameObject.SetActive(mFlashState);
                 }
             }
         }
