@@ -40,10 +40,10 @@ public static class CompositeEnemyTextures
 		{
 			CompEnemyTextures();
 		}
-		Renderer r = go.GetComponentInChildren<Renderer>();
-		if (r != null && index < sEnemyMaterials.Length)
+		Renderer renderer = go.GetComponentInChildren<Renderer>();
+		if (renderer != null && index < sEnemyMaterials.Length)
 		{
-			r.materials = new Material[] { sEnemyMaterials[index] };
+			renderer.materials = new Material[] { sEnemyMaterials[index] };
 		}
 	}
 }
