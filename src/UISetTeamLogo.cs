@@ -18,8 +18,7 @@ public class UISetTeamLogo : MonoBehaviour
    			// Jerseys are keyed by the team number as a string, so team 3 reads
    			// jerseys["3"]["icon"].
    			Customize.LoadJerseys();      
-            string initialSpriteName = "Team_" + Customize.jerseys[Game.profile.GetTeam().ToString()]["icon"];         
-            TeamLogoSprite.spriteName = initialSpriteName;
+            TeamLogoSprite.spriteName = "Team_" + Customize.jerseys[Game.profile.GetTeam().ToString()]["icon"];
         }
     }
 
@@ -32,8 +31,7 @@ public class UISetTeamLogo : MonoBehaviour
 			Customize.LoadJerseys();
 			// When there is no icon, the sprite keeps its editor value.
 			if (Customize.jerseys[Game.profile.GetTeam().ToString()]["icon"] != null) {
-				string initialSpriteName = "Team_" + Customize.jerseys[Game.profile.GetTeam().ToString()]["icon"];
-				TeamLogoSprite.spriteName = initialSpriteName;
+				TeamLogoSprite.spriteName = "Team_" + Customize.jerseys[Game.profile.GetTeam().ToString()]["icon"];
 			}
 
     }
