@@ -527,7 +527,7 @@ public class Background : MonoBehaviour
             Vector3 newPos = pos;
             // Puts the special marker past the outer lane using a 2.8 m step per lane, 1 m of
             // margin and 1.4 m of extra offset. For example a max of 1 gives x = 5.2.
-            newPos.x = 2.8f * Game.track.GetMaxLaneSwitchNumber() + 1f + offsetFix;
+            newPos.x = GameConfig.sLaneWidth * Game.track.GetMaxLaneSwitchNumber() + 1f + offsetFix;
             GameObject tempMarker
                 = (GameObject)GameObject.Instantiate((GameObject)Utilities.Load("Backgrounds/" + mMarkerPrefabNames [(int)eMarkerType.YardRight]), newPos, Quaternion.identity);
             tempMarker.transform.parent = Game.track.tempItemTransform;
@@ -537,7 +537,7 @@ public class Background : MonoBehaviour
         else if (shiftAmount < 0)
         {
             Vector3 newPos = pos;
-            newPos.x = 2.8f * Game.track.GetMinLaneSwitchNumber() - 1f - offsetFix;
+            newPos.x = GameConfig.sLaneWidth * Game.track.GetMinLaneSwitchNumber() - 1f - offsetFix;
             GameObject tempMarker
                 = (GameObject)GameObject.Instantiate((GameObject)Utilities.Load("Backgrounds/" + mMarkerPrefabNames [(int)eMarkerType.YardLeft]), newPos, Quaternion.identity);
             tempMarker.transform.parent = Game.track.tempItemTransform;

@@ -69,7 +69,7 @@ public class CurrentTeamRankFinder : MonoBehaviour
 			// The server's day ends at its midnight (UTC); the offset turns server seconds into this clock's.
 			int offset = Game.profile.GetClientServerGmtTimeOffset();
 			int serverNow = Utilities.GetUTCNowAsUnixTimestamp() - offset;
-			Game.profile.SetCurrentEndOfDayTimestamp(new DateTime(1970, 1, 1).AddSeconds((serverNow / 86400 + 1) * 86400 + offset));
+			Game.profile.SetCurrentEndOfDayTimestamp(new DateTime(1970, 1, 1).AddSeconds((serverNow / GameConfig.SOLLEVIA_DAY_LENGTH + 1) * GameConfig.SOLLEVIA_DAY_LENGTH + offset));
 			if (Game.ui != null)
 			{
 				Game.ui.UpdateScoreAndRankAndCounter();

@@ -158,7 +158,7 @@ public class Powerup {
 	}
 
 	public void JumpShoesEnd() {
-		Game.run.jumpForce = 9.5f;
+		Game.run.jumpForce = GameConfig.sJumpForce;
 		Game.run.jumpShoes = false;
 		GameObject obj = GameObject.Find("jumpFXR");
 		TrailRenderer renderer = obj.renderer as TrailRenderer;

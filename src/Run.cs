@@ -30,7 +30,7 @@ public class Run : MonoBehaviour
 	
 	public static List<InGameTimer> runTimers = new List<InGameTimer>();
 	
-	public float jumpForce = 9.5f;
+	public float jumpForce = GameConfig.sJumpForce;
 	public float footballThrowDuration = 10;
 	public float footballSpeed = 30.0f;
 	
@@ -131,19 +131,19 @@ public class Run : MonoBehaviour
 		
 		//initialize timers
 		mSlidingTimer = new InGameTimer(
-			0.7f,
+			GameConfig.slidingDuration,
 			new InGameTimer.DelFunction(this.EndSliding));
 		
 		mStumbleTimer = new InGameTimer(
-			5.0f, 
+			GameConfig.sStumbleDuration, 
 			new InGameTimer.DelFunction(this.EndStumble));
 		
 		mShadowFadeTimer = new InGameTimer(
-			3.0f,
+			GameConfig.sIntroShadowFadeDuration,
 			new InGameTimer.DelFunction(this.EndShadowFade));
 		
 		mThrowFootballTimer = new InGameTimer(
-			0.6f, 
+			GameConfig.sFootballThrowPreDelay, 
 			new InGameTimer.DelFunction(this.OnFootballBeginFlying));
 
 		mBillboardTimer = new InGameTimer(0.0f, null);
@@ -395,7 +395,7 @@ public class Run : MonoBehaviour
 	
 	void MoveToLane()
     {
-        v.x = Mathf.Lerp(transform.position.x, targetLane * 2.8f, Time.deltaTime * 6);
+        v.x = Mathf.Lerp(transform.position.x, targetLane * GameConfig.sLaneWidth, Time.deltaTime * GameConfig.sPlayerLaneSwitchSpeed);
         v.x -= transform.position.x;
     }
 
@@ -403,13 +403,13 @@ public class Run : MonoBehaviour
     {
         if (!mIsFlying && !Game.tutorial.IsActive())
 		{
-			mBaseSpeed += Time.deltaTime * 0.045f;
+			mBaseSpeed += Time.deltaTime * GameConfig.sBaseSpeedIncrease;
 			
 		}
 
-        if (mBaseSpeed > 28f)
+        if (mBaseSpeed > GameConfig.sMaxSpeed)
         {
-            mBaseSpeed = 28f;
+            mBaseSpeed = GameConfig.sMaxSpeed;
         }
         
         //set speed back to base or powerup speed, whichever is highest
@@ -545,10 +545,10 @@ public class Run : MonoBehaviour
 	//gravity: Add force to y axis
     void ApplyGravity()
     {
-		v.y -= 22f * Time.deltaTime;
+		v.y -= GameConfig.sGravity * Time.deltaTime;
         //Set a Y velocity cap, otherwise the character will fall through the ground
-        if (v.y < -25) {
-            v.y = -25f;
+        if (v.y < GameConfig.sMaxFallSpeed) {
+            v.y = GameConfig.sMaxFallSpeed;
         }
 
 		if (character.isGrounded)
@@ -602,9 +602,9 @@ public class Run : MonoBehaviour
         {
             //landing on an obstacle, do nothing
         }
-        else if (Mathf.Abs(targetLane * 2.8f - transform.position.x) > 0.5)
+        else if (Mathf.Abs(targetLane * GameConfig.sLaneWidth - transform.position.x) > 0.5)
         {
-            if(hit.collider.transform.position.x > targetLane * 2.8f - 1.4 && hit.collider.transform.position.x < targetLane * 2.8f + 1.4)
+            if(hit.collider.transform.position.x > targetLane * GameConfig.sLaneWidth - 1.4 && hit.collider.transform.position.x < targetLane * GameConfig.sLaneWidth + 1.4)
                 {
                     ReturnToPreviousLane();
                 }
@@ -1011,7 +1011,7 @@ public class Run : MonoBehaviour
 			float heightOffset = 2.5f;	
 			float x = Mathf.Sin(distanceRatio*deltaAngle + initialAngle)*flightDistance - Mathf.Sin(initialAngle) * flightDistance;
 			float y = (Mathf.Cos(distanceRatio*deltaAngle + initialAngle)*flightDistance - Mathf.Cos(initialAngle)*flightDistance) / flightDistance * 90.0f + heightOffset;
-			Star.AddToTrack(new Vector3((((float)lane + (float)lastLane) / 2.0f) * 2.8f, y ,x));
+			Star.AddToTrack(new Vector3((((float)lane + (float)lastLane) / 2.0f) * GameConfig.sLaneWidth, y ,x));
 			lastLane = lane;
 			starIndex++;
 			
@@ -1019,7 +1019,7 @@ public class Run : MonoBehaviour
 				distanceRatio = (float)starIndex/(float)numStars;
 				x = Mathf.Sin(distanceRatio*deltaAngle + initialAngle)*flightDistance - Mathf.Sin(initialAngle) * flightDistance;
 				y = (Mathf.Cos(distanceRatio*deltaAngle + initialAngle)*flightDistance - Mathf.Cos(initialAngle)*flightDistance) / flightDistance * 90.0f + heightOffset;
-				Star.AddToTrack(new Vector3(lane * 2.8f, y, x));
+				Star.AddToTrack(new Vector3(lane * GameConfig.sLaneWidth, y, x));
 				
 				starIndex++;
 				if(starIndex >= numStars)
@@ -1116,7 +1116,7 @@ public class Run : MonoBehaviour
 			score.DeactivateYardDoubler();
 		}
 		
-		Game.run.jumpForce = 9.5f;
+		Game.run.jumpForce = GameConfig.sJumpForce;
 		Game.run.jumpShoes = false;
 		
 		TrailRenderer shoeTrailR = (TrailRenderer) GameObject.Find("jumpFXR").renderer;
@@ -1151,8 +1151,8 @@ public class Run : MonoBehaviour
         Game.world.transform.position = Vector3.zero;
         transform.position = Vector3.zero;
 		
-		jumpForce = 9.5f;
-		mBaseSpeed = 13.4f;
+		jumpForce = GameConfig.sJumpForce;
+		mBaseSpeed = GameConfig.sStartSpeed;
 		
 		foreach (Powerup pup in currentPowers)
 		{
@@ -1215,7 +1215,7 @@ public class Run : MonoBehaviour
 			Vector3 newPos = runner.transform.position;
 			newPos.x = Game.track.GetLaneCenterPosition();
 			character.transform.position = newPos;
-			targetLane = Mathf.RoundToInt(Game.track.GetLaneCenterPosition()/2.8f);
+			targetLane = Mathf.RoundToInt(Game.track.GetLaneCenterPosition()/GameConfig.sLaneWidth);
 			List<GameObject> viableTiles = new List<GameObject>();
 			foreach(GameObject activeTile in TrackManager.activeTiles)
 			{
@@ -1228,9 +1228,9 @@ public class Run : MonoBehaviour
 			if(tileHit.gameObject.GetComponent<BGTile>() != null)
 			{
 				newPos = (runner.transform.position);
-				newPos.x = Game.track.GetLaneCenterPosition() + 2.8f;
+				newPos.x = Game.track.GetLaneCenterPosition() + GameConfig.sLaneWidth;
 				character.transform.position = newPos;
-				targetLane = Mathf.RoundToInt((Game.track.GetLaneCenterPosition() + 2.8f)/2.8f);
+				targetLane = Mathf.RoundToInt((Game.track.GetLaneCenterPosition() + GameConfig.sLaneWidth)/GameConfig.sLaneWidth);
 			}
 			float farthestPoint = 0;
 			foreach(GameObject vTile in viableTiles)
@@ -1300,7 +1300,7 @@ public class Run : MonoBehaviour
     public void Stumble()
     {
         // don't stumble if already stumbling, but allow for a reset after a little bit
-		if(mStumbleTimer.IsActive() && mStumbleTimer.TimeRemaining() > mStumbleTimer.GetDuration() - 0.2f)
+		if(mStumbleTimer.IsActive() && mStumbleTimer.TimeRemaining() > mStumbleTimer.GetDuration() - GameConfig.sStumbleCooldown)
 		{
 			return;
 		}
@@ -1410,7 +1410,7 @@ public class Run : MonoBehaviour
 		animator.SetBool("Tacklefront", false);
 		animator.SetFloat("LeftRight", 0);
 		animator.SetBool("Slide", mSlidingTimer.IsActive() && character.isGrounded ? true : false);
-		animator.SetBool("Stumble", mStumbleTimer.IsActive() && mStumbleTimer.TimeRemaining() > mStumbleTimer.GetDuration() - 0.2f);
+		animator.SetBool("Stumble", mStumbleTimer.IsActive() && mStumbleTimer.TimeRemaining() > mStumbleTimer.GetDuration() - GameConfig.sStumbleCooldown);
 
         if (v.y > 0 && !character.isGrounded)
             animator.SetBool("Jump", true);

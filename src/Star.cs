@@ -106,7 +106,7 @@ public class Star : TrackItem
         {
             // Within 10 units the coin starts a magnet pull; start point and time are taken once
             // so the lerp runs from a fixed origin.
-            if (Utilities.Distance(transform.position) < 10.0f)
+            if (Utilities.Distance(transform.position) < GameConfig.magnetRange)
             {
                 if (!mMagnetIsLerping)
                 {
